@@ -1,0 +1,27 @@
+/*
+ * Escapes text for XHTML, turning &, <, >, double quotes and single quotes into entities while
+ * leaving an existing &amp; as it is.
+ */
+using System;
+
+namespace Pomocne
+{
+    [System.Runtime.InteropServices.ComVisible(false)]
+    public class PomocneHTML
+    {
+        public static string ConvertXHTMLEntities(string input)
+        {
+            string ret = input;
+            // Example: "a &amp; b & c" becomes "a &amp; b &amp; c".
+            ret = ret.Replace("&amp;", "amp_token");
+            ret = ret.Replace("&", "&amp;");
+            ret = ret.Replace("amp_token", "&amp;");
+            ret = ret.Replace("<", "&lt;");
+            ret = ret.Replace(">", "&gt;");
+            ret = ret.Replace("\"", "&quot;");
+            ret = ret.Replace("'", "&apos;");
+            return ret;
+
+        }
+    }
+}
