@@ -140,7 +140,7 @@ namespace Pomocne
         ///</summary>
         public static string EncodeTo64(string toEncode)
         {
-            byte[] toEncodeAsBytes = System.Text.Encoding.Unicode.GetBytes(toEncode);
+            byte[] toEncodeAsBytes = System.Text.Encoding.UTF8.GetBytes(toEncode);
             string returnValue = System.Convert.ToBase64String(toEncodeAsBytes);
             return returnValue;
         }

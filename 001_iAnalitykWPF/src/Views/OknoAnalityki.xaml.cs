@@ -956,6 +956,14 @@ namespace i_Analityk_WPF.Views
                     warunek.AppendLine(warunek1);
                 }
             }
+            foreach (string nazwaFiltraDaty in new[] { "DataOryginalu", "FiltrDataOtrzymania", "FiltrPotwierdzeniaDokumentu", "FiltrWydaniaWystawieniaDokumentu" })
+            {
+                var warunek1 = (FindDescendant(this, nazwaFiltraDaty) as ctrl_WyborDaty)?.Warunek;
+                if (!string.IsNullOrEmpty(warunek1))
+                {
+                    warunek.AppendLine(warunek1);
+                }
+            }
 
             string warunekFiltruTypuDokumentu = (filtrTypDokumentu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrTypDokumentu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (!string.IsNullOrEmpty(warunekFiltruTypuDokumentu))
@@ -1268,6 +1276,8 @@ namespace i_Analityk_WPF.Views
                         break;
                 }
                 vm.UstawZapytanie(vm.WybranyTyp);
+                txtZapytanie.Document.Blocks.Clear();
+                txtZapytanie.AppendText(vm.ZapytanieSql);
             }
         }
 

@@ -78,7 +78,8 @@ namespace i_Analityk_WPF.Views.Filtry
                 ZapytanieSql = ZapytanieSql,
                 WybraneFiltry = WybraneFiltry,
                 PoleDB = PoleDB,
-                TabelaDB = TabelaDB
+                TabelaDB = TabelaDB,
+                WynikTest = WynikTekst
             };
 
             return uf;
@@ -98,6 +99,7 @@ namespace i_Analityk_WPF.Views.Filtry
             foreach (var item in radMultiWybor.SelectedItems)
                 list.Add((MyComboBoxList)item);
             StringBuilder sb = new StringBuilder();
+            this.Warunek = string.Empty;
             if (list.Count > 0)
             {
                 if (!WynikTekst)

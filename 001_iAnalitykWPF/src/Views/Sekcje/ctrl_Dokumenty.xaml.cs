@@ -68,7 +68,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                     ctrl_FiltrMultiWybor ctrl = new ctrl_FiltrMultiWybor(
                         item.Value.Napis, item.Value.SzerokoscNapisu, item.Value.szerokoscAutocompleteBox,
                         conn, item.Value.ZapytanieSql, item.Value.SId, item.Value.SNazwa,
-                        item.Value.PoleDB, item.Value.TabelaDB, !item.Value.WynikTest, item.Value,
+                        item.Value.PoleDB, item.Value.TabelaDB, item.Value.WynikTest, item.Value,
                         item.Value.And, item.Value.Or)
                     {
                         Name = "FiltrTypDokumentu"

@@ -1,0 +1,49 @@
+/*
+ * View model of a multi-select filter: runs the filter's pick-list query, fills the box with one
+ * item per row (column sId as ID, column sNazwa as Name) and selects again the IDs that the saved
+ * settings list ("1,2,3,"), switching the filter on when any is restored.
+ */
+using i_Analityk_WPF.Wspolne;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
+using Telerik.Windows.Controls;
+
+namespace i_Analityk_WPF.ViewModels.SekcjeViewModels
+{
+    public class ctrl_Filtr_ViewModel
+    {
+        public List<MyComboBoxList> ListaFiltrow { get; }
+
+        public ctrl_Filtr_ViewModel(SqlConnection conn, string zapytanieSQL, string sId, string sNazwa, bool wynikTekst,
+            UstawieniaFormularza wybraneFiltry, ref RadAutoCompleteBox box, ref RadToggleButton toggle)
+        {
+            // Result opens the connection when it is closed, and gives an empty table when the
+            // query fails.
+            DataTable dane = Pomocne.Pomocne.Result(zapytanieSQL, null, conn);
+            ListaFiltrow = new List<MyComboBoxList>();
+            for (int i = 0; i < dane.Rows.Count; i++)
+            {
+                // A text id, which a text filter may have, is replaced by the row's position.
+                int id;
+                ListaFiltrow.Add(new MyComboBoxList()
+                {
+                    ID = int.TryParse(dane.Rows[i][sId].ToString(), out id) ? id : i,
+                    Name = dane.Rows[i][sNazwa].ToString()
+                });
+            }
+            box.ItemsSource = ListaFiltrow;
+
+            string[] wybrane = (wybraneFiltry?.WybraneFiltry ?? string.Empty).Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
+            foreach (MyComboBoxList filtr in ListaFiltrow.Where(x => wybrane.Contains(x.ID.ToString())))
+            {
+                box.SelectedItems.Add(filtr);
+            }
+            if (box.SelectedItems.Count > 0)
+            {
+                toggle.IsChecked = true;
+            }
+        }
+    }
+}
