@@ -26,7 +26,7 @@ namespace NexoHelperClass.Core
     /// Has no fields of its own, so every call gets fresh objects from Sfera.PodajObiektTypu and
     /// shares no state with other calls.
     /// </summary>
-    public static class NexoHelperClass
+    public static partial class NexoHelperClass
 	{  
       
 		/// <summary>

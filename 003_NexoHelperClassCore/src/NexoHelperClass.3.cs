@@ -10,7 +10,6 @@
  */
 using System;
 using System.Linq;
-using NexoHelperClass.Enums;
 using InsERT.Moria.ModelDanych;
 using InsERT.Mox.ObiektyBiznesowe;
 using InsERT.Moria.PolaWlasne2;

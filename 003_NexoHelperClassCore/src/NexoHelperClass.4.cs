@@ -17,12 +17,6 @@ namespace NexoHelperClass.Core
 {
     public static partial class NexoHelperClass
     {
-        /// <summary>
-        /// Shared handle that the lookup below reads; it is static, so every caller uses the same
-        /// session.
-        /// </summary>
-        public static InsERT.Moria.Sfera.Uchwyt Sfera { get; set; }
-
         #region "enumeratory"
         public static List<string> NazwyZaawansowanychPolWlasnychDokumenty(TypDokumentuNexo rodzaj_dokumentu)
         {

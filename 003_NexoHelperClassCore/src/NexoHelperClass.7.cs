@@ -186,7 +186,7 @@ namespace NexoHelperClass.Core
         }
 
         /// <summary>
-        /// Creates a new sales document from a WZ note: a sales invoice for DS, a receipt for PA,
+        /// Creates a new sales document from a WZ note: a sales invoice for FS, a receipt for PA,
         /// or a named receipt for PAi. Any other ZrealizujJako value creates nothing and returns
         /// false.
         /// </summary>
@@ -207,7 +207,7 @@ namespace NexoHelperClass.Core
                     if (dokument != null)
                     {
                         // realizacja jako dokumentu sprzedaży
-                        if (zrealizuj == ZrealizujJako.DS)
+                        if (zrealizuj == ZrealizujJako.FS)
                         {
                             // UtworzFaktureSprzedazy returns a new, unsaved invoice, and the using
                             // block disposes it once saving ends.

@@ -49,9 +49,9 @@ namespace NexoHelperClass.Core
                     var ZK = Sfera.PodajObiektTypu<IZamowieniaOdKlientow>().Dane.Wszystkie(z => z.Id == Dokument.Id).FirstOrDefault();
                     if (ZK != null)
                     {
-                        // Only one branch runs per call: FA, PA and PAi create sale documents, WZ
+                        // Only one branch runs per call: FS, PA and PAi create sale documents, WZ
                         // and WZv goods issues, and RW an internal issue.
-                        if (zrealizuj == ZrealizujJako.FA)
+                        if (zrealizuj == ZrealizujJako.FS)
                         {
                             // The using block disposes the new document after its id has been
                             // read, on success and on failure alike.
@@ -78,7 +78,7 @@ namespace NexoHelperClass.Core
                         }
                         else if (zrealizuj == ZrealizujJako.PA)
                         {
-                            // Same fill-and-save sequence as the FA branch; only the creation call
+                            // Same fill-and-save sequence as the FS branch; only the creation call
                             // differs, UtworzParagon.
                             using (IDokumentSprzedazy fv = Sfera.PodajObiektTypu<IDokumentySprzedazy>().UtworzParagon())
                             {
@@ -182,7 +182,7 @@ namespace NexoHelperClass.Core
         /// <summary>
         /// Mirrors the customer-order method for supplier orders, with the same return and error
         /// rules. FZ and RR create purchase invoices, PZ and PZv goods receipts, PW an internal
-        /// receipt and RW an internal issue. A value with no branch here, such as FA, yields -1 and
+        /// receipt and RW an internal issue. A value with no branch here, such as FS, yields -1 and
         /// an empty error.
         /// </summary>
         public static int ZrealizujZDJako_RetID(int id_dokumentu, ZrealizujJako zrealizuj, out string error)
