@@ -158,11 +158,11 @@ namespace NexoHelperClass.Core
                                 poz_rozbicia.UsunPozycje(pozycja_rozb);
 
                                 // DodajPozycje creates a split line for each delivery code in list
-                                // order, and Add2 attaches that line to Pozycje; an empty code
-                                // list adds no lines.
+                                // order, and Add2 attaches that line to Pozycje, which then gets
+                                // quantity 1; an empty code list adds no lines.
                                 for (int i = 0; i < kodyDostawy.Count; i++)
                                 {
-                                    poz_rozbicia.Pozycje.Add2(poz_rozbicia.DodajPozycje(kodyDostawy[i]));
+                                    poz_rozbicia.Pozycje.Add2(pozycja_rozb = poz_rozbicia.DodajPozycje(kodyDostawy[i]));
 
                                     pozycja_rozb.Ilosc = 1;
 
@@ -291,7 +291,7 @@ namespace NexoHelperClass.Core
                                 {
                                     // Each code in kodyDostawy, taken in order, yields one new
                                     // split line.
-                                    poz_rozbicia.Pozycje.Add2(poz_rozbicia.DodajPozycje(kodyDostawy[i]));
+                                    poz_rozbicia.Pozycje.Add2(pozycja_rozb = poz_rozbicia.DodajPozycje(kodyDostawy[i]));
 
                                     pozycja_rozb.Ilosc = 1;
 
@@ -411,7 +411,7 @@ namespace NexoHelperClass.Core
 
                                 for (int i = 0; i < kodyDostawy.Count; i++)
                                 {
-                                    poz_rozbicia.Pozycje.Add2(poz_rozbicia.DodajPozycje(kodyDostawy[i]));
+                                    poz_rozbicia.Pozycje.Add2(pozycja_rozb = poz_rozbicia.DodajPozycje(kodyDostawy[i]));
 
                                     pozycja_rozb.Ilosc = 1;
 

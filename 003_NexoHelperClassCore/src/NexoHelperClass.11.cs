@@ -165,8 +165,8 @@ namespace NexoHelperClass.Core
 								for (int a = 0; a < kodyDostawy.Count; a++)
 								{
 									// Each code, duplicates included, is passed to DodajPozycje,
-									// and the row it returns is handed to Pozycje.Add2.
-									rozbiciePozycji.Pozycje.Add2(rozbiciePozycji.DodajPozycje(kodyDostawy[a]));
+									// and the row it returns is handed to Pozycje.Add2 and gets quantity 1.
+									rozbiciePozycji.Pozycje.Add2(pozycjaRozbicia = rozbiciePozycji.DodajPozycje(kodyDostawy[a]));
 									pozycjaRozbicia.Ilosc = 1;
 									pozycjaRozbicia.SpecyfikacjaZrodlowa.Ilosc = 1;
 								}
@@ -218,7 +218,7 @@ namespace NexoHelperClass.Core
 
 								for (int a = 0; a < kodyDostawy.Count; a++)
 								{
-									rozbiciePozycji.Pozycje.Add2(rozbiciePozycji.DodajPozycje(kodyDostawy[a]));
+									rozbiciePozycji.Pozycje.Add2(pozycjaRozbicia = rozbiciePozycji.DodajPozycje(kodyDostawy[a]));
 									pozycjaRozbicia.Ilosc = 1;
 									pozycjaRozbicia.SpecyfikacjaZrodlowa.Ilosc = 1;
 								}
@@ -328,7 +328,7 @@ namespace NexoHelperClass.Core
 
 								for (int a = 0; a < kodyDostawy.Count; a++)
 								{
-									rozbiciePozycji.Pozycje.Add2(rozbiciePozycji.DodajPozycje(kodyDostawy[a]));
+									rozbiciePozycji.Pozycje.Add2(pozycjaRozbicia = rozbiciePozycji.DodajPozycje(kodyDostawy[a]));
 									pozycjaRozbicia.Ilosc = 1;
 									pozycjaRozbicia.SpecyfikacjaZrodlowa.Ilosc = 1;
 								}
@@ -429,7 +429,7 @@ namespace NexoHelperClass.Core
 
 								for (int a = 0; a < kodyDostawy.Count; a++)
 								{
-									rozbiciePozycji.Pozycje.Add2(rozbiciePozycji.DodajPozycje(kodyDostawy[a]));
+									rozbiciePozycji.Pozycje.Add2(pozycjaRozbicia = rozbiciePozycji.DodajPozycje(kodyDostawy[a]));
 									pozycjaRozbicia.Ilosc = 1;
 									pozycjaRozbicia.SpecyfikacjaZrodlowa.Ilosc = 1;
 								}

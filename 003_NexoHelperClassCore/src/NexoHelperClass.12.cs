@@ -565,9 +565,8 @@ namespace NexoHelperClass.Core
         /// <returns>Wynik zapisu dokumentu</returns>
         public static bool Dokument_UstawPW(Uchwyt sfera, int id_dok, string sTyp, string sPW, string sPoleWartosc, bool bCicho = true)
         {
-            // Spaces and hyphens are removed from the field name before use, so "Nr zlec-1" is
-            // written as "Nrzlec1"; the reading methods pass the name unchanged.
-            string sPoleNazwa = sPW.Replace(" ", "").Replace("-", "");
+            // The field name is used as given, as the reading methods use it.
+            string sPoleNazwa = sPW;
             // Stays false unless the save below runs and reports success.
             bool bWynik = false;
 
@@ -612,8 +611,7 @@ namespace NexoHelperClass.Core
         /// </summary>
         public static bool Dokument_UstawPW(int id_dok, string sTyp, string sPW, string sPoleWartosc, bool bCicho = true)
         {
-            // Normalises the field name in the same way: spaces and hyphens removed.
-            string sPoleNazwa = sPW.Replace(" ", "").Replace("-", "");
+            string sPoleNazwa = sPW;
             bool bWynik = false;
 
             try

@@ -78,7 +78,7 @@ namespace NexoHelperClass.Core {
                     polaWlasneTw.WypiszBledy();
                     // Errors accumulate in a shared static string across calls, one block per
                     // failed save separated by a newline, so callers read and reset it themselves.
-                    errory_DodawaniaKontrahentow = errory_DodawaniaKontrahentow + Rozszerzenia.getBledy() + "\n";
+                    errory_DodawaniaProduktow = errory_DodawaniaProduktow + Rozszerzenia.getBledy() + "\n";
                     polaWlasneTw.Dispose();
                     return -1;
                 }

@@ -189,9 +189,9 @@ namespace NexoHelperClass.Core
                 {
                     try
                     {
-                        // If this first call throws, the call is made once more. Only a false
-                        // result from the second call becomes an ArgumentException.
-                        Sfera.ZalogujOperatora(sLogin, sLoginPassword);
+                        // A false result, or an exception, leads to one more call below, and a
+                        // false result from that call becomes an ArgumentException.
+                        if (!Sfera.ZalogujOperatora(sLogin, sLoginPassword)) throw new ArgumentException("Nieprawidłowa login lub hasło użytkownika.");
                     }
                     catch
                     {
@@ -542,12 +542,12 @@ namespace NexoHelperClass.Core
             }
 
             // Saving the product decides the result: on failure, its errors are appended to
-            // errory_DodawaniaKontrahentow and -1 is returned. On success, the feature's Id is
+            // errory_DodawaniaProduktow and -1 is returned. On success, the feature's Id is
             // returned.
             if (!asortyment.Zapisz())
             {   //nie zapisano asortymentu, wypisuje blad i zwracam -1
                 asortyment.WypiszBledy();
-                errory_DodawaniaKontrahentow += Rozszerzenia.getBledy() + "\n";
+                errory_DodawaniaProduktow += Rozszerzenia.getBledy() + "\n";
                 asortyment.Dispose();    //zwalnia pamięć, musi być, bo nie dodal asortymentu
                 return -1;
             }
@@ -598,12 +598,12 @@ namespace NexoHelperClass.Core
                 }
             }
 
-            // On a failed save, errors go to errory_DodawaniaKontrahentow and -1 is returned. On
+            // On a failed save, errors go to errory_DodawaniaProduktow and -1 is returned. On
             // success, the group's Id is returned.
             if (!asortyment.Zapisz())
             {   //nie zapisano asortymentu, wypisuje blad i zwracam -1
                 asortyment.WypiszBledy();
-                errory_DodawaniaKontrahentow += Rozszerzenia.getBledy() + "\n";
+                errory_DodawaniaProduktow += Rozszerzenia.getBledy() + "\n";
                 asortyment.Dispose();    //zwalnia pamięć, musi być, bo nie dodal asortymentu
                 return -1;
             }

@@ -1,3 +1,6 @@
+using System.Linq;
+using InsERT.Moria.Dokumenty.Logistyka;
+using InsERT.Moria.ModelDanych;
 using InsERT.Zaslepka;
 using H = NexoHelperClass.Core.NexoHelperClass;
 
@@ -5,7 +8,7 @@ namespace iAnalityk.Tests.Part003
 {
     /// <summary>
     /// Starts Sfera, as the program does, on a new in-memory database of the SDK stand-in that
-    /// holds one operator, and logs that operator in.
+    /// holds one operator, logs that operator in, and puts records into that database.
     /// </summary>
     internal static class Sfera003
     {
@@ -20,6 +23,26 @@ namespace iAnalityk.Tests.Part003
                 H.ZalogujOperatoraSfery(Login, Haslo);
             H.CzyscWarningiErrory();
             return baza;
+        }
+
+        internal static Asortyment Towar(this BazaDanych baza, string symbol, string nazwa = "Towar")
+        {
+            return baza.Dodaj(new Asortyment { Symbol = symbol, Nazwa = nazwa });
+        }
+
+        /// <summary>
+        /// A document of one line: 2 of the product, under the delivery code if one is given.
+        /// </summary>
+        internal static T Dokument<T>(this BazaDanych baza, Asortyment towar, string kodDostawy = null) where T : Dokument, new()
+        {
+            var dokument = new T();
+            dokument.Pozycje.Add(new PozycjaDokumentu { LP = 1, Asortyment = towar, Ilosc = 2, KodDostawy = kodDostawy });
+            return baza.Dodaj(dokument);
+        }
+
+        internal static IQueryable<Dokument> Dokumenty()
+        {
+            return H.Sfera.PodajObiektTypu<IDokumenty>().Dane.Wszystkie();
         }
     }
 }
