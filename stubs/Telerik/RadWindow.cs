@@ -1,8 +1,11 @@
 /*
  * Stand-in for Telerik UI for WPF: RadWindow is a content control, not a Window. Show and
  * ShowDialog place it in a plain WPF Window of its own; closing that window, by Close or by its
- * frame, raises PreviewClosed first and honours its Cancel. ShowDialog returns nothing: the
- * caller reads DialogResult, which the window's own code sets before or after Close.
+ * frame, raises PreviewClosed first and honours its Cancel, and Closed once it has closed.
+ * ShowDialog returns nothing: the caller reads DialogResult, which the window's own code sets
+ * before or after Close. Left, Top and WindowState are given to that window when it is shown and
+ * follow it afterwards (with LocationChanged and WindowStateChanged). The window first takes the
+ * RadWindow's size; once shown it keeps its own, which the RadWindow fills, as a window's content.
  */
 using System;
 using System.ComponentModel;
@@ -35,7 +38,19 @@ namespace Telerik.Windows.Controls
 
         public WindowStartupLocation WindowStartupLocation { get; set; }
 
+        public double Left { get; set; } = double.NaN;
+
+        public double Top { get; set; } = double.NaN;
+
+        public WindowState WindowState { get; set; }
+
         public event EventHandler<WindowPreviewClosedEventArgs> PreviewClosed;
+
+        public event EventHandler<WindowClosedEventArgs> Closed;
+
+        public event EventHandler LocationChanged;
+
+        public event EventHandler WindowStateChanged;
 
         public void Show()
         {
@@ -67,7 +82,10 @@ namespace Telerik.Windows.Controls
             {
                 Content = this,
                 SizeToContent = SizeToContent.WidthAndHeight,
-                WindowStartupLocation = WindowStartupLocation
+                WindowStartupLocation = WindowStartupLocation,
+                Left = Left,
+                Top = Top,
+                WindowState = WindowState
             };
             host.SetBinding(Window.TitleProperty, new Binding("Header") { Source = this });
             Window ownerWindow = Owner as Window ?? Owner?.ParentOfType<Window>();
@@ -77,7 +95,30 @@ namespace Telerik.Windows.Controls
             }
             host.Closing += Host_Closing;
             host.Closed += Host_Closed;
+            host.LocationChanged += Host_LocationChanged;
+            host.StateChanged += Host_StateChanged;
+            host.ContentRendered += Host_ContentRendered;
             return host;
+        }
+
+        private void Host_LocationChanged(object sender, EventArgs e)
+        {
+            Left = host.Left;
+            Top = host.Top;
+            LocationChanged?.Invoke(this, e);
+        }
+
+        private void Host_StateChanged(object sender, EventArgs e)
+        {
+            WindowState = host.WindowState;
+            WindowStateChanged?.Invoke(this, e);
+        }
+
+        private void Host_ContentRendered(object sender, EventArgs e)
+        {
+            host.SizeToContent = SizeToContent.Manual;
+            Width = double.NaN;
+            Height = double.NaN;
         }
 
         private void Host_Closing(object sender, CancelEventArgs e)
@@ -91,7 +132,12 @@ namespace Telerik.Windows.Controls
         {
             host.Content = null;
             host = null;
+            Closed?.Invoke(this, new WindowClosedEventArgs());
         }
+    }
+
+    public class WindowClosedEventArgs : EventArgs
+    {
     }
 
     public class WindowPreviewClosedEventArgs : EventArgs
