@@ -279,10 +279,9 @@ namespace Pomocne
         /// </summary>
         public static string EncodeTo64(string toEncode)
         {
-            // Encoding.Unicode is UTF-16 little-endian, two bytes per ASCII character. Example:
-            // "AB" becomes bytes 41 00 42 00 and the Base64 string "QQBCAA==". A null input throws
-            // ArgumentNullException.
-            byte[] toEncodeAsBytes = System.Text.Encoding.Unicode.GetBytes(toEncode);
+            // UTF-8, the encoding DecodeFrom64 reads back. Example: "AB" becomes the Base64 string
+            // "QUI=". A null input throws ArgumentNullException.
+            byte[] toEncodeAsBytes = System.Text.Encoding.UTF8.GetBytes(toEncode);
             string returnValue;
             returnValue = System.Convert.ToBase64String(toEncodeAsBytes);
             return returnValue;

@@ -187,11 +187,12 @@ namespace i_AnalitykNexo_v4
 
                             conArr = Pomocne.Szyfrowanie.Deszyfrujv2(g.Get_Conn).Split(';');
 
-                            // The connection value is split on ';' and the user value on '|'. For
-                            // example, "A=x;B=db" with "7|user" gives the status "Połączono do
-                            // bazy: db | Zalogowano użytkownika: user".
+                            // The connection value is split on ';' and the user value on '|'. The
+                            // database is the segment before the last (Initial Catalog), so
+                            // "A=x;Initial Catalog=db;Data Source=s" with "7|user" gives the status
+                            // "Połączono do bazy: db | Zalogowano użytkownika: user".
                             userArr = Pomocne.Szyfrowanie.Deszyfrujv2(g.Get_User).Split('|');
-                            status = "Połączono do bazy: " + conArr[1].Split('=')[1] + " | Zalogowano użytkownika: " + userArr[1];
+                            status = "Połączono do bazy: " + conArr[conArr.Length - 2].Split('=')[1] + " | Zalogowano użytkownika: " + userArr[1];
                             // sConnStr stores the Deszyfrujv2 form of the connection value, while
                             // sUser keeps the raw value.
                             sConnStr = Pomocne.Szyfrowanie.Deszyfrujv2(g.Get_Conn);
@@ -263,9 +264,9 @@ namespace i_AnalitykNexo_v4
 
         private void radWindow_PreviewClosed(object sender, WindowPreviewClosedEventArgs e)
         {
-            // Copies the view model's selected tab into the setting that Loaded reads on the next
-            // start.
-            Settings.Default.WybranaZakladka = (mw_VM.WybranaZakladka);
+            // Copies the view model's selected tab, if there is one, into the setting that Loaded
+            // reads on the next start (the size saver saves the settings once the window closes).
+            if (mw_VM != null) Settings.Default.WybranaZakladka = (mw_VM.WybranaZakladka);
         }
     }
 }

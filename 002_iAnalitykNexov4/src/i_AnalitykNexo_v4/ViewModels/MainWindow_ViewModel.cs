@@ -713,7 +713,7 @@ namespace i_AnalitykNexo_v4.ViewModels
                 {
                     conn.Open();
                     string sql = "";
-                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__welrobex_Analityki]') AND type in (N'U')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
+                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__welrobex_i-Analityki]') AND type in (N'U')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
                     if (Pomocne.Pomocne.RunSQLRetString(conn, sql, "Wynik", true).Length > 0)
                     {
                         i.InstallSQLScript(Properties.Resources.___i_sys_i_Analityki_, conn);
@@ -853,7 +853,6 @@ namespace i_AnalitykNexo_v4.ViewModels
                     sUser = okno.Get_User;
                     i_AnalitykNexo_v4.Properties.Settings.Default.Save();
                     this.sConStr = sConStr;
-                    sUser = Pomocne.Szyfrowanie.Deszyfrujv2(sUser);
                     UstawZakladki();
                 }
 
@@ -943,7 +942,7 @@ namespace i_AnalitykNexo_v4.ViewModels
                         {
                             string[] rozmiarpol = sConStr.Split(';');
                             string[] logowanie = Pomocne.Szyfrowanie.Deszyfrujv2(sUser).Split('|');
-                            lblStatus = "Połączono do bazy: " + rozmiarpol[1].Split('=')[1] + " | Zalogowano użytkownika: " + logowanie[1];
+                            lblStatus = "Połączono do bazy: " + rozmiarpol[rozmiarpol.Length - 2].Split('=')[1] + " | Zalogowano użytkownika: " + logowanie[1];
                         }
 
                     }
@@ -1399,7 +1398,7 @@ namespace i_AnalitykNexo_v4.ViewModels
                             NexoHelperClass.Core.NexoHelperClass.UruchomSfere(nazwaSQL[1], nazwaBazy[1], true, "", "");
                         }
                         status = false;
-                        string[] userSlit = sUser.Split('|');
+                        string[] userSlit = Pomocne.Szyfrowanie.Deszyfrujv2(sUser).Split('|');
 
                         if (NexoHelperClass.Core.NexoHelperClass.CzySferaUruchomiona())
                         {

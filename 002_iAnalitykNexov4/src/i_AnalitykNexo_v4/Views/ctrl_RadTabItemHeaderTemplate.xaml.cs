@@ -263,7 +263,7 @@ namespace i_AnalitykNexo_v4.Views
                   ,[UstawieniaPivotGrid]  
                   ,[PivotGridSettings]
                   ,[UstawieniaWykresu]
-                     FROM [dbo].[__i-sys_i-Analityki]
+                     FROM [dbo].[__welrobex_i-Analityki]
                     WHERE id_analityki = ", IdAnalityki);
                 // Only the save and duplicate branches use this table, copying the three layout
                 // columns from its first row unchanged.

@@ -40,7 +40,6 @@ namespace i_AnalitykNexo_v4.Wspolne
                     // are passed to InstallSQLScript before the procedure is called.
                     instalator.InstallSQLScript(Properties.Resources._Zapisz_Log_, myConn);
 
-                    myConn.Open();
                     using (SqlCommand myCommand = new SqlCommand("__i-sys_Zapisz_Log_FV", myConn))
                     {
 
@@ -52,10 +51,11 @@ namespace i_AnalitykNexo_v4.Wspolne
                         myCommand.Parameters.AddWithValue("@nazwaPliku", nazwaPliku);
                         myCommand.Parameters.AddWithValue("@kom", komunikat);
                         myCommand.Parameters.AddWithValue("@idUser", idUser);
+                        myCommand.Parameters.Add("@idLog", SqlDbType.Int).Direction = ParameterDirection.Output;
 
                         try
                         {
-                            var res = myCommand.ExecuteReader();
+                            var res = myCommand.ExecuteNonQuery();
                             // Reads @idLog from the command's parameter collection. Any exception
                             // here closes the connection and falls through to return 0.
                             recordId = (int)myCommand.Parameters["@idLog"].Value;
