@@ -1,4 +1,4 @@
--- The saved analyses: one row per tab. The program runs this at every start, so it only adds what is missing.
+-- The saved analyses: one row per tab.
 IF OBJECT_ID(N'[dbo].[__welrobex_i-Analityki]', N'U') IS NULL
 CREATE TABLE [dbo].[__welrobex_i-Analityki] (
     [id_analityki] INT IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -13,8 +13,4 @@ CREATE TABLE [dbo].[__welrobex_i-Analityki] (
     [id_wlasciciela] INT NOT NULL,
     [UstawieniaWarunkow] NVARCHAR(MAX) NULL
 )
-GO
--- The tab header reads the same table under this name.
-IF OBJECT_ID(N'[dbo].[__i-sys_i-Analityki]', N'SN') IS NULL
-CREATE SYNONYM [dbo].[__i-sys_i-Analityki] FOR [dbo].[__welrobex_i-Analityki]
 GO
