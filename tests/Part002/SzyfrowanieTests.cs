@@ -31,6 +31,10 @@ namespace iAnalityk.Tests.Part002
 
             // The user: Osoba_Id, name and password, with Polish letters.
             Assert.Equal(new[] { "12", "Szef", "Zażółć" }, PrzezSzyfr("12|Szef|Zażółć", '|'));
+
+            // No licence read yet (RadMenuKupLicencje): null or empty gives "", which splits to one part.
+            Assert.Equal(new[] { "" }, Szyfrowanie.Deszyfrujv2(null).Split('|'));
+            Assert.Equal("", Szyfrowanie.Deszyfrujv2(""));
         }
 
         [Fact]

@@ -2,7 +2,8 @@
  * Encrypts the data the program passes between its parts and keeps: the connection string, the
  * signed-in user ("<Osoba_Id>|<name>|<password>") and the licence. AES-256 in CBC mode with a key
  * derived in code (PBKDF2); each result is Base64 of a fresh random IV followed by the cipher
- * text, so Deszyfrujv2 reverses only what Szyfrujv2 made and throws on anything else.
+ * text, so Deszyfrujv2 reverses only what Szyfrujv2 made, gives "" for null or empty input and
+ * throws on anything else.
  */
 using System;
 using System.IO;
@@ -37,6 +38,7 @@ namespace Pomocne
 
         public static string Deszyfrujv2(string tekst)
         {
+            if (string.IsNullOrEmpty(tekst)) return "";
             byte[] dane = Convert.FromBase64String(tekst);
             using (Aes aes = Aes.Create())
             {

@@ -130,6 +130,8 @@ namespace i_AnalitykNexo_v4
                     this.Header = String.Format("{0} {1} {2}", Properties.Settings.Default.Nazwa, Properties.Settings.Default.Wersja, " - Program do analizy dokumentów wystawionych w Subiekt nexo");
                     // Restores the tab saved by radWindow_PreviewClosed in an earlier session.
                     mw_VM.WybranaZakladka = (Settings.Default.WybranaZakladka);
+                    // The tabs were selected before mw_VM was set, so the selected one is shown here.
+                    radTabControl_SelectionChanged(radTabControl, null);
                 }
 
             }

@@ -1026,13 +1026,12 @@ namespace i_AnalitykNexo_v4.ViewModels
                 {
                     if (CzyJestLicencja)
                     {
-                        await Task<bool>.Run(()=>ZalogujDoSfery());
-
-                        if (ZalogujDoSfery())
+                        if (await Task<bool>.Run(()=>ZalogujDoSfery()))
                         {
                             status = false;
                             PrzyciskPolacz = "Rozłącz";
                             RadTabControlEnabled = true;
+                            radMenuDodajNowyEnabled = true;
                             string[] words = sConStr.Split(';');
                             if (words[0].Split('=')[1].ToLower() == "true")
                             {
@@ -1052,6 +1051,8 @@ namespace i_AnalitykNexo_v4.ViewModels
                         }
                         else
                         {
+                            // A failed login leaves Sfera started; it is closed so that no later check takes it as connected.
+                            NexoHelperClass.Core.NexoHelperClass.ZakonczSfere();
                             MessageBox.Show("Nieprawidłowe lub brak połączenia z bazą SQL.\nKonfiguracja => Połączenie", "Ustaw połączenie SQL", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                         }
                     }
@@ -1065,6 +1066,7 @@ namespace i_AnalitykNexo_v4.ViewModels
                     PrzyciskPolacz = "Połącz";
                     NexoHelperClass.Core.NexoHelperClass.ZakonczSfere();
                     RadTabControlEnabled = false;
+                    radMenuDodajNowyEnabled = false;
                     status = false;
                     lblStatus = "Brak połączenia z bazą SQL !";
                 }
