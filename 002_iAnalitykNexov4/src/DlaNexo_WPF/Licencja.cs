@@ -53,7 +53,7 @@ namespace DlaNexo_WPF
 
         /// <summary>
         /// Reads the licence row of this NIP and program. Returns true when there is one and its
-        /// licence decrypts. With bWyswietlError true any error gives false, with false it is
+        /// licence decrypts to a text that is not empty. With bWyswietlError true any error gives false, with false it is
         /// rethrown.
         /// </summary>
         public bool WczytajDaneLicencjiDB(string sConStr, bool bWyswietlError = true)
@@ -78,8 +78,7 @@ namespace DlaNexo_WPF
                         Dystrybutor = Convert.ToString(dr["Dystrybutor"]);
                     }
                 }
-                Pomocne.Szyfrowanie.Deszyfrujv2(_Licencja);
-                return true;
+                return Pomocne.Szyfrowanie.Deszyfrujv2(_Licencja).Length > 0;
             }
             catch
             {
