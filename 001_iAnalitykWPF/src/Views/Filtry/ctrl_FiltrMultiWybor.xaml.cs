@@ -76,7 +76,8 @@ namespace i_Analityk_WPF.Views.Filtry
                 SNazwa = SNazwa,
                 SzerokoscNapisu = SzerokoscNapisu,
                 ZapytanieSql = ZapytanieSql,
-                WybraneFiltry = WybraneFiltry,
+                // A filter switched off keeps no IDs, so it comes back off.
+                WybraneFiltry = lblNapis.IsChecked == true ? WybraneFiltry : string.Empty,
                 PoleDB = PoleDB,
                 TabelaDB = TabelaDB,
                 WynikTest = WynikTekst

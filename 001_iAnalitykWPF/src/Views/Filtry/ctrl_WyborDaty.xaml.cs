@@ -71,6 +71,12 @@ namespace i_Analityk_WPF.Views.Filtry
             InitializeComponent();
             radComboWyborDaty.DisplayMemberPath = "Name";
             DodajOpcjeDat();
+            // Saved dates go into the pickers before the index is applied, so a free period comes
+            // back as saved; a preset replaces them with its own range.
+            if (dataOd > DateTime.MinValue)
+                radDataOd.SelectedValue = dataOd;
+            if (dataDo > DateTime.MinValue)
+                radDataDo.SelectedValue = dataDo;
             // The radios and Zapytanie are not set yet, so the condition written here gets the
             // "OR" prefix and an empty column. The UstawDaty call at the end of this method
             // rebuilds it.
@@ -155,7 +161,8 @@ namespace i_Analityk_WPF.Views.Filtry
 
         /// <summary>
         /// Snapshot for saving the form state. A radio whose IsChecked is null is stored as false,
-        /// because Convert.ToBoolean returns false for null.
+        /// because Convert.ToBoolean returns false for null. A filter switched off is stored with
+        /// index -1, so it comes back off; a picker with no date is stored as DateTime.MinValue.
         /// </summary>
         internal UstawieniaFormularza PobierzUstawieniaKontrolki()
         {
@@ -163,7 +170,9 @@ namespace i_Analityk_WPF.Views.Filtry
             {
                 And = Convert.ToBoolean(rbtnAND.IsChecked),
                 Or = Convert.ToBoolean(rbtnOR.IsChecked),
-                DataItem = SelectedDataIndex
+                DataItem = lblNapis.IsChecked == true ? SelectedDataIndex : -1,
+                DataOd = radDataOd.SelectedValue.GetValueOrDefault(),
+                DataDo = radDataDo.SelectedValue.GetValueOrDefault()
             };
             return ustawieniaFormularza;
         }

@@ -208,7 +208,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                                 {
                                     if (nazwaFiltra == "UstawieniaDataOryginalu")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Data oryginału]", "Data oryginału", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Data oryginału]", "Data oryginału", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "DataOryginalu"
@@ -217,7 +217,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                                     }
                                     if (nazwaFiltra == "UstawieniaDatyPrzyjecia")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Data przyjecia]", "przyjecia", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Data przyjecia]", "przyjecia", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "FiltrDataPrzyjecia"
@@ -232,7 +232,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                                 {
                                     if (nazwaFiltra == "UstawieniaWystawieniaDokumentu")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Data wystawienia]", "wystawienia", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Data wystawienia]", "wystawienia", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "FiltrWystawieniaDokumentu"
@@ -242,7 +242,7 @@ namespace i_Analityk_WPF.Views.Sekcje
 
                                     if (nazwaFiltra == "UstawieniaDataZakonczenia")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Data zak. dostawy]", "zakonczenia", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Data zak. dostawy]", "zakonczenia", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "FiltrDataZakonczenia"
@@ -255,7 +255,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                                 {
                                     if (nazwaFiltra == "UstawieniaWystawieniaDokumentu")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Data wystawienia]", "wystawienia", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Data wystawienia]", "wystawienia", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "FiltrWystawieniaDokumentu"
@@ -267,7 +267,7 @@ namespace i_Analityk_WPF.Views.Sekcje
 
                                     if (nazwaFiltra == "UstawieniaTerminFakturowania")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Termin fakturowania]", "Termin fakturowania", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Termin fakturowania]", "Termin fakturowania", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "FiltrTerminFakturowania"
@@ -281,7 +281,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                                 {
                                     if (nazwaFiltra == "UstawieniaDataOryginalu")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Data oryginału]", "Data oryginału", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Data oryginału]", "Data oryginału", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "DataOryginalu"
@@ -291,7 +291,7 @@ namespace i_Analityk_WPF.Views.Sekcje
 
                                     if (nazwaFiltra == "UstawieniaDataZakonczenia")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Data zak. dostawy]", "zakonczenia", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Data zak. dostawy]", "zakonczenia", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "FiltrDataZakonczenia"
@@ -300,7 +300,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                                     }
                                     if (nazwaFiltra == "UstawieniaDataOtrzymania")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Data otrzymania]", "otrzymania", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Data otrzymania]", "otrzymania", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "FiltrDataOtrzymania"
@@ -313,7 +313,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                                 {
                                     if (nazwaFiltra == "UstawieniaWydaniaWystawieniaDokumentu")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[DataWydaniaWystawienia]", "Data oryginału", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[DataWydaniaWystawienia]", "Data oryginału", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "FiltrWydaniaWystawieniaDokumentu"
@@ -322,7 +322,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                                     }
                                     if (nazwaFiltra == "UstawieniaDataOryginalu")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Data oryginału]", "Data oryginału", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Data oryginału]", "Data oryginału", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "DataOryginalu"
@@ -331,7 +331,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                                     }
                                     if (nazwaFiltra == "UstawieniaTerminRealizacji")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Termin realizacji]", "Termin realizacji", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Termin realizacji]", "Termin realizacji", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "FiltrTerminRealizacji"
@@ -344,7 +344,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                                 {
                                     if (nazwaFiltra == "UstawieniaWystawieniaDokumentu")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Data wystawienia]", "wystawienia", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Data wystawienia]", "wystawienia", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "FiltrWystawieniaDokumentu"
@@ -353,7 +353,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                                     }
                                     if (nazwaFiltra == "UstawieniaPotwierdzeniaDokumentu")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Data potwierdzenia]", "potwierdzenia", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Data potwierdzenia]", "potwierdzenia", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "FiltrPotwierdzeniaDokumentu"
@@ -362,7 +362,7 @@ namespace i_Analityk_WPF.Views.Sekcje
                                     }
                                     if (nazwaFiltra == "UstawieniaTerminRealizacji")
                                     {
-                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(DateTime.Today, DateTime.Today, "[Termin realizacji]", "Termin realizacji", value.DataItem,
+                                        ctrl_WyborDaty ctrl = new ctrl_WyborDaty(value.DataOd, value.DataDo, "[Termin realizacji]", "Termin realizacji", value.DataItem,
                                         value.And, value.Or)
                                         {
                                             Name = "FiltrTerminRealizacji"
