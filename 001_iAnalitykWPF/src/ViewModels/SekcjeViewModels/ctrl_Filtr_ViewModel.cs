@@ -19,9 +19,9 @@ namespace i_Analityk_WPF.ViewModels.SekcjeViewModels
         public ctrl_Filtr_ViewModel(SqlConnection conn, string zapytanieSQL, string sId, string sNazwa, bool wynikTekst,
             UstawieniaFormularza wybraneFiltry, ref RadAutoCompleteBox box, ref RadToggleButton toggle)
         {
-            // Result opens the connection when it is closed, and gives an empty table when the
-            // query fails.
-            DataTable dane = Pomocne.Pomocne.Result(zapytanieSQL, null, conn);
+            // Result opens and disposes a connection of its own from the section's connection
+            // string, and gives an empty table when the query fails.
+            DataTable dane = Pomocne.Pomocne.Result(zapytanieSQL, null, conn.ConnectionString);
             ListaFiltrow = new List<MyComboBoxList>();
             for (int i = 0; i < dane.Rows.Count; i++)
             {
@@ -38,9 +38,9 @@ namespace i_Analityk_WPF.ViewModels.SekcjeViewModels
             string[] wybrane = (wybraneFiltry?.WybraneFiltry ?? string.Empty).Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
             foreach (MyComboBoxList filtr in ListaFiltrow.Where(x => wybrane.Contains(x.ID.ToString())))
             {
-                box.SelectedItems.Add(filtr);
+                ((System.Collections.IList)box.SelectedItems).Add(filtr);
             }
-            if (box.SelectedItems.Count > 0)
+            if (box.SelectedItems.Cast<object>().Any())
             {
                 toggle.IsChecked = true;
             }
