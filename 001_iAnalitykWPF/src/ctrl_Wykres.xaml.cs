@@ -15,13 +15,16 @@ namespace i_Analityk_WPF
 	{
 		public Telerik.Pivot.Core.LocalDataSourceProvider LocalDataProvider { get; set; }
 
+		// The style the chart type chose, before the combine mode chosen is added to it.
+		private Style stylSerii;
+
 		public ctrl_Wykres()
 		{
 			InitializeComponent();
 
 			PivotChartViewModel chartViewModel = new PivotChartViewModel();
 			this.DataContext = chartViewModel;
-			this.chart.SeriesProvider.SeriesDescriptors.First().Style = this.Resources["barCategoricalSeriesDescriptorStyle"] as Style;
+			this.RefreshChartType(this.Resources["barCategoricalSeriesDescriptorStyle"] as Style);
 		}
 
 		internal void SetChart(LocalDataSourceProvider localDataProvider)
@@ -45,6 +48,12 @@ namespace i_Analityk_WPF
 		{
 			if (this.chart != null)
 			{
+				this.stylSerii = style;
+				if (this.CombineMode.SelectedItem is Telerik.Charting.ChartSeriesCombineMode trybLaczenia)
+				{
+					style = new Style(style.TargetType, style);
+					style.Setters.Add(new Setter(Telerik.Windows.Controls.ChartView.CategoricalSeries.CombineModeProperty, trybLaczenia));
+				}
 				this.chart.SeriesProvider.SeriesDescriptors.First().Style = style;
 				this.chart.SeriesProvider.RefreshAttachedCharts();
 			}
@@ -66,6 +75,11 @@ namespace i_Analityk_WPF
 			{
 				this.RefreshChartType(this.Resources["lineCategoricalSeriesDescriptorStyle"] as Style);
 			}
+		}
+
+		private void CombineMode_SelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			this.RefreshChartType(this.stylSerii);
 		}
 	}
 }

@@ -1,12 +1,40 @@
 /*
  * Stand-in for Telerik UI for WPF: the chart classes hold what is set on them and draw nothing.
  * The series provider keeps its source and descriptors; RefreshAttachedCharts has no series to
- * rebuild. The legend holds the items it is bound to.
+ * rebuild. The series hold their combine mode. The legend holds the items it is bound to.
  */
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
+using Telerik.Charting;
+using Telerik.Windows.Controls.ChartView;
+
+namespace Telerik.Charting
+{
+    public enum ChartSeriesCombineMode
+    {
+        None,
+        Cluster,
+        Stack,
+        Stack100
+    }
+}
+
+namespace Telerik.Windows.Controls.ChartView
+{
+    public abstract class CategoricalSeries : Control
+    {
+        public static readonly DependencyProperty CombineModeProperty =
+            DependencyProperty.Register("CombineMode", typeof(ChartSeriesCombineMode), typeof(CategoricalSeries));
+
+        public ChartSeriesCombineMode CombineMode
+        {
+            get { return (ChartSeriesCombineMode)GetValue(CombineModeProperty); }
+            set { SetValue(CombineModeProperty, value); }
+        }
+    }
+}
 
 namespace Telerik.Windows.Controls
 {
@@ -72,15 +100,15 @@ namespace Telerik.Windows.Controls
     {
     }
 
-    public class BarSeries : Control
+    public class BarSeries : CategoricalSeries
     {
     }
 
-    public class AreaSeries : Control
+    public class AreaSeries : CategoricalSeries
     {
     }
 
-    public class LineSeries : Control
+    public class LineSeries : CategoricalSeries
     {
     }
 

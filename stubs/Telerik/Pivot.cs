@@ -2,7 +2,7 @@
  * Stand-in for Telerik UI for WPF: the pivot types hold what is set on them and compute nothing.
  * A LocalDataSourceProvider keeps its items and its settings (the aggregate, filter, row and
  * column description lists, the aggregates level and position); the pivot grid, field list and
- * chart view model keep the provider they are given and draw nothing. The two description types
+ * chart view model keep the provider and the settings they are given and draw nothing. The two description types
  * name a field and are what PivotSerializationHelper.KnownTypes lists for saved layouts.
  */
 using System;
@@ -19,6 +19,13 @@ namespace Telerik.Pivot.Core
     {
         Rows,
         Columns
+    }
+
+    public enum PivotChartTotalsPosition
+    {
+        Left,
+        Right,
+        None
     }
 
     public interface IPivotSettings
@@ -85,6 +92,12 @@ namespace Telerik.Pivot.Core
             get { return GetValue(SeriesSourceProperty); }
             set { SetValue(SeriesSourceProperty, value); }
         }
+
+        public PivotAxis SelectedAxis { get; set; } = PivotAxis.Columns;
+        public PivotChartTotalsPosition RowGrandTotalsPosition { get; set; } = PivotChartTotalsPosition.None;
+        public PivotChartTotalsPosition RowsSubTotalsPosition { get; set; } = PivotChartTotalsPosition.None;
+        public PivotChartTotalsPosition ColumnGrandTotalsPosition { get; set; } = PivotChartTotalsPosition.None;
+        public PivotChartTotalsPosition ColumnsSubTotalsPosition { get; set; } = PivotChartTotalsPosition.None;
 
         protected override Freezable CreateInstanceCore()
         {
