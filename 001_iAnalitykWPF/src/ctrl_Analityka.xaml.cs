@@ -79,7 +79,7 @@ namespace i_Analityk_WPF
 
 		/// <summary>
 		/// Gives the pivot grid what the settings panel's lists hold; a list with nothing selected
-		/// leaves the grid's own value.
+		/// leaves the grid's own value. The column resizing checkbox switches the grid's resizing.
 		/// </summary>
 		private void ZastosujUstawieniaPivot(PanelUstawien panel)
 		{
@@ -95,6 +95,7 @@ namespace i_Analityk_WPF
 				pivotGrid.ColumnGrandTotalsPosition = sumaKolumn;
 			if (panel.ColumnSubTotalsPosition.SelectedItem is ColumnTotalsPosition sumaCzesciowaKolumn)
 				pivotGrid.ColumnSubTotalsPosition = sumaCzesciowaKolumn;
+			pivotGrid.CanUserResizeColumns = panel.EnableColumnResizing.IsChecked == true;
 		}
 
 		/// <summary>

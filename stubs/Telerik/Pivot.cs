@@ -160,6 +160,7 @@ namespace Telerik.Windows.Controls
         public RowTotalsPosition RowSubTotalsPosition { get; set; }
         public ColumnTotalsPosition ColumnGrandTotalsPosition { get; set; }
         public ColumnTotalsPosition ColumnSubTotalsPosition { get; set; }
+        public bool CanUserResizeColumns { get; set; }
     }
 
     public class RadPivotFieldList : Control
