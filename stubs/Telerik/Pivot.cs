@@ -2,8 +2,9 @@
  * Stand-in for Telerik UI for WPF: the pivot types hold what is set on them and compute nothing.
  * A LocalDataSourceProvider keeps its items and its settings (the aggregate, filter, row and
  * column description lists, the aggregates level and position); the pivot grid, field list and
- * chart view model keep the provider and the settings they are given and draw nothing. The two description types
- * name a field and are what PivotSerializationHelper.KnownTypes lists for saved layouts.
+ * chart view model keep the provider and the settings they are given and draw nothing. The two
+ * description types name a field and are what PivotSerializationHelper.KnownTypes lists for saved
+ * layouts.
  */
 using System;
 using System.Collections;
