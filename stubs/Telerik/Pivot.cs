@@ -2,8 +2,9 @@
  * Stand-in for Telerik UI for WPF: the pivot types hold what is set on them and compute nothing.
  * A LocalDataSourceProvider keeps its items and its settings (the aggregate, filter, row and
  * column description lists, the aggregates level and position); the pivot grid, field list and
- * chart view model keep the provider they are given and draw nothing. The two description types
- * name a field and are what PivotSerializationHelper.KnownTypes lists for saved layouts.
+ * chart view model keep the provider and the settings they are given and draw nothing. The two
+ * description types name a field and are what PivotSerializationHelper.KnownTypes lists for saved
+ * layouts.
  */
 using System;
 using System.Collections;
@@ -19,6 +20,13 @@ namespace Telerik.Pivot.Core
     {
         Rows,
         Columns
+    }
+
+    public enum PivotChartTotalsPosition
+    {
+        Left,
+        Right,
+        None
     }
 
     public interface IPivotSettings
@@ -86,6 +94,12 @@ namespace Telerik.Pivot.Core
             set { SetValue(SeriesSourceProperty, value); }
         }
 
+        public PivotAxis SelectedAxis { get; set; } = PivotAxis.Columns;
+        public PivotChartTotalsPosition RowGrandTotalsPosition { get; set; } = PivotChartTotalsPosition.None;
+        public PivotChartTotalsPosition RowsSubTotalsPosition { get; set; } = PivotChartTotalsPosition.None;
+        public PivotChartTotalsPosition ColumnGrandTotalsPosition { get; set; } = PivotChartTotalsPosition.None;
+        public PivotChartTotalsPosition ColumnsSubTotalsPosition { get; set; } = PivotChartTotalsPosition.None;
+
         protected override Freezable CreateInstanceCore()
         {
             return new PivotChartViewModel();
@@ -147,6 +161,7 @@ namespace Telerik.Windows.Controls
         public RowTotalsPosition RowSubTotalsPosition { get; set; }
         public ColumnTotalsPosition ColumnGrandTotalsPosition { get; set; }
         public ColumnTotalsPosition ColumnSubTotalsPosition { get; set; }
+        public bool CanUserResizeColumns { get; set; }
     }
 
     public class RadPivotFieldList : Control
