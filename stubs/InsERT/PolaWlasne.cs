@@ -3,7 +3,8 @@
  * fields are only named (ProstePoleWlasne records); advanced fields are defined per entity type by
  * ZaawansowanePoleWlasne records, and their values are kept on each entity. The accessor writes a
  * value only through the setter that fits the field's type or dictionary, and a dictionary value
- * only when its key is in that dictionary; anything else throws.
+ * only when its key is in that dictionary; anything else throws. A field of the Magazyny kind
+ * refers to a system dictionary: warehouses, currencies or bank accounts, as part 003 tries them.
  */
 using System;
 using System.Collections.Generic;
@@ -155,8 +156,7 @@ namespace InsERT.Moria.Narzedzia.PolaWlasne2
     }
 
     /// <summary>
-    /// The accessor of one entity. The stand-in knows no currency or bank-account dictionaries, so
-    /// those calls throw; tylkoAktywne is not used, as every entry is active.
+    /// The accessor of one entity; tylkoAktywne is not used, as every entry is active.
     /// </summary>
     internal class AccessorPolWlasnych : IPolaWlasneAdv2Accessor
     {
@@ -214,29 +214,29 @@ namespace InsERT.Moria.Narzedzia.PolaWlasne2
 
         public void UstawWartoscTypuSlownikSystemowyMagazynow(string nazwa, int id)
         {
-            if (!PobierzWartosciTypuSlownikSystemowyMagazynow(nazwa).Any(m => m.Id == id))
-                throw new ArgumentException("Brak magazynu o Id " + id + ".");
-            Ustaw(nazwa, id);
+            UstawKlucz(nazwa, PobierzWartosciTypuSlownikSystemowyMagazynow(nazwa).Select(m => m.Id), id);
         }
 
         public IEnumerable<PozycjaSlownikaWalut> PobierzWartosciTypuSlownikSystemowyWalut(string nazwa)
         {
-            throw BrakSlownika(nazwa, "walut");
+            Slownikowe(nazwa, RodzajSlownikowegoZrodlaDanych.Magazyny);
+            return baza.Wszystkie<Waluta>().Select(w => new PozycjaSlownikaWalut { Id = w.Id, Symbol = w.Symbol, Nazwa = w.Nazwa }).ToList();
         }
 
         public void UstawWartoscTypuSlownikSystemowyWalut(string nazwa, Guid id)
         {
-            throw BrakSlownika(nazwa, "walut");
+            UstawKlucz(nazwa, PobierzWartosciTypuSlownikSystemowyWalut(nazwa).Select(w => w.Id), id);
         }
 
         public IEnumerable<PozycjaSlownikaRachunkow> PobierzWartosciTypuSlownikSystemowyRachunkowBankowych(string nazwa)
         {
-            throw BrakSlownika(nazwa, "rachunków bankowych");
+            Slownikowe(nazwa, RodzajSlownikowegoZrodlaDanych.Magazyny);
+            return baza.Wszystkie<RachunekBankowy>().Select(r => new PozycjaSlownikaRachunkow { Id = r.Id, Opis = r.Opis, Nazwa = r.Nazwa }).ToList();
         }
 
         public void UstawWartoscTypuSlownikSystemowyRachunkowBankowych(string nazwa, int id)
         {
-            throw BrakSlownika(nazwa, "rachunków bankowych");
+            UstawKlucz(nazwa, PobierzWartosciTypuSlownikSystemowyRachunkowBankowych(nazwa).Select(r => r.Id), id);
         }
 
         public IEnumerable<PozycjaSlownika<int>> PobierzWartosciTypuSlownikWlasny(string nazwa, bool tylkoAktywne)
@@ -295,15 +295,14 @@ namespace InsERT.Moria.Narzedzia.PolaWlasne2
 
         private void UstawZeSlownika<T>(string nazwa, RodzajSlownikowegoZrodlaDanych rodzaj, T klucz)
         {
-            if (!Slownik<T>(nazwa, rodzaj).Any(p => p.Klucz.Equals(klucz)))
-                throw new ArgumentException("Brak klucza " + klucz + " w słowniku pola " + nazwa + ".");
-            Ustaw(nazwa, klucz);
+            UstawKlucz(nazwa, Slownik<T>(nazwa, rodzaj).Select(p => p.Klucz), klucz);
         }
 
-        private Exception BrakSlownika(string nazwa, string slownik)
+        private void UstawKlucz<T>(string nazwa, IEnumerable<T> klucze, T klucz)
         {
-            baza.PoleWlasne(encja.GetType(), nazwa);
-            return new InvalidOperationException("Pole " + nazwa + " nie jest słownikiem " + slownik + ".");
+            if (!klucze.Contains(klucz))
+                throw new ArgumentException("Brak klucza " + klucz + " w słowniku pola " + nazwa + ".");
+            Ustaw(nazwa, klucz);
         }
 
         private void Ustaw(string nazwa, object wartosc)

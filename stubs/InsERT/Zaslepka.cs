@@ -1,14 +1,17 @@
 /*
  * Stand-in for the ERP's SDK, which can't be had here (see README.md). This file holds what only
  * the stand-in has: the in-memory database that a Uchwyt works on, and the records that tests and
- * examples put into it (operators, custom-field definitions). A database is found by its server
- * and name, as MenedzerPolaczen.Polacz asks for it. Every entity gets an Id from one sequence when
- * it is added or first saved, and a business object's Zapisz checks its entity before storing it.
+ * examples put into it (operators, custom-field definitions, currencies, bank accounts). A
+ * database is found by its server and name, as MenedzerPolaczen.Polacz asks for it. Every entity
+ * gets an Id from one sequence when it is added or first saved. A business object works on its own
+ * copy of a stored entity, and its Zapisz checks the copy before writing it over the stored one.
  */
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Reflection;
 using InsERT.Moria.Dokumenty.Logistyka;
 using InsERT.Moria.ModelDanych;
 using InsERT.Moria.PolaWlasne2;
@@ -113,6 +116,38 @@ namespace InsERT.Zaslepka
             return rekordy.OfType<T>().ToList().AsQueryable();
         }
 
+        /// <summary>
+        /// Writes every field of zrodlo over cel. Lines, lists, custom-field values and the parts
+        /// of an entity (prices, units, stock) are copied; any other entity is referred to as it is
+        /// stored, found by its Id.
+        /// </summary>
+        internal T Przepisz<T>(T zrodlo, T cel)
+        {
+            for (var typ = zrodlo.GetType(); typ != null; typ = typ.BaseType)
+                foreach (var pole in typ.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    pole.SetValue(cel, Kopia(pole.GetValue(zrodlo)));
+            return cel;
+        }
+
+        private object Kopia(object wartosc)
+        {
+            var encja = wartosc as Encja;
+            if (wartosc is Dictionary<string, object>)
+                return new Dictionary<string, object>((Dictionary<string, object>)wartosc);
+            if (wartosc is IList)
+            {
+                var lista = (IList)Activator.CreateInstance(wartosc.GetType());
+                foreach (var element in (IList)wartosc)
+                    lista.Add(Kopia(element));
+                return lista;
+            }
+            if (encja != null && !(encja is PozycjaDokumentu))
+                return rekordy.OfType<Encja>().FirstOrDefault(r => r.Id == encja.Id && r.GetType() == encja.GetType()) ?? encja;
+            if (wartosc != null && wartosc.GetType().Namespace == typeof(Encja).Namespace)
+                return Przepisz(wartosc, Activator.CreateInstance(wartosc.GetType()));
+            return wartosc;
+        }
+
         internal ZaawansowanePoleWlasne PoleWlasne(Type typEncji, string nazwa)
         {
             var pole = Wszystkie<ZaawansowanePoleWlasne>().FirstOrDefault(p => p.TypEncji == typEncji && p.Nazwa == nazwa);
@@ -130,6 +165,25 @@ namespace InsERT.Zaslepka
         public Guid Id { get; set; } = Guid.NewGuid();
         public string Login { get; set; }
         public string Haslo { get; set; }
+    }
+
+    /// <summary>
+    /// An entry of the currency dictionary.
+    /// </summary>
+    public class Waluta
+    {
+        public Guid Id { get; set; } = Guid.NewGuid();
+        public string Symbol { get; set; }
+        public string Nazwa { get; set; }
+    }
+
+    /// <summary>
+    /// An entry of the bank-account dictionary.
+    /// </summary>
+    public class RachunekBankowy : Encja
+    {
+        public string Opis { get; set; }
+        public string Nazwa { get; set; }
     }
 
     /// <summary>
@@ -194,18 +248,23 @@ namespace InsERT.Zaslepka
     }
 
     /// <summary>
-    /// A business object over one entity: Zapisz stores the entity when its checks pass, and
-    /// otherwise keeps their messages in Bledy.
+    /// A business object over one entity. Dane is a copy of a stored entity, or the new entity
+    /// itself; Zapisz writes it over the stored one (or adds the new one) when its checks pass,
+    /// and otherwise keeps their messages in Bledy.
     /// </summary>
     internal class ObiektBiznesowy<E> : IObiektBiznesowy where E : Encja
     {
         internal readonly BazaDanych baza;
         private readonly List<string> bledy = new List<string>();
+        private readonly E zapisany;
 
         internal ObiektBiznesowy(BazaDanych baza, E dane)
         {
             this.baza = baza;
-            Dane = dane ?? throw new ArgumentNullException(nameof(dane));
+            if (dane == null)
+                throw new ArgumentNullException(nameof(dane));
+            zapisany = dane.Baza == baza ? dane : null;
+            Dane = zapisany == null ? dane : baza.Przepisz(dane, (E)Activator.CreateInstance(dane.GetType()));
         }
 
         public E Dane { get; }
@@ -216,7 +275,11 @@ namespace InsERT.Zaslepka
             bledy.Clear();
             bledy.AddRange(Sprawdz());
             if (bledy.Count == 0)
+            {
                 baza.Dodaj(Dane);
+                if (zapisany != null)
+                    baza.Przepisz(Dane, zapisany);
+            }
             return bledy.Count == 0;
         }
 

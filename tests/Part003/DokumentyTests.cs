@@ -86,6 +86,8 @@ namespace iAnalityk.Tests.Part003
             sql.JestReferencjaDoSlownika = true;
             sql.RodzajSlownika = RodzajSlownikowegoZrodlaDanych.SlownikZSql;
             sql.Slownik.Add(7, "Mazowsze");
+            Pole<DokumentDS>(baza, "Waluta").JestReferencjaDoSlownika = true;
+            var pln = baza.Dodaj(new Waluta { Symbol = "PLN", Nazwa = "złoty" });
 
             Func<string, string, bool> ustaw = (pole, tekst) => H.UstawZaawansowanePoleWlasneDokumenty(ds.Id, pole, tekst, TypDokumentuNexo.DokumentDS);
             Assert.True(ustaw("Ilość", "12"));
@@ -93,8 +95,9 @@ namespace iAnalityk.Tests.Part003
             Assert.True(ustaw("Magazyn", "mag1"));
             Assert.True(ustaw("Trasa", "południe"));
             Assert.True(ustaw("Region", "mazowsze"));
+            Assert.True(ustaw("Waluta", "pln"));
             Assert.False(ustaw("Ilość", "12.5"));
-            Assert.Equal(new[] { "12", "True", mag.Id.ToString(), "2", "7" }, new[] { "Ilość", "Pilne", "Magazyn", "Trasa", "Region" }.Select(p => H.Dokument_PobierzPW(ds.Id, "DS", p)));
+            Assert.Equal(new[] { "12", "True", mag.Id.ToString(), "2", "7", pln.Id.ToString() }, new[] { "Ilość", "Pilne", "Magazyn", "Trasa", "Region", "Waluta" }.Select(p => H.Dokument_PobierzPW(ds.Id, "DS", p)));
         }
 
         [Fact]
@@ -177,7 +180,9 @@ namespace iAnalityk.Tests.Part003
             Assert.Same(domyslne.Przychod_PrzyjetyTowar, pz.StatusDokumentu);
             Assert.Same(domyslne.Sprzedaz_WydanoWykonano, ds.StatusDokumentu);
             Assert.Same(domyslne.Zakup_PrzyjetoOdebrano, dz.StatusDokumentu);
-            Assert.False(H.WywolajSkutekMagazynowyDokumentu(baza.Dodaj(new DokumentWZ()).Id, TypDokumentuNexo.DokumentWZ));
+            var pusta = baza.Dodaj(new DokumentWZ());
+            Assert.False(H.WywolajSkutekMagazynowyDokumentu(pusta.Id, TypDokumentuNexo.DokumentWZ));
+            Assert.Null(pusta.StatusDokumentu);
             Assert.False(H.WywolajSkutekMagazynowyDokumentu(baza.Dokument<DokumentZK>(towar).Id, TypDokumentuNexo.DokumentZK));
         }
     }

@@ -23,20 +23,20 @@ namespace iAnalityk.Tests.Part003
             var abc = Firma(baza, "ABC", "1234567890", "ABC Sp.");
             Firma(baza, "XYZ", "9999999999", "XYZ");
             Assert.Same(abc, H.Kontrahent_Szukaj("123-456-78 90", NexoRozpoznajKontrahentaPo.NIP));
-            Assert.Same(abc, H.Kontrahent_Szukaj("ABC", NexoRozpoznajKontrahentaPo.Symbol));
+            Assert.Equal(abc.Id, H.Kontrahent_Szukaj("ABC", NexoRozpoznajKontrahentaPo.Symbol).Id);
             Assert.Same(abc, H.Kontrahent_Szukaj("ABC Sp.", NexoRozpoznajKontrahentaPo.Nazwa));
             Assert.Same(abc, H.Kontrahent_Szukaj("PL1234567890", NexoRozpoznajKontrahentaPo.NIPUE));
             Assert.Null(H.Kontrahent_Szukaj("ABC", NexoRozpoznajKontrahentaPo.Ulica));
             Assert.Null(H.Kontrahent_Szukaj("BRAK", NexoRozpoznajKontrahentaPo.Symbol));
 
             Assert.Same(abc, H.Kontrahent_Szukaj("1234567890", "NIP"));
-            Assert.Same(abc, H.Kontrahent_Szukaj("ABC", "symbol"));
+            Assert.Equal(abc.Id, H.Kontrahent_Szukaj("ABC", "symbol").Id);
             Assert.Same(abc, H.Kontrahent_Szukaj("ABC Sp.", "nazwa"));
             Assert.Same(abc, H.Kontrahent_Szukaj("PL1234567890", "nipue"));
             Assert.Same(abc, H.Kontrahent_Szukaj("RABC", "regon"));
 
             Assert.Same(abc, H.Kontrahent_Szukaj("abc sp."));
-            Assert.Same(abc, H.Kontrahent_Szukaj("ABC"));
+            Assert.Equal(abc.Id, H.Kontrahent_Szukaj("ABC").Id);
             Assert.Null(H.Kontrahent_Szukaj("BRAK"));
         }
 
