@@ -345,16 +345,17 @@ namespace NexoHelperClass.Core
                                 // A direct cast is used, so any other split type throws and ends
                                 // the call with false.
                                 var poz_rozbicia = (IRozbiciePozycjiRozchodowe)dokument_rezerwacji.RozpocznijRozbicie(pozycja);
-                                // First throws when the split has no lines, which also ends the
-                                // call with false.
-                                var pozycja_rozb = poz_rozbicia.Pozycje.First();
 
-                                // The loop body does not depend on i, so any non-empty code list
-                                // gives the first line a quantity of 1, and an empty list leaves
-                                // it as it was.
+                                // As in the WZ branch, every split line is zeroed and each code
+                                // sets its line to 1; a code with no line throws and gives false.
+                                foreach (var poz in poz_rozbicia.Pozycje)
+                                {
+                                    poz.Ilosc = 0;
+                                }
+
                                 for (int i = 0; i < kodyDostawy.Count; i++)
                                 {
-                                    pozycja_rozb.Ilosc = 1;
+                                    poz_rozbicia.Pozycje.Where(p => (p.KodDostawy == kodyDostawy[i])).FirstOrDefault().Ilosc = 1;
                                 }
 
                                 // Closing the split, recalculating when needed and saving follow

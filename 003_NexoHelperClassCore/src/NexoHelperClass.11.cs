@@ -374,12 +374,16 @@ namespace NexoHelperClass.Core
 
 								IRozbiciePozycjiRozchodowe rozbiciePozycji =
 									(IRozbiciePozycjiRozchodowe)((IDokumentZRozbiciem)dokument).RozpocznijRozbicie(pozycja);
-								// First() throws on an empty split, which leads to false.
-								IPozycjaRozbiciaRozchodowa pozycjaRozbicia = rozbiciePozycji.Pozycje.First();
+								// As in the WZ branch, every row is zeroed and each code sets its
+								// row to 1; a code with no row throws and gives false.
+								foreach (IPozycjaRozbiciaRozchodowa pozycjaRozbicia in rozbiciePozycji.Pozycje)
+								{
+									pozycjaRozbicia.Ilosc = 0;
+								}
 
 								for (int a = 0; a < kodyDostawy.Count; a++)
 								{
-									pozycjaRozbicia.Ilosc = 1;
+									rozbiciePozycji.Pozycje.Where(p => p.KodDostawy == kodyDostawy[a]).FirstOrDefault().Ilosc = 1;
 								}
 
 								rozbiciePozycji.ZakonczRozbicie();

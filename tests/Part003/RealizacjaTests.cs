@@ -92,6 +92,10 @@ namespace iAnalityk.Tests.Part003
             Assert.True(H.RozbiciePozycji(wz.Id, wz.Pozycje.Single().Id, new List<string> { "D2" }, false, TypDokumentuNexo.DokumentWZ));
             Assert.Equal("D2", wz.Pozycje.Single().KodDostawy);
             Assert.Equal(1, wz.Pozycje.Single().Ilosc);
+
+            var zk = baza.Dokument<DokumentZK>(towar);
+            Assert.True(H.RozbiciePozycji(zk.Id, zk.Pozycje.Single().Id, new List<string> { "D2" }, false, TypDokumentuNexo.DokumentZK));
+            Assert.Equal("D2", zk.Pozycje.Single().KodDostawy);
         }
 
         [Fact]
@@ -107,6 +111,10 @@ namespace iAnalityk.Tests.Part003
             var ds = baza.Dokument<DokumentDS>(towar);
             Assert.True(H.RozbiciePozycji_LP(ds.Id, 1, new List<string> { "D1", "D3" }, true, TypDokumentuNexo.DokumentDS));
             Assert.Equal(new[] { "D1", "D3" }, ds.Pozycje.Select(p => p.KodDostawy));
+
+            var zk = baza.Dokument<DokumentZK>(towar);
+            Assert.True(H.RozbiciePozycji_LP(zk.Id, 1, new List<string> { "D2", "D3" }, false, TypDokumentuNexo.DokumentZK));
+            Assert.Equal(new[] { "D2", "D3" }, zk.Pozycje.Select(p => p.KodDostawy));
         }
 
         [Fact]
