@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using i_Analityk_WPF.Wspolne;
 using Xunit;
@@ -15,6 +16,19 @@ namespace iAnalityk.Tests.Part001
             Assert.Equal(new DateTime(2024, 5, 6), Pomocne.Pomocne.DodajDniRoboczych(new DateTime(2024, 4, 30), 2));
             Assert.Equal(new DateTime(2024, 4, 30), Pomocne.Pomocne.OdejmijDniRoboczych(new DateTime(2024, 5, 6), 2));
             Assert.Equal(4, Pomocne.Pomocne.IleDniRoboczych(new DateTime(2024, 4, 29), new DateTime(2024, 5, 6)));
+            // Easter Monday (1 April 2024) and Corpus Christi (30 May 2024) move with Easter.
+            Assert.Equal(new DateTime(2024, 4, 2), Pomocne.Pomocne.DodajDniRoboczych(new DateTime(2024, 3, 29), 1));
+            Assert.Equal(4, Pomocne.Pomocne.IleDniRoboczych(new DateTime(2024, 5, 27), new DateTime(2024, 5, 31)));
+        }
+
+        [Fact]
+        public void Result_ZglaszaBladZamiastPustejTabeli()
+        {
+            // A connection without a connection string fails to open, and a malformed one fails at
+            // once; neither needs a server.
+            Assert.ThrowsAny<Exception>(() => Pomocne.Pomocne.Result("SELECT 1", null, new SqlConnection()));
+            Assert.ThrowsAny<Exception>(() => Pomocne.Pomocne.Result("SELECT 1", null, "nie-polaczenie"));
+            Assert.ThrowsAny<Exception>(() => Pomocne.Pomocne.Result("SELECT 1", null, "nie-polaczenie", true));
         }
 
         [Fact]

@@ -89,7 +89,8 @@ namespace Pomocne
                       (currentDate.Day == 1 && currentDate.Month == 11) ||
                       (currentDate.Day == 11 && currentDate.Month == 11) ||
                       (currentDate.Day == 25 && currentDate.Month == 12) ||
-                      (currentDate.Day == 26 && currentDate.Month == 12))
+                      (currentDate.Day == 26 && currentDate.Month == 12) ||
+                      CzySwietoRuchome(currentDate))
                     {
                         bCzyWolne = true;
                     }
@@ -97,6 +98,19 @@ namespace Pomocne
             }
 
             return bCzyWolne;
+        }
+
+        ///<summary>
+        ///Poniedziałek Wielkanocny i Boże Ciało (Wielkanoc według kalendarza gregoriańskiego)
+        ///</summary>
+        private static bool CzySwietoRuchome(DateTime currentDate)
+        {
+            int y = currentDate.Year, a = y % 19, b = y / 100, c = y % 100;
+            int h = (19 * a + b - b / 4 - (b - (b + 8) / 25 + 1) / 3 + 15) % 30;
+            int l = (32 + 2 * (b % 4) + 2 * (c / 4) - h - c % 4) % 7;
+            int n = h + l - 7 * ((a + 11 * h + 22 * l) / 451) + 114;
+            DateTime wielkanoc = new DateTime(y, n / 31, n % 31 + 1);
+            return currentDate.Date == wielkanoc.AddDays(1) || currentDate.Date == wielkanoc.AddDays(60);
         }
 
         ///<summary>
@@ -124,7 +138,8 @@ namespace Pomocne
                           (currentDate.Day == 1 && currentDate.Month == 11) ||
                           (currentDate.Day == 11 && currentDate.Month == 11) ||
                           (currentDate.Day == 25 && currentDate.Month == 12) ||
-                          (currentDate.Day == 26 && currentDate.Month == 12)) { }
+                          (currentDate.Day == 26 && currentDate.Month == 12) ||
+                          CzySwietoRuchome(currentDate)) { }
                         else
                         {
                             iRes += 1;
@@ -252,6 +267,11 @@ namespace Pomocne
                 else
                     bruch = false;
             }
+            catch (UnauthorizedAccessException)
+            {
+                // A file that may not be written can't show whether it is busy; waiting would never end.
+                bruch = false;
+            }
             catch { }
 
             return bruch;
@@ -359,6 +379,7 @@ namespace Pomocne
             {
                 if (bWyswietlError)
                 {
+                    MessageBox.Show(e.Message);
                 }
                 else
                 {
@@ -369,6 +390,7 @@ namespace Pomocne
             {
                 if (bWyswietlError)
                 {
+                    MessageBox.Show(e.Message);
                 }
                 else
                 {
@@ -410,6 +432,7 @@ namespace Pomocne
             {
                 if (bWyswietlError)
                 {
+                    MessageBox.Show(e.Message);
                 }
                 else
                 {
@@ -420,6 +443,7 @@ namespace Pomocne
             {
                 if (bWyswietlError)
                 {
+                    MessageBox.Show(e.Message);
                 }
                 else
                 {
@@ -461,6 +485,7 @@ namespace Pomocne
             {
                 if (bWyswietlError)
                 {
+                    MessageBox.Show(e.Message);
                 }
                 else
                 {
@@ -472,6 +497,7 @@ namespace Pomocne
             {
                 if (bWyswietlError)
                 {
+                    MessageBox.Show(e.Message);
                 }
                 else
                 {
@@ -526,10 +552,6 @@ namespace Pomocne
                     }
                 }
             }
-            catch
-            {
-
-            }
             finally
             {
             }
@@ -566,10 +588,6 @@ namespace Pomocne
                     }
                 }
             }
-            catch (Exception)
-            {
-
-            }
             finally
             {
             }
@@ -605,10 +623,6 @@ namespace Pomocne
                         }
                     }
                 }
-            }
-            catch (Exception)
-            {
-
             }
             finally
             {

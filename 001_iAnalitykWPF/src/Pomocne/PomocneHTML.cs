@@ -13,9 +13,7 @@ namespace Pomocne
         {
             string ret = input;
             // Example: "a &amp; b & c" becomes "a &amp; b &amp; c".
-            ret = ret.Replace("&amp;", "amp_token");
-            ret = ret.Replace("&", "&amp;");
-            ret = ret.Replace("amp_token", "&amp;");
+            ret = System.Text.RegularExpressions.Regex.Replace(ret, "&(?!amp;)", "&amp;");
             ret = ret.Replace("<", "&lt;");
             ret = ret.Replace(">", "&gt;");
             ret = ret.Replace("\"", "&quot;");

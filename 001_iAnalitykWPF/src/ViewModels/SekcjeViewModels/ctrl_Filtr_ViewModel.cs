@@ -20,8 +20,17 @@ namespace i_Analityk_WPF.ViewModels.SekcjeViewModels
             UstawieniaFormularza wybraneFiltry, ref RadAutoCompleteBox box, ref RadToggleButton toggle)
         {
             // Result opens and disposes a connection of its own from the section's connection
-            // string, and gives an empty table when the query fails.
-            DataTable dane = Pomocne.Pomocne.Result(zapytanieSQL, null, conn.ConnectionString);
+            // string. A query that fails is shown, and the filter is left with an empty list.
+            DataTable dane;
+            try
+            {
+                dane = Pomocne.Pomocne.Result(zapytanieSQL, null, conn.ConnectionString);
+            }
+            catch (System.Exception ex)
+            {
+                System.Windows.MessageBox.Show(ex.Message);
+                dane = new DataTable();
+            }
             ListaFiltrow = new List<MyComboBoxList>();
             for (int i = 0; i < dane.Rows.Count; i++)
             {
