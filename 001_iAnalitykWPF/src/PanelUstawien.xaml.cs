@@ -155,6 +155,8 @@ namespace i_Analityk_WPF
 
 		private void btnLoadWykres_Click(object sender, RoutedEventArgs e)
 		{
+			if (string.IsNullOrEmpty(this.UstawieniaWykresu))
+				return;
 			UstawieniaKontrolekWykres pomocnicza = JsonConvert.DeserializeObject<UstawieniaKontrolekWykres>(this.UstawieniaWykresu);
 
 			this.PivotAxis.SelectedIndex = pomocnicza.PivotAxisSelectedIndex;
@@ -188,6 +190,8 @@ namespace i_Analityk_WPF
 
 		private void btnLoad_Click(object sender, RoutedEventArgs e)
 		{
+			if (string.IsNullOrEmpty(this.UstawieniaPivotGrid))
+				return;
 			UstawieniaKontrolekPivot pomocnicza = JsonConvert.DeserializeObject<UstawieniaKontrolekPivot>(this.UstawieniaPivotGrid);
 
 			this.VerticalLayout.SelectedIndex = pomocnicza.VerticalLayoutSelectedItem;

@@ -12,10 +12,13 @@ namespace i_Analityk_WPF
 				{
 					i_Analityk_WPF.Helpers.UstawieniaAnalityka.ZapiszUstawienie(sConStr, id_analityki, sNazwa, sTyp, sZapytanie, sWarunek, sCzyPubliczne, sIdWlascicela,
 						JsonUstawienia, sUstawieniaPivot != null ? sUstawieniaPivot : string.Empty, sWybranePola != null ? sWybranePola : string.Empty, sUstawieniaWykresu != null ? sUstawieniaWykresu : string.Empty);
+					bl = true;
 				}
 			}
-			catch
-			{ }
+			catch (System.Exception ex)
+			{
+				System.Windows.MessageBox.Show(ex.Message);
+			}
 
 			return bl;
 		}

@@ -164,7 +164,7 @@ namespace i_Analityk_WPF.Helpers
                         cmd.Connection = cnn;
                         cmd.CommandText = "[dbo].[__i-sys_Analityk_Profile_ZmienUstawieniaPivotGrid]";
 
-                        cmd.Parameters.Add(new SqlParameter("@UstawieniaPivotGrid ", sWybranePolaPivotGrid));
+                        cmd.Parameters.Add(new SqlParameter("@UstawieniaPivotGrid", sWybranePolaPivotGrid));
                         cmd.Parameters.Add(new SqlParameter("@id_profilu", id_profilu));
 
                         cmd.ExecuteNonQuery();

@@ -167,6 +167,7 @@ namespace i_Analityk_WPF.Views.Filtry
             this.radMultiWybor.IsEnabled = true;
             this.rbtnAND.IsEnabled = true;
             this.rbtnOR.IsEnabled = true;
+            UstawWarunek();
         }
 
         private void lblNapis_Unchecked(object sender, RoutedEventArgs e)

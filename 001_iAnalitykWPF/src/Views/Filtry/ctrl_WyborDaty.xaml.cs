@@ -425,7 +425,7 @@ namespace i_Analityk_WPF.Views.Filtry
                     var end10 = dzien;
                     radDataOd.SelectedValue = start10;
                     radDataDo.SelectedValue = end10;
-                    Warunek = string.Format("{0} DATEDIFF(DAY, {1}, getdate())<=7", rbtnAND.IsChecked == true ? "AND " : "OR", Zapytanie);
+                    Warunek = string.Format("{0} DATEDIFF(DAY, {1}, getdate())<=6", rbtnAND.IsChecked == true ? "AND " : "OR", Zapytanie);
                     break;
 
                 case 11:
