@@ -1,8 +1,8 @@
 /*
  * Static helpers used across the add-on: XML entity escaping, Polish month names, working-day date
  * arithmetic, Base64 and XmlSerializer string conversion, file reading, opening and printing files
- * through the Windows shell, and ADO.NET query wrappers. Working days skip weekends and a fixed
- * list of day-and-month holidays. The SQL helpers share one pattern: build a command, run it, and
+ * through the Windows shell, and ADO.NET query wrappers. Working days skip weekends, a fixed
+ * list of day-and-month holidays, Easter Monday and Corpus Christi. The SQL helpers share one pattern: build a command, run it, and
  * by default absorb any exception and return a fallback value (false, -2, an empty string or an
  * empty table), so callers must check the result rather than catch. Methods taking a SqlConnection
  * need it already open, except GetData and the first Result overload, which open it themselves.
@@ -153,9 +153,10 @@ namespace Pomocne
                     bResult = true;
                     break;
                 default:
-                    // Holidays are matched on day and month only, so the same nine dates count
-                    // every year. A holiday falling on a weekend is already caught by the cases
-                    // above. The trailing "|| false" does not change the result.
+                    // Nine holidays are matched on day and month, and the two movable ones that fall
+                    // on a weekday through CzySwietoRuchome. A holiday falling on a weekend is
+                    // already caught by the cases above. The trailing "|| false" does not change
+                    // the result.
                     if (currentDate.Day == 1 && currentDate.Month == 1 ||
                         currentDate.Day == 6 && currentDate.Month == 1 ||
                         currentDate.Day == 1 && currentDate.Month == 5 ||
@@ -165,6 +166,7 @@ namespace Pomocne
                         currentDate.Day == 11 && currentDate.Month == 11 ||
                         currentDate.Day == 25 && currentDate.Month == 12 ||
                         currentDate.Day == 26 && currentDate.Month == 12 ||
+                        CzySwietoRuchome(currentDate) ||
                         false)
                         bResult = true;
                     break;
@@ -172,6 +174,20 @@ namespace Pomocne
 
             return bResult;
 
+        }
+
+        /// <summary>
+        /// Poniedziałek Wielkanocny i Boże Ciało: 1 i 60 dni po Wielkanocy, liczonej z daty
+        /// gregoriańskiej (algorytm Meeusa/Jonesa/Butchera).
+        /// </summary>
+        static bool CzySwietoRuchome(DateTime data)
+        {
+            int a = data.Year % 19, b = data.Year / 100, c = data.Year % 100;
+            int h = (19 * a + b - b / 4 - (b - (b + 8) / 25 + 1) / 3 + 15) % 30;
+            int l = (32 + 2 * (b % 4) + 2 * (c / 4) - h - c % 4) % 7;
+            int m = (a + 11 * h + 22 * l) / 451;
+            DateTime wielkanoc = new DateTime(data.Year, (h + l - 7 * m + 114) / 31, (h + l - 7 * m + 114) % 31 + 1);
+            return data.Date == wielkanoc.AddDays(1) || data.Date == wielkanoc.AddDays(60);
         }
 
         /// <summary>
@@ -206,6 +222,7 @@ namespace Pomocne
                         curentDay.Day == 11 && curentDay.Month == 11 ||
                         curentDay.Day == 25 && curentDay.Month == 12 ||
                         curentDay.Day == 26 && curentDay.Month == 12 ||
+                        CzySwietoRuchome(curentDay) ||
                         false)
                             break;
                         iNumberOfWorkingDays++;
@@ -220,6 +237,7 @@ namespace Pomocne
                         curentDay.Day == 11 && curentDay.Month == 11 ||
                         curentDay.Day == 25 && curentDay.Month == 12 ||
                         curentDay.Day == 26 && curentDay.Month == 12 ||
+                        CzySwietoRuchome(curentDay) ||
                         false)
                             break;
                         iNumberOfWorkingDays++;
@@ -234,6 +252,7 @@ namespace Pomocne
                         curentDay.Day == 11 && curentDay.Month == 11 ||
                         curentDay.Day == 25 && curentDay.Month == 12 ||
                         curentDay.Day == 26 && curentDay.Month == 12 ||
+                        CzySwietoRuchome(curentDay) ||
                         false)
                             break;
                         iNumberOfWorkingDays++;
@@ -248,6 +267,7 @@ namespace Pomocne
                         curentDay.Day == 11 && curentDay.Month == 11 ||
                         curentDay.Day == 25 && curentDay.Month == 12 ||
                         curentDay.Day == 26 && curentDay.Month == 12 ||
+                        CzySwietoRuchome(curentDay) ||
                         false)
                             break;
                         iNumberOfWorkingDays++;
@@ -262,6 +282,7 @@ namespace Pomocne
                         curentDay.Day == 11 && curentDay.Month == 11 ||
                         curentDay.Day == 25 && curentDay.Month == 12 ||
                         curentDay.Day == 26 && curentDay.Month == 12 ||
+                        CzySwietoRuchome(curentDay) ||
                         false)
                             break;
                         iNumberOfWorkingDays++;
@@ -385,9 +406,10 @@ Type type)
             p.StartInfo.Verb = "Open";
             p.StartInfo.CreateNoWindow = true;
             p.Start();
+            p.Dispose();
 
             // With bCzekaj, the method waits 2 s for the application to take the file, then polls
-            // CzyZajety until the file can be opened for writing. Each poll on an existing file
+            // CzyZajety until no other process holds the file open. Each poll on an existing file
             // already sleeps at least 500 ms, which is why the loop body is empty. The calling
             // thread is blocked the whole time; the method returns once the file is released or
             // deleted.
@@ -418,10 +440,10 @@ Type type)
                 {
                     // Sleeps 500 ms before the open and again after a successful one, so one check
                     // takes at least 500 ms, and about 1 s when the file is free. Opening with
-                    // FileAccess.Write fails while another process holds the file without write
-                    // sharing, and also for a read-only file, which therefore reports busy.
+                    // FileShare.None fails while another process holds the file open; reading
+                    // lets a read-only file count as free.
                     Thread.Sleep(500);
-                    using (FileStream _FileStreame = File.Open(sPlik, FileMode.Open, FileAccess.Write))
+                    using (FileStream _FileStreame = File.Open(sPlik, FileMode.Open, FileAccess.Read, FileShare.None))
                     {
                         bResult = false;
                         _FileStreame.Close();
@@ -459,6 +481,7 @@ Type type)
             // Waits at most 4 s for the launched process, then returns whether or not it has
             // exited; the process is not stopped.
             p.WaitForExit(4000);
+            p.Dispose();
 
         }
 
@@ -477,6 +500,7 @@ Type type)
             p.StartInfo.Verb = "Open";
             p.StartInfo.CreateNoWindow = true;
             p.Start();
+            p.Dispose();
 
 
         }
