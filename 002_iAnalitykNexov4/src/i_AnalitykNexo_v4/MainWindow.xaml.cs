@@ -135,14 +135,14 @@ namespace i_AnalitykNexo_v4
                 }
 
             }
-            catch
+            catch (Exception err)
             {
-
+                MessageBox.Show("Napotkano problem\n" + err.Message, "MainWindow");
             }
             finally
             {
-                // Runs even when loading throws; the empty catch above swallows any such
-                // exception, so the indicator is still cleared.
+                // Runs even when loading throws, after the problem is shown, so the indicator is
+                // still cleared.
                 busy.IsBusy = false;
             }
         }
@@ -204,15 +204,20 @@ namespace i_AnalitykNexo_v4
             }
             catch (Exception ex)
             {
-                // Any failure in the login sequence is shown as an alert. The fields keep whatever
-                // they held before the failure.
-                RadWindow.Alert(new DialogParameters() { Content = "Błąd podczas uruchamiana aplikacji. " + ex.Message, Header = "Błąd" });
+                // Any failure in the login sequence is shown as an alert, on the UI thread since
+                // RunLog runs on a pool thread. The fields keep whatever they held before the
+                // failure.
+                Application.Current.Dispatcher.Invoke(new System.Action(() =>
+                    RadWindow.Alert(new DialogParameters() { Content = "Błąd podczas uruchamiana aplikacji. " + ex.Message, Header = "Błąd" })));
             }
         }
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
-        /// Converts a GDI icon into a WPF image for the window icon. Returns null if the conversion
-        /// throws.
+        /// Converts a GDI icon into a WPF image for the window icon, then frees the GDI bitmap.
+        /// Returns null if the conversion throws.
         /// </summary>
         public static System.Windows.Media.ImageSource ConvertToImageSource(System.Drawing.Icon icon)
         {
@@ -229,6 +234,8 @@ namespace i_AnalitykNexo_v4
                         IntPtr.Zero,
                         System.Windows.Int32Rect.Empty,
                         System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject(hBitmap);
+                bitmap.Dispose();
             }
             catch
             {
@@ -249,7 +256,6 @@ namespace i_AnalitykNexo_v4
                     // The content is cast with "as", so a tab whose content is not a
                     // ctrl_Analityka passes null to Wyswietl.
                     mw_VM.Wyswietl((radTabControl.SelectedItem as RadTabItem).Content as i_Analityk_WPF.ctrl_Analityka);
-                    busy.IsBusy = false;
 
                 }
             }
@@ -261,6 +267,10 @@ namespace i_AnalitykNexo_v4
                 int sIndex = sIdUser.IndexOf("|");
                 int sId = Convert.ToInt32(sIdUser.Substring(0, sIndex));
                 Wspolne.Ustawienia.ZapiszLog(sConnStr, 1, "i-Analityk", ex.Message, sId);
+            }
+            finally
+            {
+                busy.IsBusy = false;
             }
         }
 

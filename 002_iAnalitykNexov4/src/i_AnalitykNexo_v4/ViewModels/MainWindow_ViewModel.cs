@@ -740,37 +740,37 @@ namespace i_AnalitykNexo_v4.ViewModels
                         i.InstallSQLScript(DlaNexo_WPF.Properties.Resources.___i_sys_Licencja_Daj_, conn);
                     }
 
-                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__v_Przyjecia]') AND type in (N'U')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
+                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__v_Przyjecia]') AND type in (N'V')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
                     if (Pomocne.Pomocne.RunSQLRetString(conn, sql, "Wynik", true).Length > 0)
                     {
                         i.InstallSQLScript(Properties.Resources.___v_Przyjecia_, conn);
                     }
 
-                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__v_Wydania]') AND type in (N'U')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
+                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__v_Wydania]') AND type in (N'V')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
                     if (Pomocne.Pomocne.RunSQLRetString(conn, sql, "Wynik", true).Length > 0)
                     {
                         i.InstallSQLScript(Properties.Resources.___v_Wydania_, conn);
                     }
 
-                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__v_Sprzedaz]') AND type in (N'U')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
+                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__v_Sprzedaz]') AND type in (N'V')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
                     if (Pomocne.Pomocne.RunSQLRetString(conn, sql, "Wynik", true).Length > 0)
                     {
                         i.InstallSQLScript(Properties.Resources.___v_Sprzedaz_, conn);
                     }
 
-                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__v_Zakup]') AND type in (N'U')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
+                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__v_Zakup]') AND type in (N'V')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
                     if (Pomocne.Pomocne.RunSQLRetString(conn, sql, "Wynik", true).Length > 0)
                     {
                         i.InstallSQLScript(Properties.Resources.___v_Zakup_, conn);
                     }
 
-                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__v_Zamowienia]') AND type in (N'U')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
+                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__v_Zamowienia]') AND type in (N'V')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
                     if (Pomocne.Pomocne.RunSQLRetString(conn, sql, "Wynik", true).Length > 0)
                     {
                         i.InstallSQLScript(Properties.Resources.___v_Zamowienia_, conn);
                     }
 
-                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__v_Zlecenia]') AND type in (N'U')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
+                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__v_Zlecenia]') AND type in (N'V')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
                     if (Pomocne.Pomocne.RunSQLRetString(conn, sql, "Wynik", true).Length > 0)
                     {
                         i.InstallSQLScript(Properties.Resources.___v_Zlecenia_, conn);
@@ -857,8 +857,9 @@ namespace i_AnalitykNexo_v4.ViewModels
                 }
 
             }
-            catch
+            catch (Exception e1)
             {
+                MessageBox.Show(e1.Message);
             }
         }
         private void RadMenuPobierzLicencje(object obj)
