@@ -2,7 +2,8 @@
  * Static helpers used across the add-on: XML entity escaping, Polish month names, working-day date
  * arithmetic, Base64 and XmlSerializer string conversion, file reading, opening and printing files
  * through the Windows shell, and ADO.NET query wrappers. Working days skip weekends, a fixed
- * list of day-and-month holidays, Easter Monday and Corpus Christi. The SQL helpers share one pattern: build a command, run it, and
+ * list of day-and-month holidays, Easter Monday and Corpus Christi. The SQL helpers share one
+ * pattern: build a command, run it, and
  * by default absorb any exception and return a fallback value (false, -2, an empty string or an
  * empty table), so callers must check the result rather than catch. Methods taking a SqlConnection
  * need it already open, except GetData and the first Result overload, which open it themselves.
