@@ -277,7 +277,7 @@ namespace NexoHelperClass.Core
                                 {
                                     var dom = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
 
-                                    dokument_rezerwacji.Dane.StatusDokumentu = dom.Przychod_PrzyjetyTowar;
+                                    dokument_rezerwacji.Dane.StatusDokumentu = dom.Zakup_PrzyjetoOdebrano;
                                 }
 
                                 // The direct cast throws for any other split type, and the catch
@@ -339,7 +339,7 @@ namespace NexoHelperClass.Core
                                 {
                                     var dom = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
 
-                                    dokument_rezerwacji.Dane.StatusDokumentu = dom.Przychod_PrzyjetyTowar;
+                                    dokument_rezerwacji.Dane.StatusDokumentu = dom.Rozchod_RezerwowaneDostawy;
                                 }
 
                                 // A direct cast is used, so any other split type throws and ends

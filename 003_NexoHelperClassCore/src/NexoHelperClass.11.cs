@@ -299,7 +299,7 @@ namespace NexoHelperClass.Core
 				}
 				else if (typDokumentu == TypDokumentuNexo.DokumentDZ)
 				{
-					// Follows the PZ receipt-side steps with the received-goods status.
+					// Follows the PZ receipt-side steps with the purchase status.
 					DokumentDZ dok = Sfera.PodajObiektTypu<IDokumentyZakupu>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
 
@@ -318,7 +318,7 @@ namespace NexoHelperClass.Core
 								if (zmien_status)
 								{
 									var statusyDokumentow = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
-									dokument.Dane.StatusDokumentu = statusyDokumentow.Przychod_PrzyjetyTowar;
+									dokument.Dane.StatusDokumentu = statusyDokumentow.Zakup_PrzyjetoOdebrano;
 								}
 
 								IRozbiciePozycjiPrzyjeciowe rozbiciePozycji =
@@ -369,7 +369,7 @@ namespace NexoHelperClass.Core
 								if (zmien_status)
 								{
 									var statusyDokumentow = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
-									dokument.Dane.StatusDokumentu = statusyDokumentow.Przychod_PrzyjetyTowar;
+									dokument.Dane.StatusDokumentu = statusyDokumentow.Rozchod_RezerwowaneDostawy;
 								}
 
 								IRozbiciePozycjiRozchodowe rozbiciePozycji =

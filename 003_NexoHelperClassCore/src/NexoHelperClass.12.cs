@@ -332,8 +332,8 @@ namespace NexoHelperClass.Core
                         throw new SystemException("Puste pole REGON; ");
 
                     // Reads REGON through the Firma navigation on every subject in memory, and
-                    // returns the first exact match.
-                    return dbPodmioty.Dane.Wszystkie().ToList().Where(p => p.Firma.REGON == fraza).FirstOrDefault();
+                    // returns the first exact match; a person, who has no Firma, is passed over.
+                    return dbPodmioty.Dane.Wszystkie().ToList().Where(p => p.Firma?.REGON == fraza).FirstOrDefault();
                 #endregion [E] wyszukanie po nr REGON
                 #region [F] wyszukanie po polu "własnym"
                 // Any key not listed above is taken as the name of a custom field, so a misspelt
@@ -343,8 +343,9 @@ namespace NexoHelperClass.Core
                         throw new SystemException("Puste pole własne; ");
 
                     // Each field value is turned to text with ToString and compared exactly with
-                    // fraza; the first subject that matches is returned.
-                    return dbPodmioty.Dane.Wszystkie().ToList().Where(p => p.PolaWlasneAdv2.PobierzWartoscPola(rozpoznajPo).ToString() == fraza).FirstOrDefault();
+                    // fraza; the first subject that matches is returned. An unset value (null)
+                    // matches nothing.
+                    return dbPodmioty.Dane.Wszystkie().ToList().Where(p => p.PolaWlasneAdv2.PobierzWartoscPola(rozpoznajPo)?.ToString() == fraza).FirstOrDefault();
                 #endregion [F] wyszukanie po polu "własnym"
             }
             return null;

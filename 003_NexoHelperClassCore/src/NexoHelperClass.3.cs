@@ -247,9 +247,9 @@ namespace NexoHelperClass.Core
                     try
                     {
                         // An entry matches when its Nazwa or Symbol equals wartosc ignoring case,
-                        // so "mag1" matches Symbol "MAG1". With no match, FirstOrDefault gives 0,
-                        // and that 0 is passed to the setter.
-                        int aa = asoPW2Accessor.PobierzWartosciTypuSlownikSystemowyMagazynow(nazwa_pw).ToList().Where(x => x.Nazwa.ToLower() == wartosc.ToLower() || x.Symbol.ToLower() == wartosc.ToLower()).Select(x => x.Id).FirstOrDefault();
+                        // so "mag1" matches Symbol "MAG1". With no match, First throws, so
+                        // nothing is set and the next dictionary is tried.
+                        int aa = asoPW2Accessor.PobierzWartosciTypuSlownikSystemowyMagazynow(nazwa_pw).ToList().Where(x => x.Nazwa.ToLower() == wartosc.ToLower() || x.Symbol.ToLower() == wartosc.ToLower()).Select(x => x.Id).First();
                         asoPW2Accessor.UstawWartoscTypuSlownikSystemowyMagazynow(nazwa_pw, aa);
                         zrobione = true;
                     }
@@ -260,7 +260,7 @@ namespace NexoHelperClass.Core
                         {
                             // Currency entries are keyed by Guid and matched by Symbol or Nazwa,
                             // ignoring case.
-                            Guid waluta = asoPW2Accessor.PobierzWartosciTypuSlownikSystemowyWalut(nazwa_pw).ToList().Where(x => x.Symbol.ToLower() == wartosc.ToLower() || x.Nazwa.ToLower() == wartosc.ToLower()).Select(x => x.Id).FirstOrDefault();
+                            Guid waluta = asoPW2Accessor.PobierzWartosciTypuSlownikSystemowyWalut(nazwa_pw).ToList().Where(x => x.Symbol.ToLower() == wartosc.ToLower() || x.Nazwa.ToLower() == wartosc.ToLower()).Select(x => x.Id).First();
                             asoPW2Accessor.UstawWartoscTypuSlownikSystemowyWalut(nazwa_pw, waluta);
                             zrobione = true;
                         }
@@ -274,7 +274,7 @@ namespace NexoHelperClass.Core
                     {
                         if (zrobione == false)
                         {
-                            int rachunek = asoPW2Accessor.PobierzWartosciTypuSlownikSystemowyRachunkowBankowych(nazwa_pw).ToList().Where(x => x.Opis.ToLower() == wartosc.ToLower() && x.Nazwa.ToLower() == wartosc.ToLower()).Select(x => x.Id).FirstOrDefault();
+                            int rachunek = asoPW2Accessor.PobierzWartosciTypuSlownikSystemowyRachunkowBankowych(nazwa_pw).ToList().Where(x => x.Opis.ToLower() == wartosc.ToLower() && x.Nazwa.ToLower() == wartosc.ToLower()).Select(x => x.Id).First();
                             asoPW2Accessor.UstawWartoscTypuSlownikSystemowyRachunkowBankowych(nazwa_pw, rachunek);
                             zrobione = true;
                         }
@@ -287,8 +287,8 @@ namespace NexoHelperClass.Core
                     try
                     {
                         // For the field's own dictionary, the entry whose Wartosc equals wartosc,
-                        // ignoring case, supplies its integer Klucz.
-                        int intW = asoPW2Accessor.PobierzWartosciTypuSlownikWlasny(nazwa_pw, true).ToList().Where(x => x.Wartosc.ToLower() == wartosc.ToLower()).Select(x => x.Klucz).FirstOrDefault();
+                        // ignoring case, supplies its integer Klucz; with none, First throws.
+                        int intW = asoPW2Accessor.PobierzWartosciTypuSlownikWlasny(nazwa_pw, true).ToList().Where(x => x.Wartosc.ToLower() == wartosc.ToLower()).Select(x => x.Klucz).First();
                         asoPW2Accessor.UstawWartoscTypuSlownikWlasny(nazwa_pw, intW);
                         zrobione = true;
                     }
@@ -303,7 +303,7 @@ namespace NexoHelperClass.Core
                         // form below runs only when this attempt threw.
                         if (zrobione == false)
                         {
-                            Guid sqlGuid = asoPW2Accessor.PobierzWartosciTypuSlownikWlasnySqlByGuid(nazwa_pw, true).ToList().Where(x => x.Wartosc.ToLower() == wartosc.ToLower()).Select(x => x.Klucz).FirstOrDefault();
+                            Guid sqlGuid = asoPW2Accessor.PobierzWartosciTypuSlownikWlasnySqlByGuid(nazwa_pw, true).ToList().Where(x => x.Wartosc.ToLower() == wartosc.ToLower()).Select(x => x.Klucz).First();
                             asoPW2Accessor.UstawWartoscTypuSlownikWlasnySqlByGuid(nazwa_pw, sqlGuid);
                             zrobione = true;
                         }
@@ -313,7 +313,7 @@ namespace NexoHelperClass.Core
                     {
                         if (zrobione == false)
                         {
-                            int sqlInt = asoPW2Accessor.PobierzWartosciTypuSlownikWlasnySqlByInt(nazwa_pw, true).ToList().Where(x => x.Wartosc.ToLower() == wartosc.ToLower()).Select(x => x.Klucz).FirstOrDefault();
+                            int sqlInt = asoPW2Accessor.PobierzWartosciTypuSlownikWlasnySqlByInt(nazwa_pw, true).ToList().Where(x => x.Wartosc.ToLower() == wartosc.ToLower()).Select(x => x.Klucz).First();
                             asoPW2Accessor.UstawWartoscTypuSlownikWlasnySqlByInt(nazwa_pw, sqlInt);
                             zrobione = true;
                         }
@@ -328,11 +328,11 @@ namespace NexoHelperClass.Core
                 }
                 else if (sprawdz.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Liczba)
                 {
-                    // Every dot becomes a comma before Convert.ToDecimal, which parses using the
-                    // thread's current culture. For example, "12.5" becomes "12,5", which reads as
-                    // 12.5 where the comma is the decimal separator. A value that cannot be parsed
-                    // throws, and the outer catch returns false.
-                    asoPW2Accessor.UstawWartoscTypuLiczbaRzeczywista(nazwa_pw, Convert.ToDecimal(wartosc.Replace(".", ",")));
+                    // Every dot becomes a comma before Convert.ToDecimal, which parses with the
+                    // Polish culture, whose decimal separator is the comma, whatever the thread's
+                    // culture. For example, "12.5" becomes "12,5", which reads as 12.5. A value
+                    // that cannot be parsed throws, and the outer catch returns false.
+                    asoPW2Accessor.UstawWartoscTypuLiczbaRzeczywista(nazwa_pw, Convert.ToDecimal(wartosc.Replace(".", ","), new System.Globalization.CultureInfo("pl-PL")));
                     zrobione = true;
                 }
                 else if (sprawdz.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.LiczbaCalkowita)

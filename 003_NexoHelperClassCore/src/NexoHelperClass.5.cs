@@ -197,10 +197,10 @@ namespace NexoHelperClass.Core
                         }
                         else if (rodzaj_dokumentu == TypDokumentuNexo.DokumentKPZ)
                         {
-                            DokumentKPW dok = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IKorektyPrzychodowWewnetrznych>().Dane.Wszystkie(x => x.Id == dokument.Id).FirstOrDefault();
+                            DokumentKPZ dok = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IKorektyPrzyjecZewnetrznych>().Dane.Wszystkie(x => x.Id == dokument.Id).FirstOrDefault();
                             if (dok != null)
                             {
-                                using (InsERT.Moria.Dokumenty.Logistyka.IKorektaPrzychoduWewnetrznego kw = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IKorektyPrzychodowWewnetrznych>().Znajdz(dok))
+                                using (InsERT.Moria.Dokumenty.Logistyka.IKorektaPrzyjeciaZewnetrznego kw = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IKorektyPrzyjecZewnetrznych>().Znajdz(dok))
                                 {
                                     if (!string.IsNullOrEmpty(opis))
                                     {

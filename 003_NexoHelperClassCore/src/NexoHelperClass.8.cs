@@ -339,11 +339,11 @@ namespace NexoHelperClass.Core
                         else
                         if (zrealizuj == ZrealizujJako.RW)
                         {
-                            // The RW is filled through WypelnijNaPodstawieZK, which receives the
+                            // The RW is filled through WypelnijNaPodstawieZD, which receives the
                             // ZD's positions and the ZD itself.
                             using (var rw = Sfera.PodajObiektTypu<IRozchodyWewnetrzne>().Utworz())
                             {
-                                rw.WypelnijNaPodstawieZK(zk.Pozycje, zk,
+                                rw.WypelnijNaPodstawieZD(zk.Pozycje, zk,
                                       ParametryGrupowaniaDS.BezKonsolidacji);
 
                                 ok = rw.Zapisz();

@@ -4,8 +4,8 @@
  * find the id among all documents, fetch it again as the specific order type, pick a creation call
  * from the ZrealizujJako value, fill the new document from the order, then save it. Every object
  * is obtained through the shared Sfera member of the partial class. A failed save calls
- * WypiszBledy and then Rozszerzenia.getBledy for the message, and every failure is signalled with
- * -1.
+ * WypiszBledy and then Rozszerzenia.getBledy for the message, a caught exception gives its own
+ * message, and every failure is signalled with -1.
  */
 using InsERT;
 using InsERT.Moria.API;
@@ -25,8 +25,9 @@ namespace NexoHelperClass.Core
     {
         /// <summary>
         /// Returns the saved document's id, or -1. Callers tell the cases apart by error: -1 with
-        /// text means Zapisz returned false; -1 with an empty string means the id matched no
-        /// customer order, the ZrealizujJako value has no branch here, or an exception was caught.
+        /// text means Zapisz returned false or an exception was caught, whose message is the text;
+        /// -1 with an empty string means the id matched no customer order or the ZrealizujJako
+        /// value has no branch here.
         /// For example, FZ on an existing customer order runs no branch and yields -1 and "".
         /// </summary>
         public static int ZrealizujZKJako_RetID(int id_dokumentu, ZrealizujJako zrealizuj, out string error)
@@ -171,11 +172,11 @@ namespace NexoHelperClass.Core
             }
             catch (System.Exception ex)
             {
-
+                error = ex.Message;
             }
 
-            // Reached both after the try and after a caught exception. Either way ret and error
-            // keep the values they held at that point.
+            // Reached both after the try and after a caught exception. Either way ret keeps the
+            // value it held at that point; a caught exception's message is in error.
             return ret;
         }
 
@@ -297,11 +298,11 @@ namespace NexoHelperClass.Core
                         }
                         else if (zrealizuj == ZrealizujJako.RW)
                         {
-                            // Built like the RW branch of the customer-order method, passing ZD
-                            // and its positions.
+                            // Built like the RW branch of the customer-order method, but filled
+                            // by WypelnijNaPodstawieZD from ZD and its positions.
                             using (IRozchodWewnetrzny rw = Sfera.PodajObiektTypu<IRozchodyWewnetrzne>().Utworz())
                             {
-                                rw.WypelnijNaPodstawieZK(ZD.Pozycje, ZD, ParametryGrupowaniaDS.BezKonsolidacji);
+                                rw.WypelnijNaPodstawieZD(ZD.Pozycje, ZD, ParametryGrupowaniaDS.BezKonsolidacji);
                                 if (!rw.Zapisz())
                                 {
                                     rw.WypiszBledy();
@@ -319,11 +320,10 @@ namespace NexoHelperClass.Core
             }
             catch (System.Exception ex)
             {
-
+                error = ex.Message;
             }
 
-            // Any caught exception also ends here, returning -1 with error as it stood when the
-            // exception was thrown.
+            // Any caught exception also ends here, returning -1 with its message in error.
             return ret;
         }
     }

@@ -246,7 +246,7 @@ namespace NexoHelperClass.Core {
         public static DateTime Towary_NajstarszaDataModyfikacji(List<int> idiki)
         {
             // This value is returned unchanged if the query throws, so an error gives the current
-            // time rather than an exception.
+            // time rather than an exception, and its message goes to errory_DodawaniaProduktow.
             DateTime najstarsza = DateTime.Now;
             // The flags skip the database existence and version checks that the connection factory
             // would otherwise perform before connecting.
@@ -289,9 +289,10 @@ namespace NexoHelperClass.Core {
                 }
                 catch (Exception ex)
                 {
-                    // Errors are only written to the console and never rethrown, so callers cannot
-                    // tell a failed query from a real date.
+                    // Errors are written to the console and to the product error text, never
+                    // rethrown, so callers tell a failed query from a real date by that text.
                     Console.WriteLine("Wystapił błąd:\n" + "{0}", ex.Message);
+                    errory_DodawaniaProduktow += ex.Message + "\n";
                 }
             }
             return najstarsza;

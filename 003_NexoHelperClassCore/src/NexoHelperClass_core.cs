@@ -4,8 +4,8 @@
  * logs an operator in and loads the document configuration. After that, the product helpers can be
  * used: they read names and stock, set units of measure and VAT rates, and assign features and
  * groups. Failures that do not stop the work are collected as text in the warning and error
- * properties, which CzyscWarningiErrory empties. ZakonczSfere closes the connection and clears the
- * handle, and each start calls it first, so at most one handle is held.
+ * properties, which CzyscWarningiErrory empties. ZakonczSfere closes the connection, disposes and
+ * clears the handle, and each start calls it first, so at most one handle is held.
  */
 using System;
 using System.Collections.Generic;
@@ -40,8 +40,8 @@ namespace NexoHelperClass.Core
         /// </summary>
         public static DateTime NajstarszaData { get; private set; }
         /// <summary>
-        /// Set to true only by the string-login overload of ZalogujOperatoraSfery, and nothing here
-        /// sets it back to false.
+        /// Set to true only by the string-login overload of ZalogujOperatoraSfery, and back to false
+        /// by ZakonczSfere.
         /// </summary>
         public static bool bZalogowano { get; private set; }
 
@@ -228,10 +228,12 @@ namespace NexoHelperClass.Core
                 {
                     if (Sfera != null)
                     {
-                        // Closes the connection returned by PodajPolaczenie and then drops the
-                        // reference to the handle.
+                        // Closes the connection returned by PodajPolaczenie, disposes the handle,
+                        // which ends the operator's session, and then drops the reference to it.
                         Sfera.PodajPolaczenie().Close();
+                        Sfera.Dispose();
                         Sfera = null;
+                        bZalogowano = false;
                     }
                 }
                 catch
@@ -527,7 +529,7 @@ namespace NexoHelperClass.Core
             {
                 cecha = cechy.Utworz(); cecha.Dane.Nazwa = wartoscCechy;
                 // If the new feature cannot be saved, its errors are appended to the product
-                // warnings, and the product is still saved without that feature.
+                // warnings; the product is still saved without that feature, and -1 is returned.
                 if (cecha.Zapisz())
                 {
                     asortyment.Dane.Cechy.Add(cecha.Dane);
@@ -543,7 +545,7 @@ namespace NexoHelperClass.Core
 
             // Saving the product decides the result: on failure, its errors are appended to
             // errory_DodawaniaProduktow and -1 is returned. On success, the feature's Id is
-            // returned.
+            // returned, or -1 when the new feature was not saved and so has no Id.
             if (!asortyment.Zapisz())
             {   //nie zapisano asortymentu, wypisuje blad i zwracam -1
                 asortyment.WypiszBledy();
@@ -553,7 +555,7 @@ namespace NexoHelperClass.Core
             }
             else
             {  // zapisano asortyment, pobieram identyfikator cechy i zwalniajac - zwracam
-                var id = cecha.Dane.Id;
+                var id = cecha.Dane.Id == 0 ? -1 : cecha.Dane.Id;
                 asortyment.Dispose();
                 return id;
             }

@@ -74,15 +74,14 @@ namespace InsERT.Moria.Dokumenty.Logistyka
     public interface IRozchodWewnetrzny : IObiektBiznesowy
     {
         DokumentRW Dane { get; }
-        /// <summary>
-        /// Takes the lines of a customer or a supplier order.
-        /// </summary>
-        void WypelnijNaPodstawieZK(IEnumerable<PozycjaDokumentu> pozycje, Dokument zamowienie, ParametryGrupowaniaDS grupowanie);
+        void WypelnijNaPodstawieZK(IEnumerable<PozycjaDokumentu> pozycje, DokumentZK zk, ParametryGrupowaniaDS grupowanie);
+        void WypelnijNaPodstawieZD(IEnumerable<PozycjaDokumentu> pozycje, DokumentZD zd, ParametryGrupowaniaDS grupowanie);
     }
 
     public interface IKorektaWydaniaZewnetrznego : IObiektBiznesowy { DokumentKWZ Dane { get; } }
     public interface IKorektaRozchoduWewnetrznego : IObiektBiznesowy { DokumentKRW Dane { get; } }
     public interface IKorektaPrzychoduWewnetrznego : IObiektBiznesowy { DokumentKPW Dane { get; } }
+    public interface IKorektaPrzyjeciaZewnetrznego : IObiektBiznesowy { DokumentKPZ Dane { get; } }
     public interface IWydanieMiedzymagazynowe : IObiektBiznesowy { DokumentMMW Dane { get; } }
     public interface IPrzyjecieMiedzymagazynowe : IObiektBiznesowy { DokumentMMP Dane { get; } }
 
@@ -172,6 +171,7 @@ namespace InsERT.Moria.Dokumenty.Logistyka
     public interface IKorektyWydanZewnetrznych { Zbior<DokumentKWZ> Dane { get; } IKorektaWydaniaZewnetrznego Znajdz(DokumentKWZ dokument); }
     public interface IKorektyRozchodowWewnetrznych { Zbior<DokumentKRW> Dane { get; } IKorektaRozchoduWewnetrznego Znajdz(DokumentKRW dokument); }
     public interface IKorektyPrzychodowWewnetrznych { Zbior<DokumentKPW> Dane { get; } IKorektaPrzychoduWewnetrznego Znajdz(DokumentKPW dokument); }
+    public interface IKorektyPrzyjecZewnetrznych { Zbior<DokumentKPZ> Dane { get; } IKorektaPrzyjeciaZewnetrznego Znajdz(DokumentKPZ dokument); }
     public interface IWydaniaMiedzymagazynowe { Zbior<DokumentMMW> Dane { get; } IWydanieMiedzymagazynowe Znajdz(DokumentMMW dokument); }
     public interface IPrzyjeciaMiedzymagazynowe { Zbior<DokumentMMP> Dane { get; } IPrzyjecieMiedzymagazynowe Znajdz(DokumentMMP dokument); }
 
@@ -313,12 +313,14 @@ namespace InsERT.Moria.Dokumenty.Logistyka
     internal class RozchodWewnetrzny : DokumentBO<DokumentRW>, IRozchodWewnetrzny
     {
         internal RozchodWewnetrzny(BazaDanych baza, DokumentRW dane) : base(baza, dane) { }
-        public void WypelnijNaPodstawieZK(IEnumerable<PozycjaDokumentu> pozycje, Dokument zamowienie, ParametryGrupowaniaDS grupowanie) { Wypelnij(pozycje); }
+        public void WypelnijNaPodstawieZK(IEnumerable<PozycjaDokumentu> pozycje, DokumentZK zk, ParametryGrupowaniaDS grupowanie) { Wypelnij(pozycje); }
+        public void WypelnijNaPodstawieZD(IEnumerable<PozycjaDokumentu> pozycje, DokumentZD zd, ParametryGrupowaniaDS grupowanie) { Wypelnij(pozycje); }
     }
 
     internal class KorektaWydaniaZewnetrznego : DokumentBO<DokumentKWZ>, IKorektaWydaniaZewnetrznego { internal KorektaWydaniaZewnetrznego(BazaDanych baza, DokumentKWZ dane) : base(baza, dane) { } }
     internal class KorektaRozchoduWewnetrznego : DokumentBO<DokumentKRW>, IKorektaRozchoduWewnetrznego { internal KorektaRozchoduWewnetrznego(BazaDanych baza, DokumentKRW dane) : base(baza, dane) { } }
     internal class KorektaPrzychoduWewnetrznego : DokumentBO<DokumentKPW>, IKorektaPrzychoduWewnetrznego { internal KorektaPrzychoduWewnetrznego(BazaDanych baza, DokumentKPW dane) : base(baza, dane) { } }
+    internal class KorektaPrzyjeciaZewnetrznego : DokumentBO<DokumentKPZ>, IKorektaPrzyjeciaZewnetrznego { internal KorektaPrzyjeciaZewnetrznego(BazaDanych baza, DokumentKPZ dane) : base(baza, dane) { } }
     internal class WydanieMiedzymagazynowe : DokumentBO<DokumentMMW>, IWydanieMiedzymagazynowe { internal WydanieMiedzymagazynowe(BazaDanych baza, DokumentMMW dane) : base(baza, dane) { } }
     internal class PrzyjecieMiedzymagazynowe : DokumentBO<DokumentMMP>, IPrzyjecieMiedzymagazynowe { internal PrzyjecieMiedzymagazynowe(BazaDanych baza, DokumentMMP dane) : base(baza, dane) { } }
 
@@ -397,6 +399,12 @@ namespace InsERT.Moria.Dokumenty.Logistyka
     {
         internal KorektyPrzychodowWewnetrznych(BazaDanych baza) : base(baza) { }
         public IKorektaPrzychoduWewnetrznego Znajdz(DokumentKPW dokument) => new KorektaPrzychoduWewnetrznego(baza, dokument);
+    }
+
+    internal class KorektyPrzyjecZewnetrznych : Kolekcja<DokumentKPZ>, IKorektyPrzyjecZewnetrznych
+    {
+        internal KorektyPrzyjecZewnetrznych(BazaDanych baza) : base(baza) { }
+        public IKorektaPrzyjeciaZewnetrznego Znajdz(DokumentKPZ dokument) => new KorektaPrzyjeciaZewnetrznego(baza, dokument);
     }
 
     internal class WydaniaMiedzymagazynowe : Kolekcja<DokumentMMW>, IWydaniaMiedzymagazynowe

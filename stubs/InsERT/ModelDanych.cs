@@ -302,6 +302,7 @@ namespace InsERT.Moria.ModelDanych
     public class DokumentKWZ : Dokument { }
     public class DokumentKRW : Dokument { }
     public class DokumentKPW : Dokument { }
+    public class DokumentKPZ : Dokument { }
     public class DokumentMMW : Dokument { }
     public class DokumentMMP : Dokument { }
 }

@@ -120,6 +120,7 @@ namespace InsERT.Moria.Sfera
                 { typeof(IKorektyWydanZewnetrznych), () => new KorektyWydanZewnetrznych(baza) },
                 { typeof(IKorektyRozchodowWewnetrznych), () => new KorektyRozchodowWewnetrznych(baza) },
                 { typeof(IKorektyPrzychodowWewnetrznych), () => new KorektyPrzychodowWewnetrznych(baza) },
+                { typeof(IKorektyPrzyjecZewnetrznych), () => new KorektyPrzyjecZewnetrznych(baza) },
                 { typeof(IWydaniaMiedzymagazynowe), () => new WydaniaMiedzymagazynowe(baza) },
                 { typeof(IPrzyjeciaMiedzymagazynowe), () => new PrzyjeciaMiedzymagazynowe(baza) },
             };

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using InsERT.Moria.Dokumenty.Logistyka;
 using InsERT.Moria.ModelDanych;
 using InsERT.Moria.PolaWlasne2;
@@ -184,6 +186,42 @@ namespace iAnalityk.Tests.Part003
             Assert.False(H.WywolajSkutekMagazynowyDokumentu(pusta.Id, TypDokumentuNexo.DokumentWZ));
             Assert.Null(pusta.StatusDokumentu);
             Assert.False(H.WywolajSkutekMagazynowyDokumentu(baza.Dokument<DokumentZK>(towar).Id, TypDokumentuNexo.DokumentZK));
+        }
+
+        [Fact]
+        public void SetsAFlagOnACorrectedReceipt()
+        {
+            var baza = Sfera003.Uruchom();
+            var flaga = baza.Dodaj(new FlagaWlasna());
+            var kpz = baza.Dokument<DokumentKPZ>(baza.Towar("T"));
+            Assert.True(H.UstawFlageDoDokumentu(kpz.Id, flaga.Id, TypDokumentuNexo.DokumentKPZ));
+            Assert.Same(flaga, kpz.FlagaWlasna);
+        }
+
+        [Fact]
+        public void ANumberTakesTheCommaAsDecimalPointAndATextMissingFromTheDictionaryIsNotSet()
+        {
+            var baza = Sfera003.Uruchom();
+            var ds = baza.Dokument<DokumentDS>(baza.Towar("T"));
+            Pole<DokumentDS>(baza, "Kwota", TypSkalarnyZaawansowanegoPolaWlasnego.Liczba);
+            var trasa = Pole<DokumentDS>(baza, "Trasa");
+            trasa.JestReferencjaDoSlownika = true;
+            trasa.RodzajSlownika = RodzajSlownikowegoZrodlaDanych.SlownikWlasny;
+            trasa.Slownik.Add(0, "Brak");
+            trasa.Slownik.Add(1, "Północ");
+            var kultura = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                Assert.True(H.UstawZaawansowanePoleWlasneDokumenty(ds.Id, "Kwota", "12,5", TypDokumentuNexo.DokumentDS));
+                Assert.Equal("12.5", H.Dokument_PobierzPW(ds.Id, "DS", "Kwota"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = kultura;
+            }
+            Assert.False(H.UstawZaawansowanePoleWlasneDokumenty(ds.Id, "Trasa", "Zachód", TypDokumentuNexo.DokumentDS));
+            Assert.Equal("", H.Dokument_PobierzPW(ds.Id, "DS", "Trasa"));
         }
     }
 }

@@ -81,5 +81,17 @@ namespace iAnalityk.Tests.Part003
             Assert.False(H.CzyNIPPoprawny("222"));
             Assert.False(H.CzyNIPPoprawny("333"));
         }
+
+        [Fact]
+        public void SearchByRegonOrACustomFieldPassesOverSubjectsWithoutThem()
+        {
+            var baza = Sfera003.Uruchom();
+            baza.Dodaj(new ZaawansowanePoleWlasne { TypEncji = typeof(Podmiot), Nazwa = "Opiekun", Typ = TypSkalarnyZaawansowanegoPolaWlasnego.Napis });
+            baza.Dodaj(new Podmiot { Osoba = new Osoba { Imie = "Jan", Nazwisko = "Nowak" } });
+            var abc = Firma(baza, "ABC", "1", "ABC");
+            H.AccessorPolWlasnychPodmiot(abc).UstawWartoscTypuTekst("Opiekun", "Anna");
+            Assert.Same(abc, H.Kontrahent_Szukaj("RABC", "regon"));
+            Assert.Same(abc, H.Kontrahent_Szukaj("Anna", "Opiekun"));
+        }
     }
 }

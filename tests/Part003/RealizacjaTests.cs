@@ -131,5 +131,38 @@ namespace iAnalityk.Tests.Part003
             Assert.False(H.RozbiciePozycji_LP(wz.Id, 1, new List<string> { "D1" }, false, TypDokumentuNexo.DokumentRW));
             Assert.Same(linia, wz.Pozycje.Single());
         }
+
+        [Fact]
+        public void AnOrderConversionThatThrowsGivesItsMessage()
+        {
+            var baza = Sfera003.Uruchom();
+            var towar = baza.Towar("T");
+            var zk = baza.Dokument<DokumentZK>(towar);
+            var zd = baza.Dokument<DokumentZD>(towar);
+            H.ZakonczSfere();
+            string blad;
+            Assert.Equal(-1, H.ZrealizujZKJako_RetID(zk.Id, ZrealizujJako.FS, out blad));
+            Assert.NotEqual("", blad);
+            Assert.Equal(-1, H.ZrealizujZDJako_RetID(zd.Id, ZrealizujJako.FZ, out blad));
+            Assert.NotEqual("", blad);
+        }
+
+        [Fact]
+        public void SplittingACustomerOrderOrAPurchaseSetsTheStatusOfItsKind()
+        {
+            var baza = Sfera003.Uruchom();
+            var towar = baza.Towar("T");
+            baza.Dokument<DokumentPZ>(towar, "D1");
+            var domyslne = H.Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
+            var zk = new[] { baza.Dokument<DokumentZK>(towar), baza.Dokument<DokumentZK>(towar) };
+            var dz = new[] { baza.Dokument<DokumentDZ>(towar), baza.Dokument<DokumentDZ>(towar) };
+            Assert.True(H.RozbiciePozycji(zk[0].Id, zk[0].Pozycje.Single().Id, new List<string> { "D1" }, true, TypDokumentuNexo.DokumentZK));
+            Assert.True(H.RozbiciePozycji_LP(zk[1].Id, 1, new List<string> { "D1" }, true, TypDokumentuNexo.DokumentZK));
+            Assert.True(H.RozbiciePozycji(dz[0].Id, dz[0].Pozycje.Single().Id, new List<string> { "D1" }, true, TypDokumentuNexo.DokumentDZ));
+            Assert.True(H.RozbiciePozycji_LP(dz[1].Id, 1, new List<string> { "D1" }, true, TypDokumentuNexo.DokumentDZ));
+            Assert.All(zk, d => Assert.Same(domyslne.Rozchod_RezerwowaneDostawy, d.StatusDokumentu));
+            Assert.All(dz, d => Assert.Same(domyslne.Zakup_PrzyjetoOdebrano, d.StatusDokumentu));
+            Assert.All(zk.Concat<Dokument>(dz), d => Assert.Equal(1, d.Pozycje.Single().Ilosc));
+        }
     }
 }

@@ -75,5 +75,15 @@ namespace iAnalityk.Tests.Part003
             H.CzyscWarningiErrory();
             Assert.Equal("", H.errory_DodawaniaProduktow);
         }
+
+        [Fact]
+        public void StopDisposesTheHandleAndLogsOut()
+        {
+            Sfera003.Uruchom();
+            var uchwyt = H.Sfera;
+            H.ZakonczSfere();
+            Assert.False(H.bZalogowano);
+            Assert.Throws<ObjectDisposedException>(() => uchwyt.ZalogujOperatora(Sfera003.Login, Sfera003.Haslo));
+        }
     }
 }

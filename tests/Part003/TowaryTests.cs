@@ -96,7 +96,7 @@ namespace iAnalityk.Tests.Part003
         {
             var baza = Sfera003.Uruchom();
             var towar = baza.Towar("T1");
-            H.Towary_DodajCeche(towar.Id, "");
+            Assert.Equal(-1, H.Towary_DodajCeche(towar.Id, ""));
             Assert.Equal("Nazwa cechy jest wymagana.\n", H.warningi_DodawaniaProduktow);
             Assert.Empty(towar.Cechy);
             Assert.Equal("", H.errory_DodawaniaProduktow);
