@@ -451,6 +451,7 @@ namespace NexoHelperClass.Core
                     // Finds the product by id through a query and takes its sales unit, which the
                     // new line uses as its unit.
                     var asortyment = Sfera.PodajObiektTypu<IAsortymenty>().Dane.Wszystkie().Where(a => a.Id == idAsortymentu).FirstOrDefault();
+                    if (asortyment == null) throw ExBrakTowaru;
                     // The quantity is passed as an int, so only whole numbers of units can be
                     // ordered through this method.
                     IPozycjaDokumentu pozycjaDokumentu = Zamowienie.Pozycje.Dodaj(asortyment, ilosc, asortyment.JednostkaSprzedazy);
@@ -578,19 +579,20 @@ namespace NexoHelperClass.Core
                     IDokumentySprzedazy global = sfera.PodajObiektTypu<IDokumentySprzedazy>();
                     // Takes the data entity by id, then opens it as a business object with Znajdz,
                     // because only that object can be saved.
-                    IDokumentSprzedazy dokument = global.Znajdz(global.Dane.Wszystkie()
+                    using (IDokumentSprzedazy dokument = global.Znajdz(global.Dane.Wszystkie()
                         .Where(dok => dok.Id == id_dok)
-                        .FirstOrDefault());
-
-                    if (dokument != null)
+                        .FirstOrDefault()))
                     {
-                        // The value is always stored as a string object, whatever type the field
-                        // has.
-                        dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPoleNazwa, (object)sPoleWartosc);
-                    }
+                        if (dokument != null)
+                        {
+                            // The value is always stored as a string object, whatever type the
+                            // field has.
+                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPoleNazwa, (object)sPoleWartosc);
+                        }
 
-                    //zwracamy bool na podstawie wyniku zapisu
-                    bWynik = ((IObiektBiznesowy)dokument).Zapisz();
+                        //zwracamy bool na podstawie wyniku zapisu
+                        bWynik = ((IObiektBiznesowy)dokument).Zapisz();
+                    }
                 }
             }
             catch (Exception ex)
@@ -620,19 +622,20 @@ namespace NexoHelperClass.Core
                 {
                     //tworzymy instancję zunifikowanego dostępu do dokumentów
                     IDokumentySprzedazy global = Sfera.PodajObiektTypu<IDokumentySprzedazy>();
-                    IDokumentSprzedazy dokument = global.Znajdz(global.Dane.Wszystkie()
+                    using (IDokumentSprzedazy dokument = global.Znajdz(global.Dane.Wszystkie()
                         .Where(dok => dok.Id == id_dok)
-                        .FirstOrDefault());
-
-                    if (dokument != null)
+                        .FirstOrDefault()))
                     {
-                        // Writes the value as a string object into the document's custom-field
-                        // entity.
-                        dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPoleNazwa, (object)sPoleWartosc);
-                    }
+                        if (dokument != null)
+                        {
+                            // Writes the value as a string object into the document's
+                            // custom-field entity.
+                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPoleNazwa, (object)sPoleWartosc);
+                        }
 
-                    //zwracamy bool na podstawie wyniku zapisu
-                    bWynik = ((IObiektBiznesowy)dokument).Zapisz();
+                        //zwracamy bool na podstawie wyniku zapisu
+                        bWynik = ((IObiektBiznesowy)dokument).Zapisz();
+                    }
                 }
             }
             catch (Exception ex)

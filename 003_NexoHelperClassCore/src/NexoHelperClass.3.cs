@@ -274,7 +274,7 @@ namespace NexoHelperClass.Core
                     {
                         if (zrobione == false)
                         {
-                            int rachunek = asoPW2Accessor.PobierzWartosciTypuSlownikSystemowyRachunkowBankowych(nazwa_pw).ToList().Where(x => x.Opis.ToLower() == wartosc.ToLower() && x.Nazwa.ToLower() == wartosc.ToLower()).Select(x => x.Id).FirstOrDefault();
+                            int rachunek = asoPW2Accessor.PobierzWartosciTypuSlownikSystemowyRachunkowBankowych(nazwa_pw).ToList().Where(x => x.Opis.ToLower() == wartosc.ToLower() || x.Nazwa.ToLower() == wartosc.ToLower()).Select(x => x.Id).FirstOrDefault();
                             asoPW2Accessor.UstawWartoscTypuSlownikSystemowyRachunkowBankowych(nazwa_pw, rachunek);
                             zrobione = true;
                         }

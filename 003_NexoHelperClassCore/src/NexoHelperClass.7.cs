@@ -193,8 +193,8 @@ namespace NexoHelperClass.Core
         public static bool ZrealizujWZJako(int id_dokumentu, ZrealizujJako zrealizuj, out string error)
         {
             bool zapis = false;
-            // The out parameter must be set on every path. It stays empty unless a save fails, so
-            // an exception also returns false with an empty error.
+            // The out parameter must be set on every path. It stays empty unless a save fails or an
+            // exception is thrown, which gives false with the exception's message.
             error = "";
             try
             {
@@ -250,8 +250,8 @@ namespace NexoHelperClass.Core
                     }
                 }
             }
-            catch
-            { }
+            catch (System.Exception ex)
+            { error = ex.Message; }
             return zapis;
         }
         /// <summary>
@@ -301,8 +301,8 @@ namespace NexoHelperClass.Core
                     }
                 }
             }
-            catch
-            { }
+            catch (System.Exception ex)
+            { error = ex.Message; }
             // This returns true only when the one matching branch saved its new document.
             return zapis;
         }

@@ -5,7 +5,7 @@
  * misses. The chosen branch asks Sfera for a new business object, fills it from the source's
  * positions and saves it inside a using block. The bool methods report whether the save succeeded,
  * the _RetID methods return the new id or -1, and all of them set the out error text only when
- * Zapisz fails.
+ * Zapisz fails or an exception is thrown.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -55,13 +55,12 @@ namespace NexoHelperClass.Core
             // Stays false unless a branch reaches Zapisz and the save succeeds, so every path that
             // creates nothing ends up returning false.
             bool ok = false;
-            // The out parameter must be assigned on every path, including the swallowed-exception
-            // path, so it starts empty and changes only when a save fails.
+            // The out parameter must be assigned on every path, so it starts empty and changes only
+            // when a save fails or an exception is thrown.
             error = "";
 
-            // Any exception thrown during the lookup, fill or save is caught by the empty catch
-            // below, so the caller sees only ok, which is still false unless Zapisz had already
-            // returned true.
+            // Any exception thrown during the lookup, fill or save is caught below, which puts its
+            // message in error; ok is still false unless Zapisz had already returned true.
             try
             {
                 // Generic lookup across every document type; it serves only to check that the id
@@ -205,9 +204,9 @@ namespace NexoHelperClass.Core
                 }
 
             }
-            catch
+            catch (System.Exception ex)
             {
-
+                error = ex.Message;
             }
             // True only if a branch ran and its Zapisz returned true.
             return ok;
@@ -221,8 +220,7 @@ namespace NexoHelperClass.Core
             bool ok = false;
             error = "";
 
-            // As above, the catch is empty, so exceptions leave ok as it stands and error
-            // unchanged.
+            // As above, an exception leaves ok as it stands and puts its message in error.
             try
             {
                 Dokument dokument = Sfera.PodajObiektTypu<IDokumenty>()
@@ -322,11 +320,11 @@ namespace NexoHelperClass.Core
                         {
                             // Same flow as the PZ branch, with the object from
                             // UtworzPrzyjecieZewnetrzneVAT. The grouping argument passed is
-                            // ParametryGrupowaniaDS.BezKonsolidacji.
+                            // ParametryGrupowaniaPrzyjec.BezKonsolidacji.
                             using (IPrzyjecieZewnetrzne pz = Sfera.PodajObiektTypu<IPrzyjeciaZewnetrzne>().UtworzPrzyjecieZewnetrzneVAT())
                             {
                                 pz.WypelnijNaPodstawieZD(zk.Pozycje, zk,
-                                     ParametryGrupowaniaDS.BezKonsolidacji);
+                                     ParametryGrupowaniaPrzyjec.BezKonsolidacji);
 
                                 ok = pz.Zapisz();
                                 if (!ok)
@@ -361,9 +359,9 @@ namespace NexoHelperClass.Core
                 }
 
             }
-            catch
+            catch (System.Exception ex)
             {
-
+                error = ex.Message;
             }
             // True only when the selected branch saved successfully.
             return ok;
@@ -464,9 +462,9 @@ namespace NexoHelperClass.Core
                     }
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-
+                error = ex.Message;
             }
             // Either the id of the saved document or -1. On a failed save, error also carries the
             // text.
@@ -544,12 +542,12 @@ namespace NexoHelperClass.Core
                     }
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-
+                error = ex.Message;
             }
             // Returns the saved document's id, or -1 for a missing or wrong-kind source, an
-            // unhandled zrealizuj, a failed save or a swallowed exception.
+            // unhandled zrealizuj, a failed save or an exception, whose message is then in error.
             return id_nowy;
         }
     }

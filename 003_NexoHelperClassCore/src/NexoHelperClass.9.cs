@@ -283,7 +283,7 @@ namespace NexoHelperClass.Core
                             // UtworzPrzyjecieZewnetrzneVAT.
                             using (IPrzyjecieZewnetrzne dok = Sfera.PodajObiektTypu<IPrzyjeciaZewnetrzne>().UtworzPrzyjecieZewnetrzneVAT())
                             {
-                                dok.WypelnijNaPodstawieZD(ZD.Pozycje, ZD, ParametryGrupowaniaDS.BezKonsolidacji);
+                                dok.WypelnijNaPodstawieZD(ZD.Pozycje, ZD, ParametryGrupowaniaPrzyjec.BezKonsolidacji);
                                 if (!dok.Zapisz())
                                 {
                                     dok.WypiszBledy();

@@ -411,7 +411,8 @@ namespace NexoHelperClass.Core
                 try
                 {
                     // When no rate has this symbol, a new one is created, with Stawka stored as a
-                    // fraction, for example 23 → 0.23. If it saves, only the sales rate is set.
+                    // fraction, for example 23 → 0.23. If it saves, it is set for both sales and
+                    // purchases.
                     nowaStawka = stawki.Utworz();
 
                     nowaStawka.Dane.Symbol = sVat;
@@ -420,22 +421,25 @@ namespace NexoHelperClass.Core
                     if (nowaStawka.Zapisz())
                     {
                         towar.Dane.StawkaVatSprzedaz = nowaStawka.Dane;
+                        towar.Dane.StawkaVatKupno = nowaStawka.Dane;
                         nowaStawka.Dispose();
                     }
                     else
                     {
                         nowaStawka.WypiszBledy();
                         //w tym momencie od razu dodane do listy errorów, ponieważ nieistotny tutaj jest obiekt, a błąd nie powoduje zatrzymania działania programu
-                        warningi_DodawaniaProduktow = "Błąd przy tworzeniu Stawka Vat Sprzedaży (" + sVat + ") - " + Rozszerzenia.getBledy();
+                        warningi_DodawaniaProduktow += "Błąd przy tworzeniu Stawka Vat Sprzedaży (" + sVat + ") - " + Rozszerzenia.getBledy() + "\n";
                         Rozszerzenia.bledy = null; //usuwam bledy, by funkcja się nie wykonała.
+                        nowaStawka.Dispose();
                     }
                 }
                 catch (Exception)
                 {   //jak wszystko zawiedzie to ustawiam domyślną stawkę.
                     // Any exception while creating the rate falls back to the default 23% sales
-                    // rate, and again overwrites the warning text.
+                    // rate, and adds a warning.
+                    nowaStawka?.Dispose();
                     towar.Dane.StawkaVatSprzedaz = stawki.DaneDomyslne.Stawka23;
-                    warningi_DodawaniaProduktow = "Nie udało się odczytać poprawnie wartości stawki VAT " + sVat + ", ustawiono domyślną.\n";
+                    warningi_DodawaniaProduktow += "Nie udało się odczytać poprawnie wartości stawki VAT " + sVat + ", ustawiono domyślną.\n";
                 }
             }
         }
@@ -583,8 +587,8 @@ namespace NexoHelperClass.Core
             else
             {
                 grupa = grupy.Utworz(); grupa.Dane.Nazwa = nazwaGrupy;
-                // A group that cannot be saved only adds a warning, and the product is still saved
-                // with its previous group.
+                // A group that cannot be saved adds a warning and gives -1, and the product keeps
+                // its previous group.
                 if (grupa.Zapisz())
                 {
                     asortyment.Dane.Grupa = grupa.Dane;
@@ -595,6 +599,8 @@ namespace NexoHelperClass.Core
                     grupa.WypiszBledy();
                     warningi_DodawaniaProduktow += Rozszerzenia.getBledy() + "\n";
                     grupa.Dispose();
+                    asortyment.Dispose();
+                    return -1;
                 }
             }
 

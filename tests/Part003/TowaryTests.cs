@@ -140,5 +140,15 @@ namespace iAnalityk.Tests.Part003
             Assert.Equal(new[] { detal.Id, 999 }, ceny.Select(c => c.ID));
             Assert.Equal(new[] { "Detal", "Ewidencyjna" }, ceny.Select(c => c.Nazwa));
         }
+
+        [Fact]
+        public void AGroupThatCantBeSavedGivesMinusOne()
+        {
+            var baza = Sfera003.Uruchom();
+            var towar = baza.Towar("T1");
+            Assert.Equal(-1, H.Towary_DodajGrupe(towar.Id, ""));
+            Assert.Equal("Nazwa grupy jest wymagana.\n", H.warningi_DodawaniaProduktow);
+            Assert.Null(towar.Grupa);
+        }
     }
 }
