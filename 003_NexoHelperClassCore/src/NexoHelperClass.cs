@@ -340,9 +340,10 @@ namespace NexoHelperClass.Core {
                 }
                 catch (Exception ex)
                 {
-                    // As in the list overload, the message is printed and the current time is
-                    // returned.
+                    // As in the list overload, the message is printed and added to the product
+                    // error text, and the current time is returned.
                     Console.WriteLine("Wystąpił błąd:\n" + "{0}", ex.Message);
+                    errory_DodawaniaProduktow += ex.Message + "\n";
                 }
             }
             return najstarsza;
