@@ -92,13 +92,15 @@ namespace iAnalityk.Tests.Part003
         }
 
         [Fact]
-        public void AFeatureThatCantBeSavedOnlyWarnsAndTheProductIsStillSaved()
+        public void AFeatureOrGroupThatCantBeSavedOnlyWarnsAndGivesMinusOne()
         {
             var baza = Sfera003.Uruchom();
             var towar = baza.Towar("T1");
             Assert.Equal(-1, H.Towary_DodajCeche(towar.Id, ""));
-            Assert.Equal("Nazwa cechy jest wymagana.\n", H.warningi_DodawaniaProduktow);
+            Assert.Equal(-1, H.Towary_DodajGrupe(towar.Id, ""));
+            Assert.Equal("Nazwa cechy jest wymagana.\nNazwa grupy jest wymagana.\n", H.warningi_DodawaniaProduktow);
             Assert.Empty(towar.Cechy);
+            Assert.Null(towar.Grupa);
             Assert.Equal("", H.errory_DodawaniaProduktow);
         }
 
@@ -139,16 +141,6 @@ namespace iAnalityk.Tests.Part003
             var ceny = H.Towary_PobierzNazwyCen();
             Assert.Equal(new[] { detal.Id, 999 }, ceny.Select(c => c.ID));
             Assert.Equal(new[] { "Detal", "Ewidencyjna" }, ceny.Select(c => c.Nazwa));
-        }
-
-        [Fact]
-        public void AGroupThatCantBeSavedGivesMinusOne()
-        {
-            var baza = Sfera003.Uruchom();
-            var towar = baza.Towar("T1");
-            Assert.Equal(-1, H.Towary_DodajGrupe(towar.Id, ""));
-            Assert.Equal("Nazwa grupy jest wymagana.\n", H.warningi_DodawaniaProduktow);
-            Assert.Null(towar.Grupa);
         }
     }
 }
