@@ -257,7 +257,9 @@ namespace Pomocne
                 {
                     System.Threading.Thread.Sleep(500);
 
-                    using (FileStream stream = System.IO.File.Open(sPlik, FileMode.Open, FileAccess.Write))
+                    // FileShare.None fails while another process holds the file open; reading
+                    // lets a read-only file count as free.
+                    using (FileStream stream = System.IO.File.Open(sPlik, FileMode.Open, FileAccess.Read, FileShare.None))
                     {
                         bruch = false;
                         stream.Close();
@@ -266,11 +268,6 @@ namespace Pomocne
                 }
                 else
                     bruch = false;
-            }
-            catch (UnauthorizedAccessException)
-            {
-                // A file that may not be written can't show whether it is busy; waiting would never end.
-                bruch = false;
             }
             catch { }
 
