@@ -701,15 +701,15 @@ namespace i_Analityk_WPF.Views
             {
                 warunek.Append(warunekFiltrGrupyNabywcy);
             }
-            string warunekFiltrFlagiNabywcy = (filtrCechyKlientaNabywcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyKlientaNabywcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
-            if (warunekFiltrFlagiNabywcy != null)
-            {
-                warunek.Append(warunekFiltrFlagiNabywcy);
-            }
-            string warunekFiltrCechyNabywcy = (filtrFlagiKlientaNabywcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiKlientaNabywcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            string warunekFiltrCechyNabywcy = (filtrCechyKlientaNabywcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyKlientaNabywcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (warunekFiltrCechyNabywcy != null)
             {
                 warunek.Append(warunekFiltrCechyNabywcy);
+            }
+            string warunekFiltrFlagiNabywcy = (filtrFlagiKlientaNabywcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiKlientaNabywcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            if (warunekFiltrFlagiNabywcy != null)
+            {
+                warunek.Append(warunekFiltrFlagiNabywcy);
             }
             string warunekFiltrOpiekunNabywcy = (filtrOpiekunKlientaNabywcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrOpiekunKlientaNabywcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (warunekFiltrOpiekunNabywcy != null)
@@ -739,15 +739,15 @@ namespace i_Analityk_WPF.Views
             {
                 warunek.Append(warunekFiltrGrupyPlatnika);
             }
-            string warunekFiltrFlagiPlatnika = (filtrCechyKlientaPlatnika as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyKlientaPlatnika as ctrl_FiltrMultiWybor).Warunek : string.Empty;
-            if (warunekFiltrFlagiPlatnika != null)
-            {
-                warunek.Append(warunekFiltrFlagiPlatnika);
-            }
-            string warunekFiltrCechyPlatnika = (filtrFlagiKlientaPlatnika as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiKlientaPlatnika as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            string warunekFiltrCechyPlatnika = (filtrCechyKlientaPlatnika as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyKlientaPlatnika as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (warunekFiltrCechyPlatnika != null)
             {
                 warunek.Append(warunekFiltrCechyPlatnika);
+            }
+            string warunekFiltrFlagiPlatnika = (filtrFlagiKlientaPlatnika as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiKlientaPlatnika as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            if (warunekFiltrFlagiPlatnika != null)
+            {
+                warunek.Append(warunekFiltrFlagiPlatnika);
             }
             string warunekFiltrOpiekunPlatnika = (filtrOpiekunKlientaPlatnika as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrOpiekunKlientaPlatnika as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (warunekFiltrOpiekunPlatnika != null)
@@ -776,15 +776,15 @@ namespace i_Analityk_WPF.Views
             {
                 warunek.Append(warunekFiltrGrupySprzedawcy);
             }
-            string warunekFiltrFlagiSprzedawcy = (filtrCechyKlientaSprzedawcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyKlientaSprzedawcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
-            if (warunekFiltrFlagiSprzedawcy != null)
-            {
-                warunek.Append(warunekFiltrFlagiSprzedawcy);
-            }
-            string warunekFiltrCechySprzedawcy = (filtrFlagiKlientaSprzedawcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiKlientaSprzedawcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            string warunekFiltrCechySprzedawcy = (filtrCechyKlientaSprzedawcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyKlientaSprzedawcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (warunekFiltrCechySprzedawcy != null)
             {
                 warunek.Append(warunekFiltrCechySprzedawcy);
+            }
+            string warunekFiltrFlagiSprzedawcy = (filtrFlagiKlientaSprzedawcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiKlientaSprzedawcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            if (warunekFiltrFlagiSprzedawcy != null)
+            {
+                warunek.Append(warunekFiltrFlagiSprzedawcy);
             }
             string warunekFiltrOpiekunSprzedawcy = (filtrOpiekunKlientaSprzedawcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrOpiekunKlientaSprzedawcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (warunekFiltrOpiekunSprzedawcy != null)
@@ -813,15 +813,15 @@ namespace i_Analityk_WPF.Views
             {
                 warunek.Append(warunekFiltrGrupyZamawiajacego);
             }
-            string warunekFiltrFlagiZamawiajacego = (filtrCechyKlientaZamawiajacego as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyKlientaZamawiajacego as ctrl_FiltrMultiWybor).Warunek : string.Empty;
-            if (warunekFiltrFlagiZamawiajacego != null)
-            {
-                warunek.Append(warunekFiltrFlagiZamawiajacego);
-            }
-            string warunekFiltrCechyZamawiajacego = (filtrFlagiKlientaZamawiajacego as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiKlientaZamawiajacego as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            string warunekFiltrCechyZamawiajacego = (filtrCechyKlientaZamawiajacego as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyKlientaZamawiajacego as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (warunekFiltrCechyZamawiajacego != null)
             {
                 warunek.Append(warunekFiltrCechyZamawiajacego);
+            }
+            string warunekFiltrFlagiZamawiajacego = (filtrFlagiKlientaZamawiajacego as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiKlientaZamawiajacego as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            if (warunekFiltrFlagiZamawiajacego != null)
+            {
+                warunek.Append(warunekFiltrFlagiZamawiajacego);
             }
             string warunekFiltrOpiekunZamawiajacego = (filtrOpiekunKlientaZamawiajacego as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrOpiekunKlientaZamawiajacego as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (warunekFiltrOpiekunZamawiajacego != null)
@@ -850,15 +850,15 @@ namespace i_Analityk_WPF.Views
             {
                 warunek.Append(warunekFiltrGrupyDostawcy);
             }
-            string warunekFiltrFlagiDostawcy = (filtrCechyKlientaDostawcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyKlientaDostawcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
-            if (warunekFiltrFlagiDostawcy != null)
-            {
-                warunek.Append(warunekFiltrFlagiDostawcy);
-            }
-            string warunekFiltrCechyDostawcy = (filtrFlagiKlientaDostawcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiKlientaDostawcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            string warunekFiltrCechyDostawcy = (filtrCechyKlientaDostawcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyKlientaDostawcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (warunekFiltrCechyDostawcy != null)
             {
                 warunek.Append(warunekFiltrCechyDostawcy);
+            }
+            string warunekFiltrFlagiDostawcy = (filtrFlagiKlientaDostawcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiKlientaDostawcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            if (warunekFiltrFlagiDostawcy != null)
+            {
+                warunek.Append(warunekFiltrFlagiDostawcy);
             }
             string warunekFiltrOpiekunDostawcy = (filtrOpiekunKlientaDostawcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrOpiekunKlientaDostawcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (warunekFiltrOpiekunDostawcy != null)
@@ -1110,15 +1110,15 @@ namespace i_Analityk_WPF.Views
             {
                 warunek.Append(warunekFiltrGrupyOdbiorcy);
             }
-            string warunekFiltrFlagiOdbiorcy = (filtrCechyKlientaOdbiorcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyKlientaOdbiorcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
-            if (warunekFiltrFlagiOdbiorcy != null)
-            {
-                warunek.Append(warunekFiltrFlagiOdbiorcy);
-            }
-            string warunekFiltrCechyOdbiorcy = (filtrFlagiKlientaOdbiorcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiKlientaOdbiorcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            string warunekFiltrCechyOdbiorcy = (filtrCechyKlientaOdbiorcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyKlientaOdbiorcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (warunekFiltrCechyOdbiorcy != null)
             {
                 warunek.Append(warunekFiltrCechyOdbiorcy);
+            }
+            string warunekFiltrFlagiOdbiorcy = (filtrFlagiKlientaOdbiorcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiKlientaOdbiorcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            if (warunekFiltrFlagiOdbiorcy != null)
+            {
+                warunek.Append(warunekFiltrFlagiOdbiorcy);
             }
             string warunekFiltrOpiekunOdbiorcy = (filtrOpiekunKlientaOdbiorcy as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrOpiekunKlientaOdbiorcy as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (warunekFiltrOpiekunOdbiorcy != null)
