@@ -232,13 +232,13 @@ namespace i_Analityk_WPF.Views
         {
             try
             {
-                DependencyObject filtrGZamawiajacego = FindDescendant(this, "FiltrGrupyZam");
-                DependencyObject filtrChZamawiajacego = FindDescendant(this, "FiltrCechyZam");
+                DependencyObject filtrGrupyZamawiajacego = FindDescendant(this, "FiltrGrupyZam");
+                DependencyObject filtrCechyZamawiajacego = FindDescendant(this, "FiltrCechyZam");
                 DependencyObject filtrFlagiZamawiajacego = FindDescendant(this, "FiltrFlagiZam");
                 DependencyObject filtrOpiekunZamawiajacego = FindDescendant(this, "FiltrOpiekunZam");
                 DependencyObject filtrZrodloPozyskaniaZamawiajacego = FindDescendant(this, "FiltrZrodloPozyskaniaZam");
-                var ustawieniaFiltrGrupyZamawiajacego = (filtrGZamawiajacego as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                var ustawieniaFiltrCechyZamawiajacego = (filtrChZamawiajacego as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrGrupyZamawiajacego = (filtrGrupyZamawiajacego as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrCechyZamawiajacego = (filtrCechyZamawiajacego as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrFlagiZamawiajacego = (filtrFlagiZamawiajacego as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrOpiekunZamawiajacego = (filtrOpiekunZamawiajacego as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrZrodloPozyskaniaZamawiajacego = (filtrZrodloPozyskaniaZamawiajacego as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
@@ -256,13 +256,13 @@ namespace i_Analityk_WPF.Views
         {
             try
             {
-                DependencyObject filtrGDostawcy = FindDescendant(this, "FiltrGrupyDost");
-                DependencyObject filtrChDostawcy = FindDescendant(this, "FiltrCechyDost");
+                DependencyObject filtrGrupyDostawcy = FindDescendant(this, "FiltrGrupyDost");
+                DependencyObject filtrCechyDostawcy = FindDescendant(this, "FiltrCechyDost");
                 DependencyObject filtrFlagiDostawcy = FindDescendant(this, "FiltrFlagiDost");
                 DependencyObject filtrOpiekunDostawcy = FindDescendant(this, "FiltrOpiekunDost");
                 DependencyObject filtrZrodloPozyskaniaDostawcy = FindDescendant(this, "FiltrZrodloPozyskaniaDost");
-                var ustawieniaFiltrGrupyDostawcy = (filtrGDostawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                var ustawieniaFiltrCechyDostawcy = (filtrChDostawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrGrupyDostawcy = (filtrGrupyDostawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrCechyDostawcy = (filtrCechyDostawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrFlagiDostawcy = (filtrFlagiDostawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrOpiekunDostawcy = (filtrOpiekunDostawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrZrodloPozyskaniaDostawcy = (filtrZrodloPozyskaniaDostawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
@@ -279,13 +279,13 @@ namespace i_Analityk_WPF.Views
         {
             try
             {
-                DependencyObject filtrGSprzedawcy = FindDescendant(this, "FiltrGrupySprz");
-                DependencyObject filtrChSprzedawcy = FindDescendant(this, "FiltrCechySprz");
+                DependencyObject filtrGrupySprzedawcy = FindDescendant(this, "FiltrGrupySprz");
+                DependencyObject filtrCechySprzedawcy = FindDescendant(this, "FiltrCechySprz");
                 DependencyObject filtrFlagiSprzedawcy = FindDescendant(this, "FiltrFlagiSprz");
                 DependencyObject filtrOpiekunSprzedawcy = FindDescendant(this, "FiltrOpiekunSprz");
                 DependencyObject filtrZrodloPozyskaniaSprzedawcy = FindDescendant(this, "FiltrZrodloPozyskaniaSprz");
-                var ustawieniaFiltrGrupySprzedawcy = (filtrGSprzedawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                var ustawieniaFiltrCechySprzedawcy = (filtrChSprzedawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrGrupySprzedawcy = (filtrGrupySprzedawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrCechySprzedawcy = (filtrCechySprzedawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrFlagiSprzedawcy = (filtrFlagiSprzedawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrOpiekunSprzedawcy = (filtrOpiekunSprzedawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrZrodloPozyskaniaSprzedawcy = (filtrZrodloPozyskaniaSprzedawcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
@@ -302,13 +302,13 @@ namespace i_Analityk_WPF.Views
         {
             try
             {
-                DependencyObject filtrGNabywcy = FindDescendant(this, "FiltrGrupyNab");
-                DependencyObject filtrChNabywcy = FindDescendant(this, "FiltrCechyNab");
+                DependencyObject filtrGrupyNabywcy = FindDescendant(this, "FiltrGrupyNab");
+                DependencyObject filtrCechyNabywcy = FindDescendant(this, "FiltrCechyNab");
                 DependencyObject filtrFlagiNabywcy = FindDescendant(this, "FiltrFlagiNab");
                 DependencyObject filtrOpiekunNabywcy = FindDescendant(this, "FiltrOpiekunNab");
                 DependencyObject filtrZrodloPozyskaniaNabywcy = FindDescendant(this, "FiltrZrodloPozyskaniaNab");
-                var ustawieniaFiltrGrupyNabywcy = (filtrGNabywcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                var ustawieniaFiltrCechyNabywcy = (filtrChNabywcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrGrupyNabywcy = (filtrGrupyNabywcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrCechyNabywcy = (filtrCechyNabywcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrFlagiNabywcy = (filtrFlagiNabywcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrOpiekunNabywcy = (filtrOpiekunNabywcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrZrodloPozyskaniaNabywcy = (filtrZrodloPozyskaniaNabywcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
@@ -324,13 +324,13 @@ namespace i_Analityk_WPF.Views
         {
             try
             {
-                DependencyObject filtrGPlatnika = FindDescendant(this, "FiltrGrupyPla");
-                DependencyObject filtrChPlatnika = FindDescendant(this, "FiltrCechyPla");
+                DependencyObject filtrGrupyPlatnika = FindDescendant(this, "FiltrGrupyPla");
+                DependencyObject filtrCechyPlatnika = FindDescendant(this, "FiltrCechyPla");
                 DependencyObject filtrFlagiPlatnika = FindDescendant(this, "FiltrFlagiPla");
                 DependencyObject filtrOpiekunPlatnika = FindDescendant(this, "FiltrOpiekunPla");
                 DependencyObject filtrZrodloPozyskaniaPlatnika = FindDescendant(this, "FiltrZrodloPozyskaniaPla");
-                var ustawieniaFiltrGrupyPlatnika = (filtrGPlatnika as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                var ustawieniaFiltrCechyPlatnika = (filtrChPlatnika as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrGrupyPlatnika = (filtrGrupyPlatnika as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrCechyPlatnika = (filtrCechyPlatnika as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrFlagiPlatnika = (filtrFlagiPlatnika as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrOpiekunPlatnika = (filtrOpiekunPlatnika as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrZrodloPozyskaniaPlatnika = (filtrZrodloPozyskaniaPlatnika as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
@@ -346,13 +346,13 @@ namespace i_Analityk_WPF.Views
         {
             try
             {
-                DependencyObject filtrGOdbiorcy = FindDescendant(this, "FiltrGrupyOdb");
-                DependencyObject filtrChOdbiorcy = FindDescendant(this, "FiltrCechyOdb");
+                DependencyObject filtrGrupyOdbiorcy = FindDescendant(this, "FiltrGrupyOdb");
+                DependencyObject filtrCechyOdbiorcy = FindDescendant(this, "FiltrCechyOdb");
                 DependencyObject filtrFlagiOdbiorcy = FindDescendant(this, "FiltrFlagiOdb");
                 DependencyObject filtrOpiekunOdbiorcy = FindDescendant(this, "FiltrOpiekunOdb");
                 DependencyObject filtrZrodloPozyskaniaOdbiorcy = FindDescendant(this, "FiltrZrodloPozyskaniaOdb");
-                var ustawieniaFiltrGrupyOdbiorcy = (filtrGOdbiorcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                var ustawieniaFiltrCechyOdbiorcy = (filtrChOdbiorcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrGrupyOdbiorcy = (filtrGrupyOdbiorcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrCechyOdbiorcy = (filtrCechyOdbiorcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrFlagiOdbiorcy = (filtrFlagiOdbiorcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrOpiekunOdbiorcy = (filtrOpiekunOdbiorcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrZrodloPozyskaniaOdbiorcy = (filtrZrodloPozyskaniaOdbiorcy as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
@@ -368,14 +368,14 @@ namespace i_Analityk_WPF.Views
         {
             try
             {
-                DependencyObject filtrGKlienta = FindDescendant(this, "FiltrGrupyKl");
-                DependencyObject filtrChKlienta = FindDescendant(this, "FiltrCechyKl");
+                DependencyObject filtrGrupyKlienta = FindDescendant(this, "FiltrGrupyKl");
+                DependencyObject filtrCechyKlienta = FindDescendant(this, "FiltrCechyKl");
                 DependencyObject filtrOddzialDokumentu = FindDescendant(this, "FiltrOddzialDokumentu");
                 DependencyObject filtrOpiekunKlienta = FindDescendant(this, "FiltrOpiekunKl");
                 DependencyObject filtrZrodloPozyskania = FindDescendant(this, "FiltrZrodloPozyskania");
 
-                var ustawieniaFiltrGrupyKlienta = (filtrGKlienta as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                var ustawieniaFiltrCechyKlienta = (filtrChKlienta as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrGrupyKlienta = (filtrGrupyKlienta as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrCechyKlienta = (filtrCechyKlienta as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrFlagiKlienta = (filtrOddzialDokumentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrOpiekunKlienta = (filtrOpiekunKlienta as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
                 var ustawieniaFiltrZrodloPozyskania = (filtrZrodloPozyskania as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
@@ -392,10 +392,10 @@ namespace i_Analityk_WPF.Views
             try
             {
                 DependencyObject filtrTypDokumentu = FindDescendant(this, "FiltrTypDokumentu");
-                DependencyObject filtrKDokumentu = FindDescendant(this, "FiltrKategoriaDokumentu");
-                DependencyObject filtrODokumentu = FindDescendant(this, "FiltrOddzialDokumentu");
-                DependencyObject filtrFDokumentu = FindDescendant(this, "FiltrFlagaDokumentu");
-                DependencyObject FiltrMagazyny = FindDescendant(this, "FiltrMagazyny");
+                DependencyObject filtrKategoriaDokumentu = FindDescendant(this, "FiltrKategoriaDokumentu");
+                DependencyObject filtrOddzialDokumentu = FindDescendant(this, "FiltrOddzialDokumentu");
+                DependencyObject filtrFlagaDokumentu = FindDescendant(this, "FiltrFlagaDokumentu");
+                DependencyObject filtrMagazyny = FindDescendant(this, "FiltrMagazyny");
                 DependencyObject filtrDataPrzyjecia = FindDescendant(this, "FiltrDataPrzyjecia");
                 DependencyObject filtrDataOryginalu = FindDescendant(this, "DataOryginalu");
                 DependencyObject filtrDataWprowadzenia = FindDescendant(this, "FiltrWprowadzeniaDokumentu");
@@ -410,34 +410,34 @@ namespace i_Analityk_WPF.Views
                 DependencyObject filtrWystawilDokument = FindDescendant(this, "FiltrWystawilDokument");
                 if (filtrTypDokumentu != null)
                 {
-                    var ustawieniaFiltrTypDokumentu2 = (filtrTypDokumentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                    ustawieniaLista.Add("UstawieniaTypDokumentu", ustawieniaFiltrTypDokumentu2);
+                    var ustawieniaFiltrTypDokumentu = (filtrTypDokumentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                    ustawieniaLista.Add("UstawieniaTypDokumentu", ustawieniaFiltrTypDokumentu);
                 }
-                if (filtrKDokumentu != null)
+                if (filtrKategoriaDokumentu != null)
                 {
-                    var ustawieniaFiltrKDokumentu2 = (filtrKDokumentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                    ustawieniaLista.Add("UstawieniaKategoriaDokumentu", ustawieniaFiltrKDokumentu2);
+                    var ustawieniaFiltrKategoriaDokumentu = (filtrKategoriaDokumentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                    ustawieniaLista.Add("UstawieniaKategoriaDokumentu", ustawieniaFiltrKategoriaDokumentu);
                 }
-                if (filtrODokumentu != null)
+                if (filtrOddzialDokumentu != null)
                 {
-                    var ustawieniaFiltrODokumentu2 = (filtrODokumentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                    ustawieniaLista.Add("UstawieniaOddzialDokumentu", ustawieniaFiltrODokumentu2);
+                    var ustawieniaFiltrOddzialDokumentu = (filtrOddzialDokumentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                    ustawieniaLista.Add("UstawieniaOddzialDokumentu", ustawieniaFiltrOddzialDokumentu);
                 }
-                if (FiltrMagazyny != null)
+                if (filtrMagazyny != null)
                 {
-                    var ustawieniaFiltrMagazyny2 = (FiltrMagazyny as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                    ustawieniaLista.Add("UstawieniaMagazyny", ustawieniaFiltrMagazyny2);
+                    var ustawieniaFiltrMagazyny = (filtrMagazyny as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                    ustawieniaLista.Add("UstawieniaMagazyny", ustawieniaFiltrMagazyny);
                 }
-                if (filtrFDokumentu != null)
+                if (filtrFlagaDokumentu != null)
                 {
-                    var ustawieniaFiltrFDokumentu2 = (filtrFDokumentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                    ustawieniaLista.Add("UstawieniaFlagaDokumentu", ustawieniaFiltrFDokumentu2);
+                    var ustawieniaFiltrFlagaDokumentu = (filtrFlagaDokumentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                    ustawieniaLista.Add("UstawieniaFlagaDokumentu", ustawieniaFiltrFlagaDokumentu);
                 }
 
                 if (filtrWystawilDokument != null)
                 {
-                    var ustawieniaFiltrWystanowilDokument2 = (filtrWystawilDokument as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                    ustawieniaLista.Add("UstawieniaWystawilDokument", ustawieniaFiltrWystanowilDokument2);
+                    var ustawieniaFiltrWystawilDokument = (filtrWystawilDokument as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                    ustawieniaLista.Add("UstawieniaWystawilDokument", ustawieniaFiltrWystawilDokument);
                 }
                 try
                 {
@@ -548,36 +548,36 @@ namespace i_Analityk_WPF.Views
         {
             try
             {
-                DependencyObject filtrGrAsortymenu = FindDescendant(this, "FiltrGrupyAsortymentu");
-                DependencyObject filtrChAsortymenu = FindDescendant(this, "FiltrFlagiAsortymentu");
-                DependencyObject filtrCfAsortymenu = FindDescendant(this, "CechyAsortymentu");
-                DependencyObject filtrraAsortymenu = FindDescendant(this, "FiltrRodzajeAsortymentu");
+                DependencyObject filtrGrupyAsortymentu = FindDescendant(this, "FiltrGrupyAsortymentu");
+                DependencyObject filtrFlagiAsortymentu = FindDescendant(this, "FiltrFlagiAsortymentu");
+                DependencyObject filtrCechyAsortymentu = FindDescendant(this, "CechyAsortymentu");
+                DependencyObject filtrRodzajeAsortymentu = FindDescendant(this, "FiltrRodzajeAsortymentu");
                 DependencyObject chckSprzedazInternetowa = FindDescendant(this, "chckSprzedazInternetowa");
                 DependencyObject chckSprzedazMobilna = FindDescendant(this, "chckSprzedazMobilna");
                 DependencyObject chckSprzedazAukcyjna = FindDescendant(this, "chckSprzedazAukcyjna");
-                var ustawieniaFiltrGrAsortymenu = (filtrGrAsortymenu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                var ustawieniaFiltrChAsortymenu = (filtrChAsortymenu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                var ustawieniaFiltrCfAsortymenu = (filtrCfAsortymenu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                var ustawieniaFiltrraAsortymenu = (filtrraAsortymenu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
-                var ustawieniaChcSi = new UstawieniaFormularza
+                var ustawieniaFiltrGrupyAsortymentu = (filtrGrupyAsortymentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrFlagiAsortymentu = (filtrFlagiAsortymentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrCechyAsortymentu = (filtrCechyAsortymentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaFiltrRodzajeAsortymentu = (filtrRodzajeAsortymentu as ctrl_FiltrMultiWybor).PobierzUstawieniaKontrolki();
+                var ustawieniaSprzedazInternetowa = new UstawieniaFormularza
                 {
                     PozycjaDoSprzedazyInternetowej = Convert.ToBoolean((chckSprzedazInternetowa as RadToggleSwitchButton).IsChecked)
                 };
-                var ustawieniaChcSm = new UstawieniaFormularza
+                var ustawieniaSprzedazMobilna = new UstawieniaFormularza
                 {
                     PozycjaDoSprzedazyMobilnej = Convert.ToBoolean((chckSprzedazMobilna as RadToggleSwitchButton).IsChecked)
                 };
-                var ustawieniaChcSa = new UstawieniaFormularza
+                var ustawieniaSprzedazAukcyjna = new UstawieniaFormularza
                 {
                     PozycjaDoSprzedazyAukcyjnej = Convert.ToBoolean((chckSprzedazAukcyjna as RadToggleSwitchButton).IsChecked)
                 };
-                ustawieniaLista.Add("UstawieniaGrupyAsortymentu", ustawieniaFiltrGrAsortymenu);
-                ustawieniaLista.Add("UstawieniaFlagiAsortymentu", ustawieniaFiltrChAsortymenu);
-                ustawieniaLista.Add("UstawieniaCechyAsortymentu", ustawieniaFiltrCfAsortymenu);
-                ustawieniaLista.Add("UstawieniaRodzajeAsortymentu", ustawieniaFiltrraAsortymenu);
-                ustawieniaLista.Add("chckSprzedazInternetowa", ustawieniaChcSi);
-                ustawieniaLista.Add("chckDockSprzedazMobilna", ustawieniaChcSm);
-                ustawieniaLista.Add("chckSprzedazAukcyjna", ustawieniaChcSa);
+                ustawieniaLista.Add("UstawieniaGrupyAsortymentu", ustawieniaFiltrGrupyAsortymentu);
+                ustawieniaLista.Add("UstawieniaFlagiAsortymentu", ustawieniaFiltrFlagiAsortymentu);
+                ustawieniaLista.Add("UstawieniaCechyAsortymentu", ustawieniaFiltrCechyAsortymentu);
+                ustawieniaLista.Add("UstawieniaRodzajeAsortymentu", ustawieniaFiltrRodzajeAsortymentu);
+                ustawieniaLista.Add("chckSprzedazInternetowa", ustawieniaSprzedazInternetowa);
+                ustawieniaLista.Add("chckDockSprzedazMobilna", ustawieniaSprzedazMobilna);
+                ustawieniaLista.Add("chckSprzedazAukcyjna", ustawieniaSprzedazAukcyjna);
             }
             catch { }
         }
@@ -878,90 +878,90 @@ namespace i_Analityk_WPF.Views
             //-----FILTRY DOKUMENTÓW-------
             StringBuilder warunek = new StringBuilder();
             DependencyObject filtrTypDokumentu = FindDescendant(this, "FiltrTypDokumentu");
-            DependencyObject filtrKDokumentu = FindDescendant(this, "FiltrKategoriaDokumentu");
-            DependencyObject filtrODokumentu = FindDescendant(this, "FiltrOddzialDokumentu");
-            DependencyObject filtrFDokumentu = FindDescendant(this, "FiltrFlagaDokumentu");
+            DependencyObject filtrKategoriaDokumentu = FindDescendant(this, "FiltrKategoriaDokumentu");
+            DependencyObject filtrOddzialDokumentu = FindDescendant(this, "FiltrOddzialDokumentu");
+            DependencyObject filtrFlagaDokumentu = FindDescendant(this, "FiltrFlagaDokumentu");
             DependencyObject filtrMagazyny = FindDescendant(this, "FiltrMagazyny");
             DependencyObject filtrWystawilDokument = FindDescendant(this, "FiltrWystawilDokument");
 
             DependencyObject filtrZOkresuDokumentu = FindDescendant(this, "FiltrZOkresuDokumentu");
             if (filtrZOkresuDokumentu != null)
             {
-                var warunek1 = (filtrZOkresuDokumentu as ctrl_WyborDaty).Warunek;
-                if (!string.IsNullOrEmpty(warunek1))
+                var warunekDaty = (filtrZOkresuDokumentu as ctrl_WyborDaty).Warunek;
+                if (!string.IsNullOrEmpty(warunekDaty))
                 {
-                    warunek.AppendLine(warunek1);
+                    warunek.AppendLine(warunekDaty);
                 }
             }
             DependencyObject filtrDataPrzyjecia = FindDescendant(this, "FiltrDataPrzyjecia");
             if (filtrDataPrzyjecia != null)
             {
-                var warunek1 = (filtrDataPrzyjecia as ctrl_WyborDaty).Warunek;
-                if (!string.IsNullOrEmpty(warunek1))
+                var warunekDaty = (filtrDataPrzyjecia as ctrl_WyborDaty).Warunek;
+                if (!string.IsNullOrEmpty(warunekDaty))
                 {
-                    warunek.AppendLine(warunek1);
+                    warunek.AppendLine(warunekDaty);
                 }
             }
             DependencyObject filtrDataWprowadzenia = FindDescendant(this, "FiltrWprowadzeniaDokumentu");
             if (filtrDataWprowadzenia != null)
             {
-                var warunek1 = (filtrDataWprowadzenia as ctrl_WyborDaty).Warunek;
-                if (!string.IsNullOrEmpty(warunek1))
+                var warunekDaty = (filtrDataWprowadzenia as ctrl_WyborDaty).Warunek;
+                if (!string.IsNullOrEmpty(warunekDaty))
                 {
-                    warunek.AppendLine(warunek1);
+                    warunek.AppendLine(warunekDaty);
                 }
             }
             DependencyObject filtrDataSprzedazy = FindDescendant(this, "FiltrDataSprzedazy");
             if (filtrDataSprzedazy != null)
             {
-                var warunek1 = (filtrDataSprzedazy as ctrl_WyborDaty).Warunek;
-                if (!string.IsNullOrEmpty(warunek1))
+                var warunekDaty = (filtrDataSprzedazy as ctrl_WyborDaty).Warunek;
+                if (!string.IsNullOrEmpty(warunekDaty))
                 {
-                    warunek.AppendLine(warunek1);
+                    warunek.AppendLine(warunekDaty);
                 }
             }
             DependencyObject filtrDataWystawienia = FindDescendant(this, "FiltrWystawieniaDokumentu");
             if (filtrDataWystawienia != null)
             {
-                var warunek1 = (filtrDataWystawienia as ctrl_WyborDaty).Warunek;
-                if (!string.IsNullOrEmpty(warunek1))
+                var warunekDaty = (filtrDataWystawienia as ctrl_WyborDaty).Warunek;
+                if (!string.IsNullOrEmpty(warunekDaty))
                 {
-                    warunek.AppendLine(warunek1);
+                    warunek.AppendLine(warunekDaty);
                 }
             }
             DependencyObject filtrTerminFakturowania = FindDescendant(this, "FiltrTerminFakturowania");
             if (filtrTerminFakturowania != null)
             {
-                var warunek1 = (filtrTerminFakturowania as ctrl_WyborDaty).Warunek;
-                if (!string.IsNullOrEmpty(warunek1))
+                var warunekDaty = (filtrTerminFakturowania as ctrl_WyborDaty).Warunek;
+                if (!string.IsNullOrEmpty(warunekDaty))
                 {
-                    warunek.AppendLine(warunek1);
+                    warunek.AppendLine(warunekDaty);
                 }
             }
             DependencyObject filtrDataZakonczenia = FindDescendant(this, "FiltrDataZakonczenia");
             if (filtrDataZakonczenia != null)
             {
-                var warunek1 = (filtrDataZakonczenia as ctrl_WyborDaty).Warunek;
-                if (!string.IsNullOrEmpty(warunek1))
+                var warunekDaty = (filtrDataZakonczenia as ctrl_WyborDaty).Warunek;
+                if (!string.IsNullOrEmpty(warunekDaty))
                 {
-                    warunek.AppendLine(warunek1);
+                    warunek.AppendLine(warunekDaty);
                 }
             }
             DependencyObject filtrTerminRealizacji = FindDescendant(this, "FiltrTerminRealizacji");
             if (filtrTerminRealizacji != null)
             {
-                var warunek1 = (filtrTerminRealizacji as ctrl_WyborDaty).Warunek;
-                if (!string.IsNullOrEmpty(warunek1))
+                var warunekDaty = (filtrTerminRealizacji as ctrl_WyborDaty).Warunek;
+                if (!string.IsNullOrEmpty(warunekDaty))
                 {
-                    warunek.AppendLine(warunek1);
+                    warunek.AppendLine(warunekDaty);
                 }
             }
             foreach (string nazwaFiltraDaty in new[] { "DataOryginalu", "FiltrDataOtrzymania", "FiltrPotwierdzeniaDokumentu", "FiltrWydaniaWystawieniaDokumentu" })
             {
-                var warunek1 = (FindDescendant(this, nazwaFiltraDaty) as ctrl_WyborDaty)?.Warunek;
-                if (!string.IsNullOrEmpty(warunek1))
+                var warunekDaty = (FindDescendant(this, nazwaFiltraDaty) as ctrl_WyborDaty)?.Warunek;
+                if (!string.IsNullOrEmpty(warunekDaty))
                 {
-                    warunek.AppendLine(warunek1);
+                    warunek.AppendLine(warunekDaty);
                 }
             }
 
@@ -970,14 +970,14 @@ namespace i_Analityk_WPF.Views
             {
                 warunek.AppendLine(warunekFiltruTypuDokumentu);
             }
-            string warunekFiltruKategoriiDokumentu = (filtrKDokumentu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrKDokumentu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            string warunekFiltruKategoriiDokumentu = (filtrKategoriaDokumentu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrKategoriaDokumentu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (!string.IsNullOrEmpty(warunekFiltruKategoriiDokumentu))
             {
                 warunek.AppendLine(warunekFiltruKategoriiDokumentu);
             }
-            if (filtrODokumentu != null)
+            if (filtrOddzialDokumentu != null)
             {
-                string warunekFiltruOddzialuDokumentu = (filtrODokumentu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrODokumentu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+                string warunekFiltruOddzialuDokumentu = (filtrOddzialDokumentu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrOddzialDokumentu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
                 if (!string.IsNullOrEmpty(warunekFiltruOddzialuDokumentu))
                 {
                     warunek.AppendLine(warunekFiltruOddzialuDokumentu);
@@ -989,7 +989,7 @@ namespace i_Analityk_WPF.Views
                 warunek.AppendLine(warunekFiltruMagazynow);
             }
 
-            string warunekFiltruFlagiDokumentu = (filtrFDokumentu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFDokumentu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            string warunekFiltruFlagiDokumentu = (filtrFlagaDokumentu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagaDokumentu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (!string.IsNullOrEmpty(warunekFiltruFlagiDokumentu))
             {
                 warunek.AppendLine(warunekFiltruFlagiDokumentu);
@@ -1011,10 +1011,10 @@ namespace i_Analityk_WPF.Views
         {
             StringBuilder warunek = new StringBuilder();
 
-            DependencyObject filtrGrAsortymenu = FindDescendant(this, "FiltrGrupyAsortymentu");
-            DependencyObject filtrPtAsortymenu = FindDescendant(this, "FiltrFlagiAsortymentu");
-            DependencyObject filtrFlgAsortymenu = FindDescendant(this, "CechyAsortymentu");
-            DependencyObject filtrRodzjAsortymenu = FindDescendant(this, "FiltrRodzajeAsortymentu");
+            DependencyObject filtrGrupyAsortymentu = FindDescendant(this, "FiltrGrupyAsortymentu");
+            DependencyObject filtrFlagiAsortymentu = FindDescendant(this, "FiltrFlagiAsortymentu");
+            DependencyObject filtrCechyAsortymentu = FindDescendant(this, "CechyAsortymentu");
+            DependencyObject filtrRodzajeAsortymentu = FindDescendant(this, "FiltrRodzajeAsortymentu");
             DependencyObject chckSprzedazInternetowa = FindDescendant(this, "chckSprzedazInternetowa");
             DependencyObject chckSprzedazMobilna = FindDescendant(this, "chckSprzedazMobilna");
             DependencyObject chckSprzedazAukcyjna = FindDescendant(this, "chckSprzedazAukcyjna");
@@ -1027,14 +1027,14 @@ namespace i_Analityk_WPF.Views
 
             if (Convert.ToBoolean((chckSprzedazInternetowa as RadToggleButton).IsEnabled))
             {
-                var chcChecked = Convert.ToBoolean((rbtnSklepInternetoweAND as RadRadioButton).IsChecked);
+                var czyAnd = Convert.ToBoolean((rbtnSklepInternetoweAND as RadRadioButton).IsChecked);
                 var chcOR = Convert.ToBoolean((rbtnSklepInternetoweOR as RadRadioButton).IsChecked);
 
                 var value = Convert.ToBoolean((chckSprzedazInternetowa as RadToggleSwitchButton).IsChecked) ? "1" : "0";
                 if (value != null)
                 {
                     warunek.Append(
-                        $"{(Convert.ToBoolean(chcChecked) ? "AND " : "OR ")}" +
+                        $"{(Convert.ToBoolean(czyAnd) ? "AND " : "OR ")}" +
                         $"{"Tow.SklepInternetowy IN ("}" +
                         $"{value}" +
                         $"{")"}");
@@ -1043,14 +1043,14 @@ namespace i_Analityk_WPF.Views
 
             if (Convert.ToBoolean((chckSprzedazMobilna as RadToggleButton).IsEnabled))
             {
-                var chcChecked = Convert.ToBoolean((rbtnSprzedazMobilnaAND as RadRadioButton).IsChecked);
+                var czyAnd = Convert.ToBoolean((rbtnSprzedazMobilnaAND as RadRadioButton).IsChecked);
                 var chcOR = Convert.ToBoolean((rbtnSprzedazMobilnaOR as RadRadioButton).IsChecked);
 
                 var value = Convert.ToBoolean((chckSprzedazMobilna as RadToggleSwitchButton).IsChecked) ? "1" : "0";
                 if (value != null)
                 {
                     warunek.Append(
-                        $"{(Convert.ToBoolean(chcChecked) ? "AND " : "OR ")}" +
+                        $"{(Convert.ToBoolean(czyAnd) ? "AND " : "OR ")}" +
                         $"{"Tow.SprzedazMobilna IN ("}" +
                         $"{value}" +
                         $"{")"}");
@@ -1059,35 +1059,35 @@ namespace i_Analityk_WPF.Views
 
             if (Convert.ToBoolean((chckSprzedazAukcyjna as RadToggleButton).IsEnabled))
             {
-                var chcChecked = Convert.ToBoolean((rbtnSprzedazAukcyjnaAND as RadRadioButton).IsChecked);
+                var czyAnd = Convert.ToBoolean((rbtnSprzedazAukcyjnaAND as RadRadioButton).IsChecked);
                 var chcOR = Convert.ToBoolean((rbtnSprzedazAukcyjnaOR as RadRadioButton).IsChecked);
 
                 var value = Convert.ToBoolean((chckSprzedazAukcyjna as RadToggleSwitchButton).IsChecked) ? "1" : "0";
                 if (value != null)
                 {
                     warunek.Append(
-                        $"{(Convert.ToBoolean(chcChecked) ? "AND " : "OR ")}" +
+                        $"{(Convert.ToBoolean(czyAnd) ? "AND " : "OR ")}" +
                         $"{"Tow.SerwisAukcyjny IN ("}" +
                         $"{value}" +
                         $"{")"}");
                 }
             }
-            string warunekFiltruGrupyAsortymenytu = (filtrGrAsortymenu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrGrAsortymenu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
-            if (!string.IsNullOrEmpty(warunekFiltruGrupyAsortymenytu))
+            string warunekFiltruGrupy = (filtrGrupyAsortymentu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrGrupyAsortymentu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            if (!string.IsNullOrEmpty(warunekFiltruGrupy))
             {
-                warunek.Append(warunekFiltruGrupyAsortymenytu);
+                warunek.Append(warunekFiltruGrupy);
             }
-            string warunekFiltruPoziomyTowar = (filtrPtAsortymenu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrPtAsortymenu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
-            if (!string.IsNullOrEmpty(warunekFiltruPoziomyTowar))
-            {
-                warunek.Append(warunekFiltruPoziomyTowar);
-            }
-            string warunekFiltruFlagi = (filtrFlgAsortymenu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlgAsortymenu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            string warunekFiltruFlagi = (filtrFlagiAsortymentu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrFlagiAsortymentu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (!string.IsNullOrEmpty(warunekFiltruFlagi))
             {
                 warunek.Append(warunekFiltruFlagi);
             }
-            string warunekFiltruRodzaje = (filtrRodzjAsortymenu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrRodzjAsortymenu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            string warunekFiltruCechy = (filtrCechyAsortymentu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrCechyAsortymentu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
+            if (!string.IsNullOrEmpty(warunekFiltruCechy))
+            {
+                warunek.Append(warunekFiltruCechy);
+            }
+            string warunekFiltruRodzaje = (filtrRodzajeAsortymentu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrRodzajeAsortymentu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
             if (!string.IsNullOrEmpty(warunekFiltruRodzaje))
             {
                 warunek.Append(warunekFiltruRodzaje);
