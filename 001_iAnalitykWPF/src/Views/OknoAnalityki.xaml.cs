@@ -42,7 +42,7 @@ namespace i_Analityk_WPF.Views
         {
             InitializeComponent();
             _czyDemo = czyDemo;
-            Header = $"{"Modyfikacja analityki "} {nazwa}";
+            Header = $"Modyfikacja analityki  {nazwa}";
             IdUsera = idUsera;
             IdAnalityki = idAnalityki;
             CzyEdycja = true;
@@ -683,7 +683,7 @@ namespace i_Analityk_WPF.Views
                 if (warunekFiltruDokumentow.Length > 0) warunek.AppendLine(warunekFiltruDokumentow);
             }
 
-            Warunek = (warunek.Length > 0 ? $"AND (0=0 {warunek.ToString()})" : "");
+            Warunek = (warunek.Length > 0 ? $"AND (0=0 {warunek})" : "");
         }
 
         private string PobierzWarunkiDlaNabywcy()
@@ -1021,55 +1021,49 @@ namespace i_Analityk_WPF.Views
             DependencyObject rbtnSklepInternetoweAND = FindDescendant(this, "rbtnInternetowaAND");
             DependencyObject rbtnSprzedazMobilnaAND = FindDescendant(this, "rbtnMobilnaAND");
             DependencyObject rbtnSprzedazAukcyjnaAND = FindDescendant(this, "rbtnAukcyjnaAND");
-            DependencyObject rbtnSklepInternetoweOR = FindDescendant(this, "rbtnInternetowaOR");
-            DependencyObject rbtnSprzedazMobilnaOR = FindDescendant(this, "rbtnMobilnaOR");
-            DependencyObject rbtnSprzedazAukcyjnaOR = FindDescendant(this, "rbtnAukcyjnaOR");
 
-            if (Convert.ToBoolean((chckSprzedazInternetowa as RadToggleButton).IsEnabled))
+            if ((chckSprzedazInternetowa as RadToggleButton).IsEnabled)
             {
                 var czyAnd = Convert.ToBoolean((rbtnSklepInternetoweAND as RadRadioButton).IsChecked);
-                var chcOR = Convert.ToBoolean((rbtnSklepInternetoweOR as RadRadioButton).IsChecked);
 
                 var value = Convert.ToBoolean((chckSprzedazInternetowa as RadToggleSwitchButton).IsChecked) ? "1" : "0";
                 if (value != null)
                 {
                     warunek.Append(
-                        $"{(Convert.ToBoolean(czyAnd) ? "AND " : "OR ")}" +
-                        $"{"Tow.SklepInternetowy IN ("}" +
-                        $"{value}" +
-                        $"{")"}");
+                        (czyAnd ? "AND " : "OR ") +
+                        "Tow.SklepInternetowy IN (" +
+                        value +
+                        ")");
                 }
             }
 
-            if (Convert.ToBoolean((chckSprzedazMobilna as RadToggleButton).IsEnabled))
+            if ((chckSprzedazMobilna as RadToggleButton).IsEnabled)
             {
                 var czyAnd = Convert.ToBoolean((rbtnSprzedazMobilnaAND as RadRadioButton).IsChecked);
-                var chcOR = Convert.ToBoolean((rbtnSprzedazMobilnaOR as RadRadioButton).IsChecked);
 
                 var value = Convert.ToBoolean((chckSprzedazMobilna as RadToggleSwitchButton).IsChecked) ? "1" : "0";
                 if (value != null)
                 {
                     warunek.Append(
-                        $"{(Convert.ToBoolean(czyAnd) ? "AND " : "OR ")}" +
-                        $"{"Tow.SprzedazMobilna IN ("}" +
-                        $"{value}" +
-                        $"{")"}");
+                        (czyAnd ? "AND " : "OR ") +
+                        "Tow.SprzedazMobilna IN (" +
+                        value +
+                        ")");
                 }
             }
 
-            if (Convert.ToBoolean((chckSprzedazAukcyjna as RadToggleButton).IsEnabled))
+            if ((chckSprzedazAukcyjna as RadToggleButton).IsEnabled)
             {
                 var czyAnd = Convert.ToBoolean((rbtnSprzedazAukcyjnaAND as RadRadioButton).IsChecked);
-                var chcOR = Convert.ToBoolean((rbtnSprzedazAukcyjnaOR as RadRadioButton).IsChecked);
 
                 var value = Convert.ToBoolean((chckSprzedazAukcyjna as RadToggleSwitchButton).IsChecked) ? "1" : "0";
                 if (value != null)
                 {
                     warunek.Append(
-                        $"{(Convert.ToBoolean(czyAnd) ? "AND " : "OR ")}" +
-                        $"{"Tow.SerwisAukcyjny IN ("}" +
-                        $"{value}" +
-                        $"{")"}");
+                        (czyAnd ? "AND " : "OR ") +
+                        "Tow.SerwisAukcyjny IN (" +
+                        value +
+                        ")");
                 }
             }
             string warunekFiltruGrupy = (filtrGrupyAsortymentu as ctrl_FiltrMultiWybor).radMultiWybor.IsEnabled ? (filtrGrupyAsortymentu as ctrl_FiltrMultiWybor).Warunek : string.Empty;
