@@ -148,7 +148,7 @@ namespace i_Analityk_WPF
 
 		}
 
-		public void ZapiszpivotGrid()
+		public void ZapiszPivotGrid()
 		{			
 			btnSave_Click(null, null);
 		}

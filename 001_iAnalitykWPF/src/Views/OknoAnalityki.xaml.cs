@@ -175,14 +175,14 @@ namespace i_Analityk_WPF.Views
             IdUsera = idUsera;
             SConn = sConn;
             Ustawienia = ustawienia;
-            UstawGlowneParamatry();
+            UstawGlowneParametry();
             txtNazwa.Text = "!nowy!";
             btnPowiel.IsEnabled = IdAnalityki > 0;
             btnUsun.IsEnabled = IdAnalityki > 0;
 
         }
 
-        private void UstawGlowneParamatry()
+        private void UstawGlowneParametry()
         {
             txtNazwa.Text = "Przyjecie";
             vm.UstawTyp();
@@ -221,14 +221,14 @@ namespace i_Analityk_WPF.Views
             ZapiszFiltryDostawcy(ustawieniaLista);
             CartZamawiajacy.ExpandAll();
             UpdateLayout();
-            ZapiszFiltryZamwiajacego(ustawieniaLista);
+            ZapiszFiltryZamawiajacego(ustawieniaLista);
             CzyPrywatne = Convert.ToBoolean(chckCzyPrywatne.IsChecked);
             JsonUstawienia = JsonConvert.SerializeObject(ustawieniaLista);
             var txtRange = new TextRange(txtZapytanie.Document.ContentStart, txtZapytanie.Document.ContentEnd);
             Zapytanie = txtRange.Text;
         }
 
-        private void ZapiszFiltryZamwiajacego(Dictionary<string, UstawieniaFormularza> ustawieniaLista)
+        private void ZapiszFiltryZamawiajacego(Dictionary<string, UstawieniaFormularza> ustawieniaLista)
         {
             try
             {
@@ -663,7 +663,7 @@ namespace i_Analityk_WPF.Views
             {
                 CartOdbiorca.ExpandAll();
                 UpdateLayout();
-                string warunekFiltruOdbiorcy = PobierzWarunkiDlaObiorcy();
+                string warunekFiltruOdbiorcy = PobierzWarunkiDlaOdbiorcy();
                 if (warunekFiltruOdbiorcy.Length > 0) warunek.AppendLine(warunekFiltruOdbiorcy);
             }
 
@@ -1089,7 +1089,7 @@ namespace i_Analityk_WPF.Views
             return warunek.ToString();
         }
 
-        private string PobierzWarunkiDlaObiorcy()
+        private string PobierzWarunkiDlaOdbiorcy()
         {
             StringBuilder warunek = new StringBuilder();
 
