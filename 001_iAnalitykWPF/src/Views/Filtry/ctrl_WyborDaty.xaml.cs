@@ -85,15 +85,15 @@ namespace i_Analityk_WPF.Views.Filtry
             lblNapis.IsChecked = false;
             radDataOd.IsEnabled = false;
             radDataDo.IsEnabled = false;
-            rbtnAND.IsEnabled = index != -1 ? true : false;
-            rbtnOR.IsEnabled = index != -1 ? true : false;
+            rbtnAND.IsEnabled = index != -1;
+            rbtnOR.IsEnabled = index != -1;
             rbtnAND.IsChecked = and;
             rbtnOR.IsChecked = or;
             // Setting true raises the Checked event, whose handler re-enables pickers, radios and
             // list. So for any index but -1 the pickers end up enabled despite the two lines
             // above. For -1 everything stays disabled.
-            lblNapis.IsChecked = index != -1 ? true : false;
-            radComboWyborDaty.IsEnabled = index != -1 ? true : false;
+            lblNapis.IsChecked = index != -1;
+            radComboWyborDaty.IsEnabled = index != -1;
             // Runs the preset again now that the AND/OR choice and Zapytanie are in place, so
             // Warunek carries the right prefix and column.
             UstawDaty();
@@ -344,12 +344,12 @@ namespace i_Analityk_WPF.Views.Filtry
                     break;
 
                 case 4:
-                    var kwartał = DateTime.Now.Date;
+                    var dzisiaj4 = DateTime.Now.Date;
                     // The quarter number is computed from the month. May (5) gives 4 / 3 + 1 = 2,
                     // which starts in month 3 * 2 - 2 = 4 and ends the day before the first of
                     // July.
-                    int kwartał2 = (kwartał.Month - 1) / 3 + 1;
-                    DateTime startDate = new DateTime(kwartał.Year, 3 * kwartał2 - 2, 1);
+                    int numerKwartalu = (dzisiaj4.Month - 1) / 3 + 1;
+                    DateTime startDate = new DateTime(dzisiaj4.Year, 3 * numerKwartalu - 2, 1);
                     DateTime endDate = startDate.AddMonths(3).AddDays(-1);
                     radDataOd.SelectedValue = startDate;
                     radDataDo.SelectedValue = endDate;
@@ -357,8 +357,8 @@ namespace i_Analityk_WPF.Views.Filtry
                     break;
 
                 case 5:
-                    var data = DateTime.Now.Date.Year;
-                    var start = new DateTime(data, 1, 1);
+                    var biezacyRok = DateTime.Now.Date.Year;
+                    var start = new DateTime(biezacyRok, 1, 1);
                     var ostatni = start.AddYears(1).AddDays(-1);
                     radDataOd.SelectedValue = start;
                     radDataDo.SelectedValue = ostatni;
@@ -369,8 +369,8 @@ namespace i_Analityk_WPF.Views.Filtry
                     var dzisiaj = DateTime.Now.Date;
                     // AddMonths(-1) crosses the year boundary, so in January this gives December
                     // of the previous year.
-                    var dzisiajM = dzisiaj.AddMonths(-1);
-                    var startMiesiac = new DateTime(dzisiajM.Year, dzisiajM.Month, 1);
+                    var miesiacTemu = dzisiaj.AddMonths(-1);
+                    var startMiesiac = new DateTime(miesiacTemu.Year, miesiacTemu.Month, 1);
                     var end = startMiesiac.AddMonths(1).AddDays(-1);
                     radDataOd.SelectedValue = startMiesiac;
                     radDataDo.SelectedValue = end;
@@ -392,16 +392,16 @@ namespace i_Analityk_WPF.Views.Filtry
                     break;
 
                 case 8:
-                    var kwartał3 = DateTime.Now.Date;
+                    var dzisiaj8 = DateTime.Now.Date;
                     // The previous quarter is found by stepping back three months and applying the
                     // quarter formula. February steps back to November of the previous year,
                     // giving quarter 4, which starts in October.
-                    var dzisiaj81 = kwartał3.AddMonths(-3);
-                    int month = (dzisiaj81.Month - 1) / 3 + 1;
-                    DateTime startDate2 = new DateTime(dzisiaj81.Year, 3 * month - 2, 1);
-                    DateTime endDate3 = startDate2.AddMonths(3).AddDays(-1);
-                    radDataOd.SelectedValue = startDate2;
-                    radDataDo.SelectedValue = endDate3;
+                    var trzyMiesiaceTemu = dzisiaj8.AddMonths(-3);
+                    int numerPoprzedniegoKwartalu = (trzyMiesiaceTemu.Month - 1) / 3 + 1;
+                    DateTime startDate8 = new DateTime(trzyMiesiaceTemu.Year, 3 * numerPoprzedniegoKwartalu - 2, 1);
+                    DateTime endDate8 = startDate8.AddMonths(3).AddDays(-1);
+                    radDataOd.SelectedValue = startDate8;
+                    radDataDo.SelectedValue = endDate8;
                     // Half-open range counted from SQL Server's day zero: from the start of the
                     // previous quarter up to, but not including, the start of the current one.
                     Warunek = string.Format("{0} {1} >= DATEADD(q, DATEDIFF(q, 0, GETDATE())-1, 0) AND {1} < DATEADD(q, DATEDIFF(q, 0, GETDATE()), 0)", rbtnAND.IsChecked == true ? "AND " : "OR", Zapytanie);
