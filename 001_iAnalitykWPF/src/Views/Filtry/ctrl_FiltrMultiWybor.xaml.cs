@@ -66,7 +66,7 @@ namespace i_Analityk_WPF.Views.Filtry
 
         internal UstawieniaFormularza PobierzUstawieniaKontrolki()
         {
-            UstawieniaFormularza uf = new UstawieniaFormularza()
+            return new UstawieniaFormularza()
             {
                 And = this.And,
                 Or = this.Or,
@@ -82,8 +82,6 @@ namespace i_Analityk_WPF.Views.Filtry
                 TabelaDB = TabelaDB,
                 WynikTest = WynikTekst
             };
-
-            return uf;
         }
 
         private void SprawdzanieOrCzyAnd(ref StringBuilder sb)
@@ -106,7 +104,7 @@ namespace i_Analityk_WPF.Views.Filtry
                 if (!WynikTekst)
                     sb.Append(list.Select(z => z.ID.ToString()).Aggregate((a, b) => a + "," + b));
                 else
-                    sb.Append("'" + list.Select(z => z.Name.ToString().Replace("'", "''")).Aggregate((a, b) => a + "','" + b) + "'");
+                    sb.Append("'" + list.Select(z => z.Name.Replace("'", "''")).Aggregate((a, b) => a + "','" + b) + "'");
 
                 if (PoleDB.Length > 0)
                     this.Warunek = string.Format(" {0} {1} IN ({2})", (Convert.ToBoolean(rbtnAND.IsChecked) ? "AND" : "OR"), PoleDB, sb.ToString());
@@ -131,8 +129,8 @@ namespace i_Analityk_WPF.Views.Filtry
             StringBuilder sb = new StringBuilder();
             foreach (var selectedFiltr in radMultiWybor.SelectedItems)
             {
-                MyComboBoxList myCBL = selectedFiltr as MyComboBoxList;
-                sb.Append(myCBL.ID.ToString() + ",");
+                MyComboBoxList filtr = selectedFiltr as MyComboBoxList;
+                sb.Append(filtr.ID.ToString() + ",");
             }
 
             this.WybraneFiltry = sb.ToString();

@@ -166,7 +166,7 @@ namespace i_Analityk_WPF.Views.Filtry
         /// </summary>
         internal UstawieniaFormularza PobierzUstawieniaKontrolki()
         {
-            UstawieniaFormularza ustawieniaFormularza = new UstawieniaFormularza
+            return new UstawieniaFormularza
             {
                 And = Convert.ToBoolean(rbtnAND.IsChecked),
                 Or = Convert.ToBoolean(rbtnOR.IsChecked),
@@ -174,7 +174,6 @@ namespace i_Analityk_WPF.Views.Filtry
                 DataOd = radDataOd.SelectedValue.GetValueOrDefault(),
                 DataDo = radDataDo.SelectedValue.GetValueOrDefault()
             };
-            return ustawieniaFormularza;
         }
 
         /// <summary>

@@ -24,31 +24,31 @@ namespace i_Analityk_WPF.Views.Sekcje
             {
                 if (kvp.Key == "UstawieniaGrupyAsortymentu")
                 {
-                    ctrl_FiltrMultiWybor ctrl_1 = new ctrl_FiltrMultiWybor(kvp.Value.Napis, kvp.Value.SzerokoscNapisu, kvp.Value.szerokoscAutocompleteBox, cnn, kvp.Value.ZapytanieSql, kvp.Value.SId, kvp.Value.SNazwa, kvp.Value.PoleDB, kvp.Value.TabelaDB, kvp.Value.WynikTest, kvp.Value, kvp.Value.And, kvp.Value.Or);
-                    ctrl_1.Name = "FiltrGrupyAsortymentu";
-                    DockGrupyAsortymentu.Children.Add(ctrl_1);
+                    ctrl_FiltrMultiWybor ctrl = new ctrl_FiltrMultiWybor(kvp.Value.Napis, kvp.Value.SzerokoscNapisu, kvp.Value.szerokoscAutocompleteBox, cnn, kvp.Value.ZapytanieSql, kvp.Value.SId, kvp.Value.SNazwa, kvp.Value.PoleDB, kvp.Value.TabelaDB, kvp.Value.WynikTest, kvp.Value, kvp.Value.And, kvp.Value.Or);
+                    ctrl.Name = "FiltrGrupyAsortymentu";
+                    DockGrupyAsortymentu.Children.Add(ctrl);
                     this.UpdateLayout();
                 }
 
                 if (kvp.Key == "UstawieniaCechyAsortymentu")
                 {
-                    ctrl_FiltrMultiWybor ctrl_1 = new ctrl_FiltrMultiWybor(kvp.Value.Napis, kvp.Value.SzerokoscNapisu, kvp.Value.szerokoscAutocompleteBox, cnn, kvp.Value.ZapytanieSql, kvp.Value.SId, kvp.Value.SNazwa, kvp.Value.PoleDB, kvp.Value.TabelaDB, kvp.Value.WynikTest, kvp.Value, kvp.Value.And, kvp.Value.Or);
-                    ctrl_1.Name = "CechyAsortymentu";
-                    DockCechyAsortymentu.Children.Add(ctrl_1);
+                    ctrl_FiltrMultiWybor ctrl = new ctrl_FiltrMultiWybor(kvp.Value.Napis, kvp.Value.SzerokoscNapisu, kvp.Value.szerokoscAutocompleteBox, cnn, kvp.Value.ZapytanieSql, kvp.Value.SId, kvp.Value.SNazwa, kvp.Value.PoleDB, kvp.Value.TabelaDB, kvp.Value.WynikTest, kvp.Value, kvp.Value.And, kvp.Value.Or);
+                    ctrl.Name = "CechyAsortymentu";
+                    DockCechyAsortymentu.Children.Add(ctrl);
                 }
 
                 if (kvp.Key == "UstawieniaFlagiAsortymentu")
                 {
-                    ctrl_FiltrMultiWybor ctrl_1 = new ctrl_FiltrMultiWybor(kvp.Value.Napis, kvp.Value.SzerokoscNapisu, kvp.Value.szerokoscAutocompleteBox, cnn, kvp.Value.ZapytanieSql, kvp.Value.SId, kvp.Value.SNazwa, kvp.Value.PoleDB, kvp.Value.TabelaDB, kvp.Value.WynikTest, kvp.Value, kvp.Value.And, kvp.Value.Or);
-                    ctrl_1.Name = "FiltrFlagiAsortymentu";
-                    DockFlagiAsortymentu.Children.Add(ctrl_1);
+                    ctrl_FiltrMultiWybor ctrl = new ctrl_FiltrMultiWybor(kvp.Value.Napis, kvp.Value.SzerokoscNapisu, kvp.Value.szerokoscAutocompleteBox, cnn, kvp.Value.ZapytanieSql, kvp.Value.SId, kvp.Value.SNazwa, kvp.Value.PoleDB, kvp.Value.TabelaDB, kvp.Value.WynikTest, kvp.Value, kvp.Value.And, kvp.Value.Or);
+                    ctrl.Name = "FiltrFlagiAsortymentu";
+                    DockFlagiAsortymentu.Children.Add(ctrl);
                 }
 
                 if (kvp.Key == "UstawieniaRodzajeAsortymentu")
                 {
-                    ctrl_FiltrMultiWybor ctrl_1 = new ctrl_FiltrMultiWybor(kvp.Value.Napis, kvp.Value.SzerokoscNapisu, kvp.Value.szerokoscAutocompleteBox, cnn, kvp.Value.ZapytanieSql, kvp.Value.SId, kvp.Value.SNazwa, kvp.Value.PoleDB, kvp.Value.TabelaDB, kvp.Value.WynikTest, kvp.Value, kvp.Value.And, kvp.Value.Or);
-                    ctrl_1.Name = "FiltrRodzajeAsortymentu";
-                    DockRodzaje.Children.Add(ctrl_1);
+                    ctrl_FiltrMultiWybor ctrl = new ctrl_FiltrMultiWybor(kvp.Value.Napis, kvp.Value.SzerokoscNapisu, kvp.Value.szerokoscAutocompleteBox, cnn, kvp.Value.ZapytanieSql, kvp.Value.SId, kvp.Value.SNazwa, kvp.Value.PoleDB, kvp.Value.TabelaDB, kvp.Value.WynikTest, kvp.Value, kvp.Value.And, kvp.Value.Or);
+                    ctrl.Name = "FiltrRodzajeAsortymentu";
+                    DockRodzaje.Children.Add(ctrl);
                 }
 
                 if (kvp.Key == "chckSprzedazInternetowa")

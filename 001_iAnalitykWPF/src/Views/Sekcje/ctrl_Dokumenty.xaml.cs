@@ -57,7 +57,6 @@ namespace i_Analityk_WPF.Views.Sekcje
         {
             System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(sConn);
             InitializeComponent();
-            Ustawienia = new Dictionary<string, UstawieniaFormularza>();
             Ustawienia = ustawienia;
             foreach (KeyValuePair<string, UstawieniaFormularza> item in ustawienia)
             {
