@@ -31,15 +31,15 @@ namespace i_Analityk_WPF
 					{
 						if (!string.IsNullOrEmpty(this.UstawieniaWykresu))
 						{
-							UstawieniaKontrolekWykres pomocWykres = JsonConvert.DeserializeObject<UstawieniaKontrolekWykres>(this.UstawieniaWykresu);
+							UstawieniaKontrolekWykres zapisane = JsonConvert.DeserializeObject<UstawieniaKontrolekWykres>(this.UstawieniaWykresu);
 
-							this.PivotAxis.SelectedIndex = pomocWykres.PivotAxisSelectedIndex;
-							this.ChartType.SelectedIndex = pomocWykres.ChartTypeSelectedIndex;
-							this.CombineMode.SelectedIndex = pomocWykres.CombineModeSelectedIndex;
-							this.RowSubTotalsPositionChart.SelectedIndex = pomocWykres.RowSubTotalsPositionChartSelectedIndex;
-							this.RowGrandTotalsPositionChart.SelectedIndex = pomocWykres.RowGrandTotalsPositionChartSelectedIndex;
-							this.ColumnGrandTotalsPositionWykres.SelectedIndex = pomocWykres.ColumnGrandTotalsPositionWykresSelectedIndex;
-							this.ColumnSubTotalsPositionWykres.SelectedIndex = pomocWykres.ColumnSubTotalsPositionWykresSelectedIndex;
+							this.PivotAxis.SelectedIndex = zapisane.PivotAxisSelectedIndex;
+							this.ChartType.SelectedIndex = zapisane.ChartTypeSelectedIndex;
+							this.CombineMode.SelectedIndex = zapisane.CombineModeSelectedIndex;
+							this.RowSubTotalsPositionChart.SelectedIndex = zapisane.RowSubTotalsPositionChartSelectedIndex;
+							this.RowGrandTotalsPositionChart.SelectedIndex = zapisane.RowGrandTotalsPositionChartSelectedIndex;
+							this.ColumnGrandTotalsPositionWykres.SelectedIndex = zapisane.ColumnGrandTotalsPositionWykresSelectedIndex;
+							this.ColumnSubTotalsPositionWykres.SelectedIndex = zapisane.ColumnSubTotalsPositionWykresSelectedIndex;
 						}
 					}
 					catch { }
@@ -54,16 +54,16 @@ namespace i_Analityk_WPF
 					{
 						if (!string.IsNullOrEmpty(this.UstawieniaPivotGrid))
 						{
-							UstawieniaKontrolekPivot pomocPivot = JsonConvert.DeserializeObject<UstawieniaKontrolekPivot>(this.UstawieniaPivotGrid);
+							UstawieniaKontrolekPivot zapisane = JsonConvert.DeserializeObject<UstawieniaKontrolekPivot>(this.UstawieniaPivotGrid);
 
-							this.VerticalLayout.SelectedIndex = pomocPivot.VerticalLayoutSelectedItem;
-							this.HorizontalLayout.SelectedIndex = pomocPivot.HorizontalLayoutSelectedItem;
-							this.RowGrandTotalsPosition.SelectedIndex = pomocPivot.RowGrandTotalsPositionSelectedItem;
-							this.ColumnGrandTotalsPosition.SelectedIndex = pomocPivot.ColumnGrandTotalsPositionSelectedItem;
-							this.RowSubTotalsPosition.SelectedIndex = pomocPivot.RowSubTotalsPositionSelectedItem;
-							this.ColumnSubTotalsPosition.SelectedIndex = pomocPivot.ColumnSubTotalsPositionSelectedItem;
-							this.EnableColumnResizing.IsChecked = pomocPivot.EnableColumnResizingIsChecked;
-							this.ShowAggregateValuesInline.IsChecked = pomocPivot.ShowAggregateValuesInlineIsChecked;
+							this.VerticalLayout.SelectedIndex = zapisane.VerticalLayoutSelectedItem;
+							this.HorizontalLayout.SelectedIndex = zapisane.HorizontalLayoutSelectedItem;
+							this.RowGrandTotalsPosition.SelectedIndex = zapisane.RowGrandTotalsPositionSelectedItem;
+							this.ColumnGrandTotalsPosition.SelectedIndex = zapisane.ColumnGrandTotalsPositionSelectedItem;
+							this.RowSubTotalsPosition.SelectedIndex = zapisane.RowSubTotalsPositionSelectedItem;
+							this.ColumnSubTotalsPosition.SelectedIndex = zapisane.ColumnSubTotalsPositionSelectedItem;
+							this.EnableColumnResizing.IsChecked = zapisane.EnableColumnResizingIsChecked;
+							this.ShowAggregateValuesInline.IsChecked = zapisane.ShowAggregateValuesInlineIsChecked;
 						}
 					}
 					catch { }
@@ -124,19 +124,17 @@ namespace i_Analityk_WPF
 
 		private void btnSaveWykres_Click(object sender, RoutedEventArgs e)
 		{
-			UstawieniaKontrolekWykres pomocnicza = new UstawieniaKontrolekWykres();
+			UstawieniaKontrolekWykres ustawienia = new UstawieniaKontrolekWykres();
 
-			pomocnicza.PivotAxisSelectedIndex = this.PivotAxis.SelectedIndex;
-			pomocnicza.ChartTypeSelectedIndex = this.ChartType.SelectedIndex;
-			pomocnicza.CombineModeSelectedIndex = this.CombineMode.SelectedIndex;
-			pomocnicza.RowSubTotalsPositionChartSelectedIndex = this.RowSubTotalsPositionChart.SelectedIndex;
-			pomocnicza.RowGrandTotalsPositionChartSelectedIndex = this.RowGrandTotalsPositionChart.SelectedIndex;
-			pomocnicza.ColumnGrandTotalsPositionWykresSelectedIndex = this.ColumnGrandTotalsPositionWykres.SelectedIndex;
-			pomocnicza.ColumnSubTotalsPositionWykresSelectedIndex = this.ColumnSubTotalsPositionWykres.SelectedIndex;
+			ustawienia.PivotAxisSelectedIndex = this.PivotAxis.SelectedIndex;
+			ustawienia.ChartTypeSelectedIndex = this.ChartType.SelectedIndex;
+			ustawienia.CombineModeSelectedIndex = this.CombineMode.SelectedIndex;
+			ustawienia.RowSubTotalsPositionChartSelectedIndex = this.RowSubTotalsPositionChart.SelectedIndex;
+			ustawienia.RowGrandTotalsPositionChartSelectedIndex = this.RowGrandTotalsPositionChart.SelectedIndex;
+			ustawienia.ColumnGrandTotalsPositionWykresSelectedIndex = this.ColumnGrandTotalsPositionWykres.SelectedIndex;
+			ustawienia.ColumnSubTotalsPositionWykresSelectedIndex = this.ColumnSubTotalsPositionWykres.SelectedIndex;
 
-			string pomoc = JsonConvert.SerializeObject(pomocnicza);
-
-			this.UstawieniaWykresu = pomoc;
+			this.UstawieniaWykresu = JsonConvert.SerializeObject(ustawienia);
 			this.DialogResult = true;
 			this.Close();
 		}
@@ -157,33 +155,31 @@ namespace i_Analityk_WPF
 		{
 			if (string.IsNullOrEmpty(this.UstawieniaWykresu))
 				return;
-			UstawieniaKontrolekWykres pomocnicza = JsonConvert.DeserializeObject<UstawieniaKontrolekWykres>(this.UstawieniaWykresu);
+			UstawieniaKontrolekWykres ustawienia = JsonConvert.DeserializeObject<UstawieniaKontrolekWykres>(this.UstawieniaWykresu);
 
-			this.PivotAxis.SelectedIndex = pomocnicza.PivotAxisSelectedIndex;
-			this.ChartType.SelectedIndex = pomocnicza.ChartTypeSelectedIndex;
-			this.CombineMode.SelectedIndex = pomocnicza.CombineModeSelectedIndex;
-			this.RowSubTotalsPositionChart.SelectedIndex = pomocnicza.RowSubTotalsPositionChartSelectedIndex;
-			this.RowGrandTotalsPositionChart.SelectedIndex = pomocnicza.RowGrandTotalsPositionChartSelectedIndex;
-			this.ColumnGrandTotalsPositionWykres.SelectedIndex = pomocnicza.ColumnGrandTotalsPositionWykresSelectedIndex;
-			this.ColumnSubTotalsPositionWykres.SelectedIndex = pomocnicza.ColumnSubTotalsPositionWykresSelectedIndex;
+			this.PivotAxis.SelectedIndex = ustawienia.PivotAxisSelectedIndex;
+			this.ChartType.SelectedIndex = ustawienia.ChartTypeSelectedIndex;
+			this.CombineMode.SelectedIndex = ustawienia.CombineModeSelectedIndex;
+			this.RowSubTotalsPositionChart.SelectedIndex = ustawienia.RowSubTotalsPositionChartSelectedIndex;
+			this.RowGrandTotalsPositionChart.SelectedIndex = ustawienia.RowGrandTotalsPositionChartSelectedIndex;
+			this.ColumnGrandTotalsPositionWykres.SelectedIndex = ustawienia.ColumnGrandTotalsPositionWykresSelectedIndex;
+			this.ColumnSubTotalsPositionWykres.SelectedIndex = ustawienia.ColumnSubTotalsPositionWykresSelectedIndex;
 		}
 
 		private void btnSave_Click(object sender, RoutedEventArgs e)
 		{
-			UstawieniaKontrolekPivot pomocnicza = new UstawieniaKontrolekPivot();
+			UstawieniaKontrolekPivot ustawienia = new UstawieniaKontrolekPivot();
 
-			pomocnicza.VerticalLayoutSelectedItem = this.VerticalLayout.SelectedIndex;
-			pomocnicza.HorizontalLayoutSelectedItem = this.HorizontalLayout.SelectedIndex;
-			pomocnicza.RowGrandTotalsPositionSelectedItem = this.RowGrandTotalsPosition.SelectedIndex;
-			pomocnicza.ColumnGrandTotalsPositionSelectedItem = this.ColumnGrandTotalsPosition.SelectedIndex;
-			pomocnicza.RowSubTotalsPositionSelectedItem = this.RowSubTotalsPosition.SelectedIndex;
-			pomocnicza.ColumnSubTotalsPositionSelectedItem = this.ColumnSubTotalsPosition.SelectedIndex;
-			pomocnicza.EnableColumnResizingIsChecked = Convert.ToBoolean(this.EnableColumnResizing.IsChecked);
-			pomocnicza.ShowAggregateValuesInlineIsChecked = Convert.ToBoolean(this.ShowAggregateValuesInline.IsChecked);
+			ustawienia.VerticalLayoutSelectedItem = this.VerticalLayout.SelectedIndex;
+			ustawienia.HorizontalLayoutSelectedItem = this.HorizontalLayout.SelectedIndex;
+			ustawienia.RowGrandTotalsPositionSelectedItem = this.RowGrandTotalsPosition.SelectedIndex;
+			ustawienia.ColumnGrandTotalsPositionSelectedItem = this.ColumnGrandTotalsPosition.SelectedIndex;
+			ustawienia.RowSubTotalsPositionSelectedItem = this.RowSubTotalsPosition.SelectedIndex;
+			ustawienia.ColumnSubTotalsPositionSelectedItem = this.ColumnSubTotalsPosition.SelectedIndex;
+			ustawienia.EnableColumnResizingIsChecked = Convert.ToBoolean(this.EnableColumnResizing.IsChecked);
+			ustawienia.ShowAggregateValuesInlineIsChecked = Convert.ToBoolean(this.ShowAggregateValuesInline.IsChecked);
 
-			string pomoc = JsonConvert.SerializeObject(pomocnicza);
-
-			this.UstawieniaPivotGrid = pomoc;
+			this.UstawieniaPivotGrid = JsonConvert.SerializeObject(ustawienia);
 			this.DialogResult = true;
 			this.Close();
 		}
@@ -192,16 +188,16 @@ namespace i_Analityk_WPF
 		{
 			if (string.IsNullOrEmpty(this.UstawieniaPivotGrid))
 				return;
-			UstawieniaKontrolekPivot pomocnicza = JsonConvert.DeserializeObject<UstawieniaKontrolekPivot>(this.UstawieniaPivotGrid);
+			UstawieniaKontrolekPivot ustawienia = JsonConvert.DeserializeObject<UstawieniaKontrolekPivot>(this.UstawieniaPivotGrid);
 
-			this.VerticalLayout.SelectedIndex = pomocnicza.VerticalLayoutSelectedItem;
-			this.HorizontalLayout.SelectedIndex = pomocnicza.HorizontalLayoutSelectedItem;
-			this.RowGrandTotalsPosition.SelectedIndex = pomocnicza.RowGrandTotalsPositionSelectedItem;
-			this.ColumnGrandTotalsPosition.SelectedIndex = pomocnicza.ColumnGrandTotalsPositionSelectedItem;
-			this.RowSubTotalsPosition.SelectedIndex = pomocnicza.RowSubTotalsPositionSelectedItem;
-			this.ColumnSubTotalsPosition.SelectedIndex = pomocnicza.ColumnSubTotalsPositionSelectedItem;
-			this.EnableColumnResizing.IsChecked = pomocnicza.EnableColumnResizingIsChecked;
-			this.ShowAggregateValuesInline.IsChecked = pomocnicza.ShowAggregateValuesInlineIsChecked;
+			this.VerticalLayout.SelectedIndex = ustawienia.VerticalLayoutSelectedItem;
+			this.HorizontalLayout.SelectedIndex = ustawienia.HorizontalLayoutSelectedItem;
+			this.RowGrandTotalsPosition.SelectedIndex = ustawienia.RowGrandTotalsPositionSelectedItem;
+			this.ColumnGrandTotalsPosition.SelectedIndex = ustawienia.ColumnGrandTotalsPositionSelectedItem;
+			this.RowSubTotalsPosition.SelectedIndex = ustawienia.RowSubTotalsPositionSelectedItem;
+			this.ColumnSubTotalsPosition.SelectedIndex = ustawienia.ColumnSubTotalsPositionSelectedItem;
+			this.EnableColumnResizing.IsChecked = ustawienia.EnableColumnResizingIsChecked;
+			this.ShowAggregateValuesInline.IsChecked = ustawienia.ShowAggregateValuesInlineIsChecked;
 		}
 	}
 
