@@ -96,9 +96,7 @@ namespace i_Analityk_WPF.Helpers
                         // paramId.Value holds the procedure's output only after ExecuteNonQuery
                         // returns; if the procedure leaves it NULL, Convert.ToInt32 throws on
                         // DBNull and the catch below reports it.
-                        int newid = Convert.ToInt32(paramId.Value);
-
-                        return newid;
+                        return Convert.ToInt32(paramId.Value);
                     }
                 }
             }
@@ -147,10 +145,10 @@ namespace i_Analityk_WPF.Helpers
         }
 
         /// <summary>
-        /// Here sWybranePolaPivotGrid carries the pivot layout text, passed to its own procedure
-        /// together with id_profilu; DajUstawieniePivotGrid is the matching reader.
+        /// Sends only the pivot layout text for profile id_profilu, to its own procedure;
+        /// DajUstawieniePivotGrid is the matching reader.
         /// </summary>
-        public static void ZapiszUstawieniePivotGrid(string sConStr, int id_profilu, string sWybranePolaPivotGrid)
+        public static void ZapiszUstawieniePivotGrid(string sConStr, int id_profilu, string sUstawieniaPivotGrid)
         {
             try
             {
@@ -164,7 +162,7 @@ namespace i_Analityk_WPF.Helpers
                         cmd.Connection = cnn;
                         cmd.CommandText = "[dbo].[__i-sys_Analityk_Profile_ZmienUstawieniaPivotGrid]";
 
-                        cmd.Parameters.Add(new SqlParameter("@UstawieniaPivotGrid", sWybranePolaPivotGrid));
+                        cmd.Parameters.Add(new SqlParameter("@UstawieniaPivotGrid", sUstawieniaPivotGrid));
                         cmd.Parameters.Add(new SqlParameter("@id_profilu", id_profilu));
 
                         cmd.ExecuteNonQuery();
@@ -178,7 +176,7 @@ namespace i_Analityk_WPF.Helpers
             }
         }
 
-        public static void ZapiszUstawienieWykresu(string sConStr, int id_profilu, string sWybranePolaPivotGrid)
+        public static void ZapiszUstawienieWykresu(string sConStr, int id_profilu, string sUstawieniaWykresu)
         {
             try
             {
@@ -192,7 +190,7 @@ namespace i_Analityk_WPF.Helpers
                         cmd.Connection = cnn;
                         cmd.CommandText = "[dbo].[__i-sys_Analityk_Profile_ZmienUstawieniaWykresu]";
 
-                        cmd.Parameters.Add(new SqlParameter("@UstawieniaWykresu", sWybranePolaPivotGrid));
+                        cmd.Parameters.Add(new SqlParameter("@UstawieniaWykresu", sUstawieniaWykresu));
                         cmd.Parameters.Add(new SqlParameter("@id_profilu", id_profilu));
 
                         cmd.ExecuteNonQuery();
@@ -228,7 +226,7 @@ namespace i_Analityk_WPF.Helpers
                     cmd.Parameters.Add(new SqlParameter("@Nazwa", sNazwa));
                     cmd.Parameters.Add(new SqlParameter("@Wartosc", sWartosc));
 
-                    int r = cmd.ExecuteNonQuery();
+                    cmd.ExecuteNonQuery();
                 }
             }
             catch (Exception ex)
@@ -570,7 +568,7 @@ namespace i_Analityk_WPF.Helpers
                         cmd.CommandText = "[dbo].[__i-sys_Analityk_Profile_Usun]";
                         cmd.Parameters.Add(new SqlParameter("@id_profilu", id_profilu));
 
-                        int r = cmd.ExecuteNonQuery();
+                        cmd.ExecuteNonQuery();
                     }
                 }
             }
@@ -598,7 +596,7 @@ namespace i_Analityk_WPF.Helpers
                     cmd.Parameters.Add(new SqlParameter("@Aplikacja", sAplikacja));
                     cmd.Parameters.Add(new SqlParameter("@Nazwa", sNazwa));                    
 
-                    int r=cmd.ExecuteNonQuery();
+                    cmd.ExecuteNonQuery();
                 }
             }
             catch (Exception ex)
