@@ -115,7 +115,7 @@ namespace i_Analityk_WPF.DataProviderSerializers
              }
              dataProvider.Settings.AggregatesPosition = (obj as DataProviderSettings).AggregatesPosition;
              dataProvider.Settings.AggregatesLevel = (obj as DataProviderSettings).AggregatesLevel;
-             dataProvider.DeferUpdates = Convert.ToBoolean((obj as DataProviderSettings).DeferUpdate);
+             dataProvider.DeferUpdates = (obj as DataProviderSettings).DeferUpdate;
          }           
      }
  }

@@ -250,7 +250,7 @@ namespace Pomocne
         /// </summary>
         public static bool CzyZajety(string sPlik)
         {
-            bool bruch = true;
+            bool bZajety = true;
             try
             {
                 if (System.IO.File.Exists(sPlik))
@@ -261,17 +261,17 @@ namespace Pomocne
                     // lets a read-only file count as free.
                     using (FileStream stream = System.IO.File.Open(sPlik, FileMode.Open, FileAccess.Read, FileShare.None))
                     {
-                        bruch = false;
+                        bZajety = false;
                         stream.Close();
                         System.Threading.Thread.Sleep(500);
                     }
                 }
                 else
-                    bruch = false;
+                    bZajety = false;
             }
             catch { }
 
-            return bruch;
+            return bZajety;
         }
 
         /// <summary>
@@ -579,7 +579,6 @@ namespace Pomocne
                         }
                         using (var reader = command.ExecuteReader())
                         {
-                            var aa = command.CommandText;
                             result.Load(reader);
                         }
                     }
