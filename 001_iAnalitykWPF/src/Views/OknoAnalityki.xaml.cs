@@ -79,7 +79,7 @@ namespace i_Analityk_WPF.Views
 
             }
             vm.UstawTyp(wybranyTyp);
-            txtTyp.IsHitTestVisible = false;
+            radComboTyp.IsHitTestVisible = false;
             WyczyscContainer(AsortymentContainer);
             WyczyscContainer(DokumentyContainer);
             WyczyscContainer(OdbiorcaContainer);
@@ -601,7 +601,7 @@ namespace i_Analityk_WPF.Views
         private void btnStworz_Click(object sender, RoutedEventArgs e)
         {
 
-            if (txtTyp.SelectedIndex == 0)
+            if (radComboTyp.SelectedIndex == 0)
             {
                 MessageBox.Show("Wybierz typ!", "Komkunikat");
                 return;
@@ -1002,7 +1002,7 @@ namespace i_Analityk_WPF.Views
                 warunek.AppendLine(warunekFiltruWystawil);
             }
             Nazwa = txtNazwa.Text;
-            Typ = txtTyp.Text;
+            Typ = radComboTyp.Text;
             Zapytanie = vm.ZapytanieSql;
             return warunek.ToString();
         }
@@ -1126,7 +1126,7 @@ namespace i_Analityk_WPF.Views
             }
             return warunek.ToString();
         }
-        private void txtTyp_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        private void radComboTyp_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
             if (!CzyEdycja)
             {

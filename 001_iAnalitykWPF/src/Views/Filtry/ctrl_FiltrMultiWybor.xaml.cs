@@ -113,7 +113,7 @@ namespace i_Analityk_WPF.Views.Filtry
             }
         }
 
-        private void txtMultiWybor_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void radMultiWybor_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             UstawWarunek();
             this.Serializuj();
