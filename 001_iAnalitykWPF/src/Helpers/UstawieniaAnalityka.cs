@@ -242,7 +242,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawienieDomyslnePola(SqlConnection myConn, int id_profilu)
         {
-            bool bRetVal = false;
             string sWartoscAtr = "";
             try
             {
@@ -259,8 +258,7 @@ namespace i_Analityk_WPF.Helpers
                     // Output parameters are filled only when the command runs, so
                     // paramRetVal.Value is read after ExecuteNonQuery.
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
-                    bRetVal = true;
+                    cmd.ExecuteNonQuery();
                     // Convert.ToString turns a NULL output (DBNull) into "", so callers get an
                     // empty string rather than null when the output comes back NULL.
                     sWartoscAtr = Convert.ToString(paramRetVal.Value);
@@ -279,7 +277,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawienieDomyslnePivotGrid(SqlConnection myConn, int id_profilu)
         {
-            bool bRetVal = false;
             string sWartoscAtr = "";
             try
             {
@@ -292,8 +289,7 @@ namespace i_Analityk_WPF.Helpers
                     SqlParameter paramRetVal = new SqlParameter("@UstawieniaDomyslnePivotGrid", SqlDbType.NVarChar, 64000);
                     paramRetVal.Direction = ParameterDirection.Output;
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
-                    bRetVal = true;
+                    cmd.ExecuteNonQuery();
                     sWartoscAtr = Convert.ToString(paramRetVal.Value);
                 }
             }
@@ -311,7 +307,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawienieDomyslneWykresu(SqlConnection myConn, int id_profilu)
         {
-            bool bRetVal = false;
             string sWartoscAtr = "";
             try
             {
@@ -324,8 +319,7 @@ namespace i_Analityk_WPF.Helpers
                     SqlParameter paramRetVal = new SqlParameter("@UstawieniaDomyslneWykresu", SqlDbType.NVarChar, 64000);
                     paramRetVal.Direction = ParameterDirection.Output;
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
-                    bRetVal = true;
+                    cmd.ExecuteNonQuery();
                     sWartoscAtr = Convert.ToString(paramRetVal.Value);
                 }
             }
@@ -342,7 +336,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawieniePivotGrid(SqlConnection myConn, int id_profilu)
         {
-            bool bRetVal = false;
             string sWartoscAtr = "";
             try
             {
@@ -355,8 +348,7 @@ namespace i_Analityk_WPF.Helpers
                     SqlParameter paramRetVal = new SqlParameter("@UstawieniaPivotGrid", SqlDbType.NVarChar, 64000);
                     paramRetVal.Direction = ParameterDirection.Output;
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
-                    bRetVal = true;
+                    cmd.ExecuteNonQuery();
                     sWartoscAtr = Convert.ToString(paramRetVal.Value);
                 }
             }
@@ -373,7 +365,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawienieWykresu(SqlConnection myConn, int id_profilu)
         {
-            bool bRetVal = false;
             string sWartoscAtr = "";
             try
             {
@@ -386,8 +377,7 @@ namespace i_Analityk_WPF.Helpers
                     SqlParameter paramRetVal = new SqlParameter("@UstawieniaWykresu", SqlDbType.NVarChar, 64000);
                     paramRetVal.Direction = ParameterDirection.Output;
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
-                    bRetVal = true;
+                    cmd.ExecuteNonQuery();
                     sWartoscAtr = Convert.ToString(paramRetVal.Value);
                 }
             }
@@ -405,7 +395,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawienie(SqlConnection myConn, int id_profilu)
         {
-            bool bRetVal = false;
             string sWartoscAtr = "";
             try
             {
@@ -418,8 +407,7 @@ namespace i_Analityk_WPF.Helpers
                     SqlParameter paramRetVal = new SqlParameter("@WybranePolaPivotGrid", SqlDbType.NVarChar, 64000);
                     paramRetVal.Direction = ParameterDirection.Output;
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
-                    bRetVal = true;
+                    cmd.ExecuteNonQuery();
                     sWartoscAtr = Convert.ToString(paramRetVal.Value);
                 }
             }
@@ -453,7 +441,7 @@ namespace i_Analityk_WPF.Helpers
                     SqlParameter paramRetVal = new SqlParameter("@Wartosc", SqlDbType.NVarChar, 64000);
                     paramRetVal.Direction = ParameterDirection.Output;
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
+                    cmd.ExecuteNonQuery();
                     bRetVal = true;
                     sWartosc = Convert.ToString(paramRetVal.Value);
                 }
@@ -472,7 +460,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawienie(string sConStr, int id_usera, string sAplikacja, string sNazwa)
         {
-            bool bRetVal = false;
             string sWartosc = "";
             try
             {
@@ -492,8 +479,7 @@ namespace i_Analityk_WPF.Helpers
                         SqlParameter paramRetVal = new SqlParameter("@Wartosc", SqlDbType.NVarChar, 64000);
                         paramRetVal.Direction = ParameterDirection.Output;
                         cmd.Parameters.Add(paramRetVal);
-                        bRetVal = cmd.ExecuteNonQuery() > 0;
-                        bRetVal = true;
+                        cmd.ExecuteNonQuery();
                         sWartosc = Convert.ToString(paramRetVal.Value);
                     }
                 }
@@ -532,7 +518,7 @@ namespace i_Analityk_WPF.Helpers
                         SqlParameter paramRetVal = new SqlParameter("@Wartosc", SqlDbType.NVarChar, 64000);
                         paramRetVal.Direction = ParameterDirection.Output;
                         cmd.Parameters.Add(paramRetVal);
-                        bRetVal = cmd.ExecuteNonQuery() > 0;
+                        cmd.ExecuteNonQuery();
                         bRetVal = true;
                         sWartosc = Convert.ToString(paramRetVal.Value);
                     }
