@@ -17,7 +17,7 @@ namespace i_Analityk_WPF.ViewModels.SekcjeViewModels
         public List<MyComboBoxList> ListaFiltrow { get; }
 
         public ctrl_Filtr_ViewModel(SqlConnection conn, string zapytanieSQL, string sId, string sNazwa, bool wynikTekst,
-            UstawieniaFormularza wybraneFiltry, ref RadAutoCompleteBox box, ref RadToggleButton toggle)
+            UstawieniaFormularza zapisaneUstawienia, ref RadAutoCompleteBox box, ref RadToggleButton toggle)
         {
             // Result opens and disposes a connection of its own from the section's connection
             // string. A query that fails is shown, and the filter is left with an empty list.
@@ -44,7 +44,7 @@ namespace i_Analityk_WPF.ViewModels.SekcjeViewModels
             }
             box.ItemsSource = ListaFiltrow;
 
-            string[] wybrane = (wybraneFiltry?.WybraneFiltry ?? string.Empty).Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] wybrane = (zapisaneUstawienia?.WybraneFiltry ?? string.Empty).Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
             foreach (MyComboBoxList filtr in ListaFiltrow.Where(x => wybrane.Contains(x.ID.ToString())))
             {
                 ((System.Collections.IList)box.SelectedItems).Add(filtr);

@@ -33,7 +33,7 @@ namespace i_Analityk_WPF.Views.Filtry
 
         public ctrl_FiltrMultiWybor(string napis, double szerokoscNapisu, double szerokoscAutocompleteBox,
             SqlConnection sqlConn, string zapytanieSQL, string sId, string sNazwa, string sPoleDB, string sTabelaDB,
-            bool wynikTekst, UstawieniaFormularza wybraneFiltry, bool and, bool or)
+            bool wynikTekst, UstawieniaFormularza zapisaneUstawienia, bool and, bool or)
         {
             InitializeComponent();
             radMultiWybor.FilteringBehavior = new EmptyTextFilteringBehavior();
@@ -60,7 +60,7 @@ namespace i_Analityk_WPF.Views.Filtry
             this.ZapytanieSql = zapytanieSQL;
             this.SId = sId;
             this.SNazwa = sNazwa;
-            this.DataContext = new ctrl_Filtr_ViewModel(sqlConn, zapytanieSQL, sId, sNazwa, wynikTekst, wybraneFiltry,
+            this.DataContext = new ctrl_Filtr_ViewModel(sqlConn, zapytanieSQL, sId, sNazwa, wynikTekst, zapisaneUstawienia,
                 ref radMultiWybor, ref lblNapis);
         }
 
