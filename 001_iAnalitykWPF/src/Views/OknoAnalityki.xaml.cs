@@ -38,7 +38,7 @@ namespace i_Analityk_WPF.Views
         /// <summary>
         /// Konstruktor formularza, dla opcji edycji
         /// </summary>
-        public OknoAnalityki(string sConn, string typ, Dictionary<string, UstawieniaFormularza> ustawienie, string nazwa, bool czyPubliczne, int idUsera, int idAnalityki, bool czyDemo, string zapytanie)
+        public OknoAnalityki(string sConn, string typ, Dictionary<string, UstawieniaFormularza> ustawienie, string nazwa, bool czyPrywatne, int idUsera, int idAnalityki, bool czyDemo, string zapytanie)
         {
             InitializeComponent();
             _czyDemo = czyDemo;
@@ -161,7 +161,7 @@ namespace i_Analityk_WPF.Views
             txtZapytanie.AppendText(zapytanie);
             Zapytanie = zapytanie;
             Typ = typ;
-            chckCzyPrywatne.IsChecked = czyPubliczne;
+            chckCzyPrywatne.IsChecked = czyPrywatne;
         }
 
         /// <summary>
