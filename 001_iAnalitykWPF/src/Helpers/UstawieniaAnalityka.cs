@@ -96,9 +96,7 @@ namespace i_Analityk_WPF.Helpers
                         // paramId.Value holds the procedure's output only after ExecuteNonQuery
                         // returns; if the procedure leaves it NULL, Convert.ToInt32 throws on
                         // DBNull and the catch below reports it.
-                        int newid = Convert.ToInt32(paramId.Value);
-
-                        return newid;
+                        return Convert.ToInt32(paramId.Value);
                     }
                 }
             }
@@ -147,10 +145,10 @@ namespace i_Analityk_WPF.Helpers
         }
 
         /// <summary>
-        /// Here sWybranePolaPivotGrid carries the pivot layout text, passed to its own procedure
-        /// together with id_profilu; DajUstawieniePivotGrid is the matching reader.
+        /// Sends only the pivot layout text for profile id_profilu, to its own procedure;
+        /// DajUstawieniePivotGrid is the matching reader.
         /// </summary>
-        public static void ZapiszUstawieniePivotGrid(string sConStr, int id_profilu, string sWybranePolaPivotGrid)
+        public static void ZapiszUstawieniePivotGrid(string sConStr, int id_profilu, string sUstawieniaPivotGrid)
         {
             try
             {
@@ -164,7 +162,7 @@ namespace i_Analityk_WPF.Helpers
                         cmd.Connection = cnn;
                         cmd.CommandText = "[dbo].[__i-sys_Analityk_Profile_ZmienUstawieniaPivotGrid]";
 
-                        cmd.Parameters.Add(new SqlParameter("@UstawieniaPivotGrid", sWybranePolaPivotGrid));
+                        cmd.Parameters.Add(new SqlParameter("@UstawieniaPivotGrid", sUstawieniaPivotGrid));
                         cmd.Parameters.Add(new SqlParameter("@id_profilu", id_profilu));
 
                         cmd.ExecuteNonQuery();
@@ -178,7 +176,7 @@ namespace i_Analityk_WPF.Helpers
             }
         }
 
-        public static void ZapiszUstawienieWykresu(string sConStr, int id_profilu, string sWybranePolaPivotGrid)
+        public static void ZapiszUstawienieWykresu(string sConStr, int id_profilu, string sUstawieniaWykresu)
         {
             try
             {
@@ -192,7 +190,7 @@ namespace i_Analityk_WPF.Helpers
                         cmd.Connection = cnn;
                         cmd.CommandText = "[dbo].[__i-sys_Analityk_Profile_ZmienUstawieniaWykresu]";
 
-                        cmd.Parameters.Add(new SqlParameter("@UstawieniaWykresu", sWybranePolaPivotGrid));
+                        cmd.Parameters.Add(new SqlParameter("@UstawieniaWykresu", sUstawieniaWykresu));
                         cmd.Parameters.Add(new SqlParameter("@id_profilu", id_profilu));
 
                         cmd.ExecuteNonQuery();
@@ -228,7 +226,7 @@ namespace i_Analityk_WPF.Helpers
                     cmd.Parameters.Add(new SqlParameter("@Nazwa", sNazwa));
                     cmd.Parameters.Add(new SqlParameter("@Wartosc", sWartosc));
 
-                    int r = cmd.ExecuteNonQuery();
+                    cmd.ExecuteNonQuery();
                 }
             }
             catch (Exception ex)
@@ -244,7 +242,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawienieDomyslnePola(SqlConnection myConn, int id_profilu)
         {
-            bool bRetVal = false;
             string sWartoscAtr = "";
             try
             {
@@ -261,8 +258,7 @@ namespace i_Analityk_WPF.Helpers
                     // Output parameters are filled only when the command runs, so
                     // paramRetVal.Value is read after ExecuteNonQuery.
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
-                    bRetVal = true;
+                    cmd.ExecuteNonQuery();
                     // Convert.ToString turns a NULL output (DBNull) into "", so callers get an
                     // empty string rather than null when the output comes back NULL.
                     sWartoscAtr = Convert.ToString(paramRetVal.Value);
@@ -281,7 +277,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawienieDomyslnePivotGrid(SqlConnection myConn, int id_profilu)
         {
-            bool bRetVal = false;
             string sWartoscAtr = "";
             try
             {
@@ -294,8 +289,7 @@ namespace i_Analityk_WPF.Helpers
                     SqlParameter paramRetVal = new SqlParameter("@UstawieniaDomyslnePivotGrid", SqlDbType.NVarChar, 64000);
                     paramRetVal.Direction = ParameterDirection.Output;
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
-                    bRetVal = true;
+                    cmd.ExecuteNonQuery();
                     sWartoscAtr = Convert.ToString(paramRetVal.Value);
                 }
             }
@@ -313,7 +307,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawienieDomyslneWykresu(SqlConnection myConn, int id_profilu)
         {
-            bool bRetVal = false;
             string sWartoscAtr = "";
             try
             {
@@ -326,8 +319,7 @@ namespace i_Analityk_WPF.Helpers
                     SqlParameter paramRetVal = new SqlParameter("@UstawieniaDomyslneWykresu", SqlDbType.NVarChar, 64000);
                     paramRetVal.Direction = ParameterDirection.Output;
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
-                    bRetVal = true;
+                    cmd.ExecuteNonQuery();
                     sWartoscAtr = Convert.ToString(paramRetVal.Value);
                 }
             }
@@ -344,7 +336,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawieniePivotGrid(SqlConnection myConn, int id_profilu)
         {
-            bool bRetVal = false;
             string sWartoscAtr = "";
             try
             {
@@ -357,8 +348,7 @@ namespace i_Analityk_WPF.Helpers
                     SqlParameter paramRetVal = new SqlParameter("@UstawieniaPivotGrid", SqlDbType.NVarChar, 64000);
                     paramRetVal.Direction = ParameterDirection.Output;
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
-                    bRetVal = true;
+                    cmd.ExecuteNonQuery();
                     sWartoscAtr = Convert.ToString(paramRetVal.Value);
                 }
             }
@@ -375,7 +365,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawienieWykresu(SqlConnection myConn, int id_profilu)
         {
-            bool bRetVal = false;
             string sWartoscAtr = "";
             try
             {
@@ -388,8 +377,7 @@ namespace i_Analityk_WPF.Helpers
                     SqlParameter paramRetVal = new SqlParameter("@UstawieniaWykresu", SqlDbType.NVarChar, 64000);
                     paramRetVal.Direction = ParameterDirection.Output;
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
-                    bRetVal = true;
+                    cmd.ExecuteNonQuery();
                     sWartoscAtr = Convert.ToString(paramRetVal.Value);
                 }
             }
@@ -407,7 +395,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawienie(SqlConnection myConn, int id_profilu)
         {
-            bool bRetVal = false;
             string sWartoscAtr = "";
             try
             {
@@ -420,8 +407,7 @@ namespace i_Analityk_WPF.Helpers
                     SqlParameter paramRetVal = new SqlParameter("@WybranePolaPivotGrid", SqlDbType.NVarChar, 64000);
                     paramRetVal.Direction = ParameterDirection.Output;
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
-                    bRetVal = true;
+                    cmd.ExecuteNonQuery();
                     sWartoscAtr = Convert.ToString(paramRetVal.Value);
                 }
             }
@@ -455,7 +441,7 @@ namespace i_Analityk_WPF.Helpers
                     SqlParameter paramRetVal = new SqlParameter("@Wartosc", SqlDbType.NVarChar, 64000);
                     paramRetVal.Direction = ParameterDirection.Output;
                     cmd.Parameters.Add(paramRetVal);
-                    bRetVal = cmd.ExecuteNonQuery() > 0;
+                    cmd.ExecuteNonQuery();
                     bRetVal = true;
                     sWartosc = Convert.ToString(paramRetVal.Value);
                 }
@@ -474,7 +460,6 @@ namespace i_Analityk_WPF.Helpers
         /// </summary>
         public static string DajUstawienie(string sConStr, int id_usera, string sAplikacja, string sNazwa)
         {
-            bool bRetVal = false;
             string sWartosc = "";
             try
             {
@@ -494,8 +479,7 @@ namespace i_Analityk_WPF.Helpers
                         SqlParameter paramRetVal = new SqlParameter("@Wartosc", SqlDbType.NVarChar, 64000);
                         paramRetVal.Direction = ParameterDirection.Output;
                         cmd.Parameters.Add(paramRetVal);
-                        bRetVal = cmd.ExecuteNonQuery() > 0;
-                        bRetVal = true;
+                        cmd.ExecuteNonQuery();
                         sWartosc = Convert.ToString(paramRetVal.Value);
                     }
                 }
@@ -534,7 +518,7 @@ namespace i_Analityk_WPF.Helpers
                         SqlParameter paramRetVal = new SqlParameter("@Wartosc", SqlDbType.NVarChar, 64000);
                         paramRetVal.Direction = ParameterDirection.Output;
                         cmd.Parameters.Add(paramRetVal);
-                        bRetVal = cmd.ExecuteNonQuery() > 0;
+                        cmd.ExecuteNonQuery();
                         bRetVal = true;
                         sWartosc = Convert.ToString(paramRetVal.Value);
                     }
@@ -570,7 +554,7 @@ namespace i_Analityk_WPF.Helpers
                         cmd.CommandText = "[dbo].[__i-sys_Analityk_Profile_Usun]";
                         cmd.Parameters.Add(new SqlParameter("@id_profilu", id_profilu));
 
-                        int r = cmd.ExecuteNonQuery();
+                        cmd.ExecuteNonQuery();
                     }
                 }
             }
@@ -598,7 +582,7 @@ namespace i_Analityk_WPF.Helpers
                     cmd.Parameters.Add(new SqlParameter("@Aplikacja", sAplikacja));
                     cmd.Parameters.Add(new SqlParameter("@Nazwa", sNazwa));                    
 
-                    int r=cmd.ExecuteNonQuery();
+                    cmd.ExecuteNonQuery();
                 }
             }
             catch (Exception ex)

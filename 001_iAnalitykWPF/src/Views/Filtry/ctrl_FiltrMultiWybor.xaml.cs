@@ -33,7 +33,7 @@ namespace i_Analityk_WPF.Views.Filtry
 
         public ctrl_FiltrMultiWybor(string napis, double szerokoscNapisu, double szerokoscAutocompleteBox,
             SqlConnection sqlConn, string zapytanieSQL, string sId, string sNazwa, string sPoleDB, string sTabelaDB,
-            bool wynikTekst, UstawieniaFormularza wybraneFiltry, bool and, bool or)
+            bool wynikTekst, UstawieniaFormularza zapisaneUstawienia, bool and, bool or)
         {
             InitializeComponent();
             radMultiWybor.FilteringBehavior = new EmptyTextFilteringBehavior();
@@ -60,13 +60,13 @@ namespace i_Analityk_WPF.Views.Filtry
             this.ZapytanieSql = zapytanieSQL;
             this.SId = sId;
             this.SNazwa = sNazwa;
-            this.DataContext = new ctrl_Filtr_ViewModel(sqlConn, zapytanieSQL, sId, sNazwa, wynikTekst, wybraneFiltry,
+            this.DataContext = new ctrl_Filtr_ViewModel(sqlConn, zapytanieSQL, sId, sNazwa, wynikTekst, zapisaneUstawienia,
                 ref radMultiWybor, ref lblNapis);
         }
 
         internal UstawieniaFormularza PobierzUstawieniaKontrolki()
         {
-            UstawieniaFormularza uf = new UstawieniaFormularza()
+            return new UstawieniaFormularza()
             {
                 And = this.And,
                 Or = this.Or,
@@ -82,8 +82,6 @@ namespace i_Analityk_WPF.Views.Filtry
                 TabelaDB = TabelaDB,
                 WynikTest = WynikTekst
             };
-
-            return uf;
         }
 
         private void SprawdzanieOrCzyAnd(ref StringBuilder sb)
@@ -106,7 +104,7 @@ namespace i_Analityk_WPF.Views.Filtry
                 if (!WynikTekst)
                     sb.Append(list.Select(z => z.ID.ToString()).Aggregate((a, b) => a + "," + b));
                 else
-                    sb.Append("'" + list.Select(z => z.Name.ToString().Replace("'", "''")).Aggregate((a, b) => a + "','" + b) + "'");
+                    sb.Append("'" + list.Select(z => z.Name.Replace("'", "''")).Aggregate((a, b) => a + "','" + b) + "'");
 
                 if (PoleDB.Length > 0)
                     this.Warunek = string.Format(" {0} {1} IN ({2})", (Convert.ToBoolean(rbtnAND.IsChecked) ? "AND" : "OR"), PoleDB, sb.ToString());
@@ -115,7 +113,7 @@ namespace i_Analityk_WPF.Views.Filtry
             }
         }
 
-        private void txtMultiWybor_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        private void radMultiWybor_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             UstawWarunek();
             this.Serializuj();
@@ -131,8 +129,8 @@ namespace i_Analityk_WPF.Views.Filtry
             StringBuilder sb = new StringBuilder();
             foreach (var selectedFiltr in radMultiWybor.SelectedItems)
             {
-                MyComboBoxList myCBL = selectedFiltr as MyComboBoxList;
-                sb.Append(myCBL.ID.ToString() + ",");
+                MyComboBoxList filtr = selectedFiltr as MyComboBoxList;
+                sb.Append(filtr.ID.ToString() + ",");
             }
 
             this.WybraneFiltry = sb.ToString();
