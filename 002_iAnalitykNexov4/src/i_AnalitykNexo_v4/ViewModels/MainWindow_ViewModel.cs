@@ -516,16 +516,15 @@ namespace i_AnalitykNexo_v4.ViewModels
             try
             {
                 Instalator i = new Instalator();
-                string connstr = this.sConStr;
                 string sql = "DROP TABLE [dbo].[__welrobex_Ustawienia]";
 
-                using (SqlConnection conn = new SqlConnection(connstr))
+                using (SqlConnection conn = new SqlConnection(sConStr))
                 {
                     conn.Open();
                     Pomocne.Pomocne.RunSQL(conn, sql, false);
                     conn.Close();
                 }
-                using (SqlConnection conn = new SqlConnection(connstr))
+                using (SqlConnection conn = new SqlConnection(sConStr))
                 {
                     conn.Open();
                     i.InstallSQLScript(Properties.Resources.___i_sys_Ustawienia_, conn);
@@ -543,8 +542,7 @@ namespace i_AnalitykNexo_v4.ViewModels
             try
             {
                 Instalator i = new Instalator();
-                string connstr = this.sConStr;
-                using (SqlConnection conn = new SqlConnection(connstr))
+                using (SqlConnection conn = new SqlConnection(sConStr))
                 {
                     conn.Open();
                     i.InstallSQLScript(Properties.Resources.___v_Przyjecia_, conn);
@@ -594,8 +592,8 @@ namespace i_AnalitykNexo_v4.ViewModels
                 DataTable dtAnalit = Wspolne.Ustawienia.DajAnalityke(sConStr, zapytanie);
                 radTabControl.UpdateLayout();
                 string odszyfrowaneDane = Pomocne.Szyfrowanie.Deszyfrujv2(sUser);
-                int pozyuzer = odszyfrowaneDane.IndexOf("|");
-                int userId = Convert.ToInt32(odszyfrowaneDane.Substring(0, pozyuzer));
+                int pozycjaSeparatora = odszyfrowaneDane.IndexOf("|");
+                int userId = Convert.ToInt32(odszyfrowaneDane.Substring(0, pozycjaSeparatora));
                 for (int i = 0; i < dtAnalit.Rows.Count; i++)
                 {
                     if (!Convert.ToBoolean(dtAnalit.Rows[i]["CzyPrywatne"]) || Convert.ToInt32(dtAnalit.Rows[i]["id_wlasciciela"]) == userId)
@@ -604,7 +602,7 @@ namespace i_AnalitykNexo_v4.ViewModels
                               $@" MagazynId NOT IN (SELECT -1 UNION SELECT Magazyn_Id FROM ModelDanychContainer.MagazynProfile AS PM
  LEFT JOIN ModelDanychContainer.Uzytkownicy AS U ON (U.DefinicjaWidocznosciDanychId = PM.DefinicjaWidocznosciDanychId)
  WHERE U.Id=(SELECT id FROM ModelDanychContainer.Uzytkownicy WHERE Osoba_Id={userId})) ";
-                        string comboceApp = $"{dtAnalit.Rows[i]["Zapytanie"]} {dtAnalit.Rows[i]["Warunek"]}".Replace("1=1", warunekDlaMagazynow);
+                        string zapytanieZWarunkiem = $"{dtAnalit.Rows[i]["Zapytanie"]} {dtAnalit.Rows[i]["Warunek"]}".Replace("1=1", warunekDlaMagazynow);
                         RadTabItem zakladka = new RadTabItem();
                         DataTemplate tabItemNaglowek = new DataTemplate();
                         FrameworkElementFactory blok = new FrameworkElementFactory(typeof(System.Windows.Controls.StackPanel));
@@ -641,7 +639,7 @@ namespace i_AnalitykNexo_v4.ViewModels
                         i_Analityk_WPF.ctrl_Analityka analityk = new i_Analityk_WPF.ctrl_Analityka();
                         analityk.ID = Convert.ToInt32(dtAnalit.Rows[i]["id_analityki"]);
                         analityk.PolaczenieSQL = this.sConStr;
-                        analityk.ZapytanieSQL = comboceApp;
+                        analityk.ZapytanieSQL = zapytanieZWarunkiem;
                         analityk.CzyMozeEdytowac = czyMoznaEdytowac;
                         analityk.IdUsera = userId;
                         analityk.Nazwa = dtAnalit.Rows[i]["Nazwa"].ToString();
@@ -674,8 +672,8 @@ namespace i_AnalitykNexo_v4.ViewModels
             catch (Exception ex)
             {
                 string odszyfrowaneDane = Pomocne.Szyfrowanie.Deszyfrujv2(sUser);
-                int pozyuzer = odszyfrowaneDane.IndexOf("|");
-                int userId = Convert.ToInt32(odszyfrowaneDane.Substring(0, pozyuzer));
+                int pozycjaSeparatora = odszyfrowaneDane.IndexOf("|");
+                int userId = Convert.ToInt32(odszyfrowaneDane.Substring(0, pozycjaSeparatora));
                 Wspolne.Ustawienia.ZapiszLog(sConStr, 1, "i-Analityk", ex.Message, userId);
             }
         }
@@ -707,13 +705,11 @@ namespace i_AnalitykNexo_v4.ViewModels
             try
             {
                 Instalator i = new Instalator();
-                string connstr = this.sConStr;
 
-                using (SqlConnection conn = new SqlConnection(connstr))
+                using (SqlConnection conn = new SqlConnection(sConStr))
                 {
                     conn.Open();
-                    string sql = "";
-                    sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__welrobex_i-Analityki]') AND type in (N'U')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
+                    string sql = "IF NOT EXISTS (SELECT * FROM sys.objects WHERE object_id = OBJECT_ID(N'[dbo].[__welrobex_i-Analityki]') AND type in (N'U')) SELECT 'NIE' AS [Wynik]  ELSE SELECT '' AS [Wynik]";
                     if (Pomocne.Pomocne.RunSQLRetString(conn, sql, "Wynik", true).Length > 0)
                     {
                         i.InstallSQLScript(Properties.Resources.___i_sys_i_Analityki_, conn);
@@ -835,7 +831,7 @@ namespace i_AnalitykNexo_v4.ViewModels
         string sUser = "";
         #region WatekWindows
 
-        bool status = false;
+        bool czyStatusPlywajacy = false;
         #endregion
 
 
@@ -1029,7 +1025,7 @@ namespace i_AnalitykNexo_v4.ViewModels
                     {
                         if (await Task<bool>.Run(()=>ZalogujDoSfery()))
                         {
-                            status = false;
+                            czyStatusPlywajacy = false;
                             PrzyciskPolacz = "Rozłącz";
                             RadTabControlEnabled = true;
                             radMenuDodajNowyEnabled = true;
@@ -1068,7 +1064,7 @@ namespace i_AnalitykNexo_v4.ViewModels
                     NexoHelperClass.Core.NexoHelperClass.ZakonczSfere();
                     RadTabControlEnabled = false;
                     radMenuDodajNowyEnabled = false;
-                    status = false;
+                    czyStatusPlywajacy = false;
                     lblStatus = "Brak połączenia z bazą SQL !";
                 }
             }
@@ -1130,8 +1126,8 @@ namespace i_AnalitykNexo_v4.ViewModels
                 {
                     MyDelegate delegat = new MyDelegate(WyswietlZakladki);
                     string odszyfrowaneDane = Pomocne.Szyfrowanie.Deszyfrujv2(sUser);
-                    int pozyuzer = odszyfrowaneDane.IndexOf("|");
-                    int userId = Convert.ToInt32(odszyfrowaneDane.Substring(0, pozyuzer));
+                    int pozycjaSeparatora = odszyfrowaneDane.IndexOf("|");
+                    int userId = Convert.ToInt32(odszyfrowaneDane.Substring(0, pozycjaSeparatora));
 
                     Dictionary<string, Dictionary<string, i_Analityk_WPF.Wspolne.UstawieniaFormularza>> slownikWidokow = new Dictionary<string, Dictionary<string, UstawieniaFormularza>>();
                     Dictionary<string, UstawieniaFormularza> ustawieniaWidokuPrzyjecie = new Dictionary<string, UstawieniaFormularza>();
@@ -1203,9 +1199,9 @@ namespace i_AnalitykNexo_v4.ViewModels
                               $@" MagazynId NOT IN (SELECT -1 UNION SELECT Magazyn_Id FROM ModelDanychContainer.MagazynProfile AS PM
  LEFT JOIN ModelDanychContainer.Uzytkownicy AS U ON (U.DefinicjaWidocznosciDanychId = PM.DefinicjaWidocznosciDanychId)
  WHERE U.Id=(SELECT id FROM ModelDanychContainer.Uzytkownicy WHERE Osoba_Id={userId})) ";
-                        string zapytanie2 = $"{oknoAnalityki.Zapytanie} {oknoAnalityki.Warunek}".Replace("1=1", warunekDlaMagazynow);
+                        string zapytanieZWarunkiem = $"{oknoAnalityki.Zapytanie} {oknoAnalityki.Warunek}".Replace("1=1", warunekDlaMagazynow);
 
-                        analityka.ZapytanieSQL = zapytanie2;
+                        analityka.ZapytanieSQL = zapytanieZWarunkiem;
                         analityka.IdUsera = userId;
                         analityka.Nazwa = oknoAnalityki.Nazwa;
                         analityka.Typ = oknoAnalityki.Typ;
@@ -1270,8 +1266,8 @@ namespace i_AnalitykNexo_v4.ViewModels
             catch (Exception ex)
             {
                 string odszyfrowaneDane = Pomocne.Szyfrowanie.Deszyfrujv2(sUser);
-                int pozyuzer = odszyfrowaneDane.IndexOf("|");
-                int userId = Convert.ToInt32(odszyfrowaneDane.Substring(0, pozyuzer));
+                int pozycjaSeparatora = odszyfrowaneDane.IndexOf("|");
+                int userId = Convert.ToInt32(odszyfrowaneDane.Substring(0, pozycjaSeparatora));
                 Wspolne.Ustawienia.ZapiszLog(sConStr, 1, "i-Analityk", ex.Message, userId);
             }
         }
@@ -1378,7 +1374,7 @@ namespace i_AnalitykNexo_v4.ViewModels
         {
             try
             {
-                status = true;
+                czyStatusPlywajacy = true;
 
                 if (this.sConStr.Length > 0 && sUser.Length > 0)
                 {
@@ -1400,18 +1396,18 @@ namespace i_AnalitykNexo_v4.ViewModels
                             string[] nazwaSQL = polaczenie[3].Split('=');
                             NexoHelperClass.Core.NexoHelperClass.UruchomSfere(nazwaSQL[1], nazwaBazy[1], true, "", "");
                         }
-                        status = false;
-                        string[] userSlit = Pomocne.Szyfrowanie.Deszyfrujv2(sUser).Split('|');
+                        czyStatusPlywajacy = false;
+                        string[] daneUzytkownika = Pomocne.Szyfrowanie.Deszyfrujv2(sUser).Split('|');
 
                         if (NexoHelperClass.Core.NexoHelperClass.CzySferaUruchomiona())
                         {
 
                             System.Threading.Thread.Sleep(1000);
-                            status = true;
+                            czyStatusPlywajacy = true;
                             Task.Run(() => UstawStatusPlywajacy("Połączono z bazą danych/ Łączenie ze Sferą "));
-                            string login = Pomocne.Nexo.DajLoginDla(Convert.ToInt32(userSlit[0]), this.sConStr);
-                            var Zalogowano = NexoHelperClass.Core.NexoHelperClass.ZalogujOperatoraSfery(login, userSlit[2]);
-                            status = false;
+                            string login = Pomocne.Nexo.DajLoginDla(Convert.ToInt32(daneUzytkownika[0]), this.sConStr);
+                            NexoHelperClass.Core.NexoHelperClass.ZalogujOperatoraSfery(login, daneUzytkownika[2]);
+                            czyStatusPlywajacy = false;
                             System.Threading.Thread.Sleep(1000);
                             lblStatus = "Połączono ze Sferą !";
                             return true;
@@ -1432,7 +1428,7 @@ namespace i_AnalitykNexo_v4.ViewModels
             }
             catch (Exception)
             {
-                status = false;
+                czyStatusPlywajacy = false;
                 lblStatus = "Sprawdź parametry połączenia z Subiekt nexo";                
 
             }
@@ -1440,21 +1436,20 @@ namespace i_AnalitykNexo_v4.ViewModels
         }
         private void UstawStatusPlywajacy(string komunikat, int czas = 300)
         {
-            while (status)
+            while (czyStatusPlywajacy)
             {
-                string dopisywanieObslugiWatku = komunikat;
-                lblStatus = dopisywanieObslugiWatku + " .";
+                lblStatus = komunikat + " .";
                 System.Threading.Thread.Sleep(czas);
-                if (!status) return;
-                lblStatus = dopisywanieObslugiWatku + " . .";
+                if (!czyStatusPlywajacy) return;
+                lblStatus = komunikat + " . .";
                 System.Threading.Thread.Sleep(czas);
-                if (!status) return;
-                lblStatus = dopisywanieObslugiWatku + " . . .";
+                if (!czyStatusPlywajacy) return;
+                lblStatus = komunikat + " . . .";
                 System.Threading.Thread.Sleep(czas);
-                if (!status) return;
-                lblStatus = dopisywanieObslugiWatku + " . . . .";
+                if (!czyStatusPlywajacy) return;
+                lblStatus = komunikat + " . . . .";
                 System.Threading.Thread.Sleep(czas);
-                if (!status) return;
+                if (!czyStatusPlywajacy) return;
             }
 
         }
