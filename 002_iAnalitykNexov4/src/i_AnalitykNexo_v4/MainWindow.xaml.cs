@@ -129,7 +129,7 @@ namespace i_AnalitykNexo_v4
                     
                     this.Header = String.Format("{0} {1} {2}", Properties.Settings.Default.Nazwa, Properties.Settings.Default.Wersja, " - Program do analizy dokumentów wystawionych w Subiekt nexo");
                     // Restores the tab saved by radWindow_PreviewClosed in an earlier session.
-                    mw_VM.WybranaZakladka = (Settings.Default.WybranaZakladka);
+                    mw_VM.WybranaZakladka = Settings.Default.WybranaZakladka;
                     // The tabs were selected before mw_VM was set, so the selected one is shown here.
                     radTabControl_SelectionChanged(radTabControl, null);
                 }
@@ -154,50 +154,46 @@ namespace i_AnalitykNexo_v4
                 Thread.Sleep(500);
                 Application.Current.Dispatcher.Invoke(new System.Action(() =>
                 {
-                    string pName = "/UruchomionePrzezInsLauncher";
+                    string przelacznik = "/UruchomionePrzezInsLauncher";
                     // The login dialog appears only when a command-line argument equals this
                     // switch, compared case-insensitively. Without the switch, the fields stay
                     // empty and Loaded reports that there is no connection.
-                    bool isFound = System.Environment.GetCommandLineArgs().Any(a => String.Compare(a, pName, true) == 0);
+                    bool isFound = System.Environment.GetCommandLineArgs().Any(a => String.Compare(a, przelacznik, true) == 0);
                     if (isFound)
                     {
-                        LogowanieNexoLauncher g = string.IsNullOrEmpty(sUser) ? new LogowanieNexoLauncher() : new LogowanieNexoLauncher(Pomocne.Szyfrowanie.Deszyfrujv2(sUser));
+                        LogowanieNexoLauncher logowanie = string.IsNullOrEmpty(sUser) ? new LogowanieNexoLauncher() : new LogowanieNexoLauncher(Pomocne.Szyfrowanie.Deszyfrujv2(sUser));
                         if (!String.IsNullOrEmpty(sConnStr))
                         {
                             try
                             {
-                                string[] sConnStrArr = { };
-                                sConnStrArr = sConnStr.Split(';');
+                                string[] sConnStrArr = sConnStr.Split(';');
                                 // Uses the value of the second ';'-separated segment. For example,
                                 // "A=x;B=y" gives the header "Logowanie do y". If parsing fails,
                                 // the dialog keeps its default header.
-                                g.Set_Header = "Logowanie do " + sConnStrArr[1].Split('=')[1];
+                                logowanie.Set_Header = "Logowanie do " + sConnStrArr[1].Split('=')[1];
                             }
                             catch
                             {
 
                             }
                         }
-                        g.Owner = Application.Current.MainWindow;
+                        logowanie.Owner = Application.Current.MainWindow;
 
-                        g.ShowDialog();
-                        if (g.DialogRes)
+                        logowanie.ShowDialog();
+                        if (logowanie.DialogRes)
                         {
-                            sUser = g.Get_User;
-                            string[] conArr = { };
-                            string[] userArr = { };
-
-                            conArr = Pomocne.Szyfrowanie.Deszyfrujv2(g.Get_Conn).Split(';');
+                            sUser = logowanie.Get_User;
+                            string[] conArr = Pomocne.Szyfrowanie.Deszyfrujv2(logowanie.Get_Conn).Split(';');
 
                             // The connection value is split on ';' and the user value on '|'. The
                             // database is the segment before the last (Initial Catalog), so
                             // "A=x;Initial Catalog=db;Data Source=s" with "7|user" gives the status
                             // "Połączono do bazy: db | Zalogowano użytkownika: user".
-                            userArr = Pomocne.Szyfrowanie.Deszyfrujv2(g.Get_User).Split('|');
+                            string[] userArr = Pomocne.Szyfrowanie.Deszyfrujv2(logowanie.Get_User).Split('|');
                             status = "Połączono do bazy: " + conArr[conArr.Length - 2].Split('=')[1] + " | Zalogowano użytkownika: " + userArr[1];
                             // sConnStr stores the Deszyfrujv2 form of the connection value, while
                             // sUser keeps the raw value.
-                            sConnStr = Pomocne.Szyfrowanie.Deszyfrujv2(g.Get_Conn);
+                            sConnStr = Pomocne.Szyfrowanie.Deszyfrujv2(logowanie.Get_Conn);
                         }
                     }
                 }));
@@ -263,10 +259,10 @@ namespace i_AnalitykNexo_v4
             {
                 // The user id is the number before the first '|'. For example, "12|user" gives
                 // IndexOf 2, so the id is 12. The error is logged with message type 1.
-                string sIdUser = Pomocne.Szyfrowanie.Deszyfrujv2(sUser);
-                int sIndex = sIdUser.IndexOf("|");
-                int sId = Convert.ToInt32(sIdUser.Substring(0, sIndex));
-                Wspolne.Ustawienia.ZapiszLog(sConnStr, 1, "i-Analityk", ex.Message, sId);
+                string odszyfrowaneDane = Pomocne.Szyfrowanie.Deszyfrujv2(sUser);
+                int pozycjaSeparatora = odszyfrowaneDane.IndexOf("|");
+                int userId = Convert.ToInt32(odszyfrowaneDane.Substring(0, pozycjaSeparatora));
+                Wspolne.Ustawienia.ZapiszLog(sConnStr, 1, "i-Analityk", ex.Message, userId);
             }
             finally
             {
@@ -278,7 +274,7 @@ namespace i_AnalitykNexo_v4
         {
             // Copies the view model's selected tab, if there is one, into the setting that Loaded
             // reads on the next start (the size saver saves the settings once the window closes).
-            if (mw_VM != null) Settings.Default.WybranaZakladka = (mw_VM.WybranaZakladka);
+            if (mw_VM != null) Settings.Default.WybranaZakladka = mw_VM.WybranaZakladka;
         }
     }
 }
