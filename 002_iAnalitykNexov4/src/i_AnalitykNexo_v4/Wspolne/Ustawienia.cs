@@ -29,12 +29,9 @@ namespace i_AnalitykNexo_v4.Wspolne
             {
                 Instalator instalator = new Instalator();
 
-                int ids = 0;
-
                 using (SqlConnection myConn = new SqlConnection(sConStr))
                 {
 
-                    string s = Properties.Resources._Zapisz_Log_;
                     myConn.Open();
                     // On every log write, the _Zapisz_Log_ script resource and the open connection
                     // are passed to InstallSQLScript before the procedure is called.
@@ -55,7 +52,7 @@ namespace i_AnalitykNexo_v4.Wspolne
 
                         try
                         {
-                            var res = myCommand.ExecuteNonQuery();
+                            myCommand.ExecuteNonQuery();
                             // Reads @idLog from the command's parameter collection. Any exception
                             // here closes the connection and falls through to return 0.
                             recordId = (int)myCommand.Parameters["@idLog"].Value;
@@ -101,7 +98,7 @@ namespace i_AnalitykNexo_v4.Wspolne
                         myCommand.Parameters.Add(new SqlParameter("@Aplikacja", sAplikacja));
                         myCommand.Parameters.Add(new SqlParameter("@Nazwa", sNazwa));
                         myCommand.Parameters.Add(new SqlParameter("@Wartosc", sWartosc));
-                        int p = myCommand.ExecuteNonQuery();
+                        myCommand.ExecuteNonQuery();
                     }
                 }
 
@@ -133,7 +130,7 @@ namespace i_AnalitykNexo_v4.Wspolne
                     myCommand.Parameters.Add(new SqlParameter("@Aplikacja", sAplikacja));
                     myCommand.Parameters.Add(new SqlParameter("@Nazwa", sNazwa));
                     myCommand.Parameters.Add(new SqlParameter("@Wartosc", sWartosc));
-                    int p = myCommand.ExecuteNonQuery();
+                    myCommand.ExecuteNonQuery();
                 }
             }
             catch (Exception err)
@@ -144,7 +141,6 @@ namespace i_AnalitykNexo_v4.Wspolne
 
         public static string DajUstawienie(SqlConnection myConn, int id_usera, string sAplikacja, string sNazwa)
         {
-            bool b = false;
             String sWartosc = "";
             try
             {
@@ -161,10 +157,7 @@ namespace i_AnalitykNexo_v4.Wspolne
                     SqlParameter p = new SqlParameter("@Wartosc", SqlDbType.NVarChar, 64000);
                     p.Direction = ParameterDirection.Output;
                     myCommand.Parameters.Add(p);
-                    // The row-count result is overwritten on the next line and plays no part in
-                    // the return value.
-                    b = myCommand.ExecuteNonQuery() > 0;
-                    b = true;
+                    myCommand.ExecuteNonQuery();
                     sWartosc = Convert.ToString(p.Value);
                 }
 
@@ -201,7 +194,7 @@ namespace i_AnalitykNexo_v4.Wspolne
                     SqlParameter p = new SqlParameter("@Wartosc", SqlDbType.NVarChar, 64000);
                     p.Direction = ParameterDirection.Output;
                     myCommand.Parameters.Add(p);
-                    b = myCommand.ExecuteNonQuery() > 0;
+                    myCommand.ExecuteNonQuery();
                     b = true;
                     sWartosc = Convert.ToString(p.Value);
                 }
@@ -222,9 +215,7 @@ namespace i_AnalitykNexo_v4.Wspolne
         /// </summary>
         public static DataTable DajAnalityke(string sConStr, string query)
         {
-            DataTable d = new DataTable();
-            bool b = false;
-            String sWartosc = "";
+            DataTable tabela = new DataTable();
             try
             {
 
@@ -237,7 +228,7 @@ namespace i_AnalitykNexo_v4.Wspolne
                         // connection open after Fill. The using block then closes it.
                         SqlDataAdapter da = new SqlDataAdapter(myCommand);
 
-                        da.Fill(d);
+                        da.Fill(tabela);
                     }
 
                 }
@@ -248,7 +239,7 @@ namespace i_AnalitykNexo_v4.Wspolne
                 throw new Exception(err.Message);
             }
 
-            return d;
+            return tabela;
         }
 
         /// <summary>
@@ -257,7 +248,6 @@ namespace i_AnalitykNexo_v4.Wspolne
         /// </summary>
         public static string DajUstawienie(string sConStr, int id_usera, string sAplikacja, string sNazwa)
         {
-            bool b = false;
             String sWartosc = "";
             try
             {
@@ -276,8 +266,7 @@ namespace i_AnalitykNexo_v4.Wspolne
                         SqlParameter p = new SqlParameter("@Wartosc", SqlDbType.NVarChar, 64000);
                         p.Direction = ParameterDirection.Output;
                         myCommand.Parameters.Add(p);
-                        b = myCommand.ExecuteNonQuery() > 0;
-                        b = true;
+                        myCommand.ExecuteNonQuery();
                         sWartosc = Convert.ToString(p.Value);
                     }
 
@@ -317,7 +306,7 @@ namespace i_AnalitykNexo_v4.Wspolne
                         SqlParameter p = new SqlParameter("@Wartosc", SqlDbType.NVarChar, 64000);
                         p.Direction = ParameterDirection.Output;
                         myCommand.Parameters.Add(p);
-                        b = myCommand.ExecuteNonQuery() > 0;
+                        myCommand.ExecuteNonQuery();
                         b = true;
                         sWartosc = Convert.ToString(p.Value);
                     }
@@ -350,7 +339,7 @@ namespace i_AnalitykNexo_v4.Wspolne
                         myCommand.Parameters.Add(new SqlParameter("@id_usera", id_usera));
                         myCommand.Parameters.Add(new SqlParameter("@Aplikacja", sAplikacja));
                         myCommand.Parameters.Add(new SqlParameter("@Nazwa", sNazwa));
-                        int p = myCommand.ExecuteNonQuery();
+                        myCommand.ExecuteNonQuery();
                     }
                 }
 
@@ -378,7 +367,7 @@ namespace i_AnalitykNexo_v4.Wspolne
                     myCommand.Parameters.Add(new SqlParameter("@id_usera", id_usera));
                     myCommand.Parameters.Add(new SqlParameter("@Aplikacja", sAplikacja));
                     myCommand.Parameters.Add(new SqlParameter("@Nazwa", sNazwa));
-                    int p = myCommand.ExecuteNonQuery();
+                    myCommand.ExecuteNonQuery();
                 }
 
             }
@@ -404,7 +393,7 @@ namespace i_AnalitykNexo_v4.Wspolne
                         myCommand.Connection = myConn;
                         myCommand.CommandText = "[dbo].[__i-sys_Analityka_Usun]";
                         myCommand.Parameters.Add(new SqlParameter("@id_analityki", idAnalityki));
-                        int p = myCommand.ExecuteNonQuery();
+                        myCommand.ExecuteNonQuery();
                     }
                     myConn.Close();
                 }
@@ -420,7 +409,7 @@ namespace i_AnalitykNexo_v4.Wspolne
         /// Saves an analysis definition through __i-sys_Analityka_Zmien and returns the id the
         /// procedure writes back. The four trailing strings are optional and default to empty.
         /// </summary>
-        public static int ZapiszUstawienie(string sConStr, int id_analityki, string sNazwa, string sTyp, string sZapytanie, string sWarunek, bool bCzyPrywatne, int sIdWlascicela, string JsonUstawienia = "", string sUstawieniaPivot = "", string sWybranePola = "", string sUstawieniaWykresu = "")
+        public static int ZapiszUstawienie(string sConStr, int id_analityki, string sNazwa, string sTyp, string sZapytanie, string sWarunek, bool bCzyPrywatne, int idWlasciciela, string JsonUstawienia = "", string sUstawieniaPivot = "", string sWybranePola = "", string sUstawieniaWykresu = "")
         {
             try
             {
@@ -453,13 +442,12 @@ namespace i_AnalitykNexo_v4.Wspolne
                         // The flag is inverted: bCzyPrywatne = true sends @CzyPubliczne = false,
                         // and false sends true.
                         myCommand.Parameters.Add(new SqlParameter("@CzyPubliczne", !bCzyPrywatne));
-                        myCommand.Parameters.Add(new SqlParameter("@id_wlasciciela", sIdWlascicela));
+                        myCommand.Parameters.Add(new SqlParameter("@id_wlasciciela", idWlasciciela));
                         myCommand.Parameters.Add(new SqlParameter("@UstawieniaWarunkow", JsonUstawienia));
-                        var x = myCommand.ExecuteNonQuery();
+                        myCommand.ExecuteNonQuery();
                         // Converts the value left in @id_analityki after execution. For example,
                         // if the procedure sets it to 42, the method returns 42.
-                        int pid = Convert.ToInt32(p1.Value);
-                        return pid;
+                        return Convert.ToInt32(p1.Value);
                     }
                 }
 
