@@ -252,7 +252,7 @@ namespace i_AnalitykNexo_v4.Views
         }
 
         //Ustawienie zakładek
-        private void radustawZakladke_Click(object sender, RoutedEventArgs e)
+        private void radUstawZakladke_Click(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -300,7 +300,7 @@ namespace i_AnalitykNexo_v4.Views
                             {
                                 // Passes the current id together with the dialog's edited fields
                                 // and the original layout columns from the table.
-                                int id = Ustawienia.ZapiszUstawienie(ConnStr, idAnalityki, o.Nazwa, o.Typ,
+                                Ustawienia.ZapiszUstawienie(ConnStr, idAnalityki, o.Nazwa, o.Typ,
                                 o.Zapytanie, o.Warunek, o.CzyPrywatne, idUser, o.JsonUstawienia, dt.Rows[0]["UstawieniaPivotGrid"].ToString(), dt.Rows[0]["PivotGridSettings"].ToString(), dt.Rows[0]["UstawieniaWykresu"].ToString());
                                 // Persists this control's own tab index rather than adjusting the
                                 // stored one.
@@ -312,7 +312,7 @@ namespace i_AnalitykNexo_v4.Views
                                 // Passes -1 instead of the current id and appends "-1" to the
                                 // name, so "Sprzedaz" is stored as "Sprzedaz-1" with the same
                                 // layout columns.
-                                int id = Ustawienia.ZapiszUstawienie(ConnStr, -1, string.Format("{0}{1}", o.Nazwa, "-1"), o.Typ,
+                                Ustawienia.ZapiszUstawienie(ConnStr, -1, string.Format("{0}{1}", o.Nazwa, "-1"), o.Typ,
                                 o.Zapytanie, o.Warunek, o.CzyPrywatne, idUser, o.JsonUstawienia, dt.Rows[0]["UstawieniaPivotGrid"].ToString(), dt.Rows[0]["PivotGridSettings"].ToString(), dt.Rows[0]["UstawieniaWykresu"].ToString());//zaznaczenie nowej analityki
                                 // Adjusts the stored index, not this control's, so a saved 3
                                 // becomes 4.
