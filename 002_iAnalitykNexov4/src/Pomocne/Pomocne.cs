@@ -304,9 +304,7 @@ namespace Pomocne
             // UTF-8, the encoding DecodeFrom64 reads back. Example: "AB" becomes the Base64 string
             // "QUI=". A null input throws ArgumentNullException.
             byte[] toEncodeAsBytes = System.Text.Encoding.UTF8.GetBytes(toEncode);
-            string returnValue;
-            returnValue = System.Convert.ToBase64String(toEncodeAsBytes);
-            return returnValue;
+            return System.Convert.ToBase64String(toEncodeAsBytes);
         }
 
         /// <summary>
@@ -317,9 +315,7 @@ namespace Pomocne
             // Text that is not valid Base64 throws FormatException, and null throws
             // ArgumentNullException.
             byte[] encodedDataAsBytes = System.Convert.FromBase64String(encodedData);
-            string returnValue =
-               System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
-            return returnValue;
+            return System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
         }
 
         /// <summary>
@@ -444,10 +440,10 @@ Type type)
                     // FileShare.None fails while another process holds the file open; reading
                     // lets a read-only file count as free.
                     Thread.Sleep(500);
-                    using (FileStream _FileStreame = File.Open(sPlik, FileMode.Open, FileAccess.Read, FileShare.None))
+                    using (FileStream fileStream = File.Open(sPlik, FileMode.Open, FileAccess.Read, FileShare.None))
                     {
                         bResult = false;
-                        _FileStreame.Close();
+                        fileStream.Close();
                         Thread.Sleep(500);
                     }
                 }
