@@ -143,19 +143,18 @@ namespace NexoHelperClass.Core
                         }
                         else if (rodzaj_dokumentu == TypDokumentuNexo.DokumentPW)
                         {
-                            // Same steps for IPrzychodyWewnetrzne. The local in the using
-                            // statement below is only a name for the opened object.
+                            // Same steps for IPrzychodyWewnetrzne.
                             DokumentPW dok = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IPrzychodyWewnetrzne>().Dane.Wszystkie(x => x.Id == dokument.Id).FirstOrDefault();
                             if (dok != null)
                             {
-                                using (InsERT.Moria.Dokumenty.Logistyka.IPrzychodWewnetrzny rw = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IPrzychodyWewnetrzne>().Znajdz(dok))
+                                using (InsERT.Moria.Dokumenty.Logistyka.IPrzychodWewnetrzny przychodWewnetrzny = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IPrzychodyWewnetrzne>().Znajdz(dok))
                                 {
                                     if (!string.IsNullOrEmpty(opis))
                                     {
                                         flagaWlasna.Opis = opis;
                                     }
-                                    rw.Dane.FlagaWlasna = flagaWlasna;
-                                    ret = rw.Zapisz();
+                                    przychodWewnetrzny.Dane.FlagaWlasna = flagaWlasna;
+                                    ret = przychodWewnetrzny.Zapisz();
                                 }
                             }
                         }
@@ -166,14 +165,14 @@ namespace NexoHelperClass.Core
                             DokumentKPW dok = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IKorektyPrzychodowWewnetrznych>().Dane.Wszystkie(x => x.Id == dokument.Id).FirstOrDefault();
                             if (dok != null)
                             {
-                                using (InsERT.Moria.Dokumenty.Logistyka.IKorektaPrzychoduWewnetrznego kw = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IKorektyPrzychodowWewnetrznych>().Znajdz(dok))
+                                using (InsERT.Moria.Dokumenty.Logistyka.IKorektaPrzychoduWewnetrznego korektaPrzychoduWewnetrznego = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IKorektyPrzychodowWewnetrznych>().Znajdz(dok))
                                 {
                                     if (!string.IsNullOrEmpty(opis))
                                     {
                                         flagaWlasna.Opis = opis;
                                     }
-                                    kw.Dane.FlagaWlasna = flagaWlasna;
-                                    ret = kw.Zapisz();
+                                    korektaPrzychoduWewnetrznego.Dane.FlagaWlasna = flagaWlasna;
+                                    ret = korektaPrzychoduWewnetrznego.Zapisz();
                                 }
                             }
                         }
@@ -200,14 +199,14 @@ namespace NexoHelperClass.Core
                             DokumentKPZ dok = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IKorektyPrzyjecZewnetrznych>().Dane.Wszystkie(x => x.Id == dokument.Id).FirstOrDefault();
                             if (dok != null)
                             {
-                                using (InsERT.Moria.Dokumenty.Logistyka.IKorektaPrzyjeciaZewnetrznego kw = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IKorektyPrzyjecZewnetrznych>().Znajdz(dok))
+                                using (InsERT.Moria.Dokumenty.Logistyka.IKorektaPrzyjeciaZewnetrznego korektaPrzyjeciaZewnetrznego = Sfera.PodajObiektTypu<InsERT.Moria.Dokumenty.Logistyka.IKorektyPrzyjecZewnetrznych>().Znajdz(dok))
                                 {
                                     if (!string.IsNullOrEmpty(opis))
                                     {
                                         flagaWlasna.Opis = opis;
                                     }
-                                    kw.Dane.FlagaWlasna = flagaWlasna;
-                                    ret = kw.Zapisz();
+                                    korektaPrzyjeciaZewnetrznego.Dane.FlagaWlasna = flagaWlasna;
+                                    ret = korektaPrzyjeciaZewnetrznego.Zapisz();
                                 }
                             }
                         }

@@ -219,8 +219,8 @@ namespace NexoHelperClass.Core
                     int id = 0;
                     // The whole subject table is loaded into memory, because each value is read
                     // through a per-entity accessor and cannot be filtered by a query.
-                    List<Podmiot> l = Sfera.PodajObiektTypu<IPodmioty>().Dane.Wszystkie().ToList();
-                    for (int i = 0; i < l.Count; i++)
+                    List<Podmiot> lista = Sfera.PodajObiektTypu<IPodmioty>().Dane.Wszystkie().ToList();
+                    for (int i = 0; i < lista.Count; i++)
                     {
                         // A subject whose field cannot be read is skipped, so one bad record does
                         // not stop the scan.
@@ -228,9 +228,9 @@ namespace NexoHelperClass.Core
                         {
                             // The comparison is exact and case-sensitive, and the loop stops at
                             // the first subject whose text value equals fraza.
-                            if (l[i].UtworzPolaWlasneAdv2Accessor(Sfera, true).PobierzWartoscTypuTekst(nazwaPolaWlasnego) == fraza)
+                            if (lista[i].UtworzPolaWlasneAdv2Accessor(Sfera, true).PobierzWartoscTypuTekst(nazwaPolaWlasnego) == fraza)
                             {
-                                id = l[i].Id;
+                                id = lista[i].Id;
                                 break;
                             }
                         }
@@ -239,7 +239,7 @@ namespace NexoHelperClass.Core
 
                     // Looks up the subject by the stored id; when nothing matched, this searches
                     // for Id 0.
-                    return l.Where(x => x.Id == id).FirstOrDefault();
+                    return lista.Where(x => x.Id == id).FirstOrDefault();
                 }
             }
             catch

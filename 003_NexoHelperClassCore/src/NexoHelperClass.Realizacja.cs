@@ -127,17 +127,17 @@ namespace NexoHelperClass.Core
                         {
                             // Sales documents come from the IDokumentySprzedazy service. Unlike
                             // the WZ branches, their fill call also takes a grouping argument.
-                            using (IDokumentSprzedazy wz = Sfera.PodajObiektTypu<IDokumentySprzedazy>().UtworzFaktureSprzedazy())
+                            using (IDokumentSprzedazy fs = Sfera.PodajObiektTypu<IDokumentySprzedazy>().UtworzFaktureSprzedazy())
                             {
                                 // Uses BezKonsolidacji grouping, with the single ZK's positions as
                                 // the only input.
-                                wz.WypelnijNaPodstawieZK(zk.Pozycje, zk,
+                                fs.WypelnijNaPodstawieZK(zk.Pozycje, zk,
                                     ParametryGrupowaniaDS.BezKonsolidacji);
 
-                                ok = wz.Zapisz();
+                                ok = fs.Zapisz();
                                 if (!ok)
                                 {
-                                    wz.WypiszBledy();
+                                    fs.WypiszBledy();
                                     error = "Błąd zapisu ststusu:\n\n" + Rozszerzenia.getBledy();
                                 }
                             }
@@ -147,16 +147,16 @@ namespace NexoHelperClass.Core
                         {
                             // Same sales-document flow as the FS branch, with the object created
                             // by UtworzParagon.
-                            using (IDokumentSprzedazy wz = Sfera.PodajObiektTypu<IDokumentySprzedazy>().
+                            using (IDokumentSprzedazy pa = Sfera.PodajObiektTypu<IDokumentySprzedazy>().
                                     UtworzParagon())
                             {
-                                wz.WypelnijNaPodstawieZK(zk.Pozycje, zk,
+                                pa.WypelnijNaPodstawieZK(zk.Pozycje, zk,
                                      ParametryGrupowaniaDS.BezKonsolidacji);
 
-                                ok = wz.Zapisz();
+                                ok = pa.Zapisz();
                                 if (!ok)
                                 {
-                                    wz.WypiszBledy();
+                                    pa.WypiszBledy();
                                     error = "Błąd zapisu ststusu:\n\n" + Rozszerzenia.getBledy();
                                 }
                             }
@@ -166,16 +166,16 @@ namespace NexoHelperClass.Core
                         if (zrealizuj == ZrealizujJako.PAi)
                         {
                             // Same flow again, with the object created by UtworzParagonImienny.
-                            using (IDokumentSprzedazy wz = Sfera.PodajObiektTypu<IDokumentySprzedazy>().
+                            using (IDokumentSprzedazy pai = Sfera.PodajObiektTypu<IDokumentySprzedazy>().
                                     UtworzParagonImienny())
                             {
-                                wz.WypelnijNaPodstawieZK(zk.Pozycje, zk,
+                                pai.WypelnijNaPodstawieZK(zk.Pozycje, zk,
                                     ParametryGrupowaniaDS.BezKonsolidacji);
 
-                                ok = wz.Zapisz();
+                                ok = pai.Zapisz();
                                 if (!ok)
                                 {
-                                    wz.WypiszBledy();
+                                    pai.WypiszBledy();
                                     error = "Błąd zapisu ststusu:\n\n" + Rozszerzenia.getBledy();
                                 }
                             }
@@ -230,31 +230,30 @@ namespace NexoHelperClass.Core
 
                 if (dokument != null)
                 {
-                    // The ZD is reloaded by id, which rejects ids of other document kinds. Despite
-                    // its name, the variable holds a DokumentZD.
-                    DokumentZD zk = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie().Where(x => x.Id == dokument.Id).FirstOrDefault();
+                    // The ZD is reloaded by id, which rejects ids of other document kinds.
+                    DokumentZD zd = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie().Where(x => x.Id == dokument.Id).FirstOrDefault();
 
                     // The same ZD query, collected into a list. The purchase-invoice branches pass
                     // this list as their first fill argument, while the warehouse branches pass
-                    // zk.Pozycje instead. When zk is null this list is empty and goes unused.
-                    List<DokumentZD> zd = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie().Where(x => x.Id == dokument.Id).ToList();
-                    if (zk != null)
+                    // zd.Pozycje instead. When zd is null this list is empty and goes unused.
+                    List<DokumentZD> listaZD = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie().Where(x => x.Id == dokument.Id).ToList();
+                    if (zd != null)
                     {
                         // Tested in order. A value from the sales set, such as FS or PA, matches
                         // no branch and yields false.
                         if (zrealizuj == ZrealizujJako.FZ)
                         {
-                            using (IDokumentZakupu wz = Sfera.PodajObiektTypu<IDokumentyZakupu>().UtworzFaktureZakupu())
+                            using (IDokumentZakupu fz = Sfera.PodajObiektTypu<IDokumentyZakupu>().UtworzFaktureZakupu())
                             {
                                 // Fills the purchase invoice from the list of matching ZD orders
                                 // plus the single ZD, using BezKonsolidacji grouping.
-                                wz.WypelnijNaPodstawieZD(zd, zk,  
+                                fz.WypelnijNaPodstawieZD(listaZD, zd,  
                                     ParametryGrupowaniaDZ.BezKonsolidacji);
 
-                                ok = wz.Zapisz();
+                                ok = fz.Zapisz();
                                 if (!ok)
                                 {
-                                    wz.WypiszBledy();
+                                    fz.WypiszBledy();
                                     error = "Błąd zapisu ststusu:\n\n" + Rozszerzenia.getBledy();
                                 }
                             }
@@ -264,15 +263,15 @@ namespace NexoHelperClass.Core
                         {
                             // Same purchase flow as FZ, with the object created by
                             // UtworzFaktureZakupuRR.
-                            using (IDokumentZakupu wz = Sfera.PodajObiektTypu<IDokumentyZakupu>().UtworzFaktureZakupuRR())
+                            using (IDokumentZakupu rr = Sfera.PodajObiektTypu<IDokumentyZakupu>().UtworzFaktureZakupuRR())
                             {
-                                wz.WypelnijNaPodstawieZD(zd, zk
+                                rr.WypelnijNaPodstawieZD(listaZD, zd
                                     ,ParametryGrupowaniaDZ.BezKonsolidacji);
 
-                                ok = wz.Zapisz();
+                                ok = rr.Zapisz();
                                 if (!ok)
                                 {
-                                    wz.WypiszBledy();
+                                    rr.WypiszBledy();
                                     error = "Błąd zapisu ststusu:\n\n" + Rozszerzenia.getBledy();
                                 }
                             }
@@ -286,7 +285,7 @@ namespace NexoHelperClass.Core
                             {
                                 // Grouping here is given as a ParametryGrupowaniaPrzyjec value,
                                 // not a ParametryGrupowaniaDZ value.
-                                pz.WypelnijNaPodstawieZD(zk.Pozycje, zk
+                                pz.WypelnijNaPodstawieZD(zd.Pozycje, zd
                                     , ParametryGrupowaniaPrzyjec.BezKonsolidacji);
 
                                 ok = pz.Zapisz();
@@ -304,7 +303,7 @@ namespace NexoHelperClass.Core
                             // and filled like the PZ.
                             using (var pw = Sfera.PodajObiektTypu<IPrzychodyWewnetrzne>().Utworz())
                             {
-                                pw.WypelnijNaPodstawieZD(zk.Pozycje, zk
+                                pw.WypelnijNaPodstawieZD(zd.Pozycje, zd
                                     , ParametryGrupowaniaPrzyjec.BezKonsolidacji);
 
                                 ok = pw.Zapisz();
@@ -323,7 +322,7 @@ namespace NexoHelperClass.Core
                             // ParametryGrupowaniaPrzyjec.BezKonsolidacji.
                             using (IPrzyjecieZewnetrzne pz = Sfera.PodajObiektTypu<IPrzyjeciaZewnetrzne>().UtworzPrzyjecieZewnetrzneVAT())
                             {
-                                pz.WypelnijNaPodstawieZD(zk.Pozycje, zk,
+                                pz.WypelnijNaPodstawieZD(zd.Pozycje, zd,
                                      ParametryGrupowaniaPrzyjec.BezKonsolidacji);
 
                                 ok = pz.Zapisz();
@@ -341,7 +340,7 @@ namespace NexoHelperClass.Core
                             // ZD's positions and the ZD itself.
                             using (var rw = Sfera.PodajObiektTypu<IRozchodyWewnetrzne>().Utworz())
                             {
-                                rw.WypelnijNaPodstawieZD(zk.Pozycje, zk,
+                                rw.WypelnijNaPodstawieZD(zd.Pozycje, zd,
                                       ParametryGrupowaniaDS.BezKonsolidacji);
 
                                 ok = rw.Zapisz();

@@ -42,12 +42,12 @@ namespace NexoHelperClass.Core
             {
                 // The id is first matched against the general document list, and the Where filter
                 // runs after ToList over every document already read. No match leaves ret at -1.
-                var Dokument= Sfera.PodajObiektTypu<IDokumenty>().Dane.Wszystkie().ToList().Where(x => x.Id == id_dokumentu).FirstOrDefault();
-                if (Dokument != null)
+                var dokument= Sfera.PodajObiektTypu<IDokumenty>().Dane.Wszystkie().ToList().Where(x => x.Id == id_dokumentu).FirstOrDefault();
+                if (dokument != null)
                 {
                     // The same id is looked up again as a customer order. A document of another
                     // kind gives null here, and the method falls through with -1.
-                    var ZK = Sfera.PodajObiektTypu<IZamowieniaOdKlientow>().Dane.Wszystkie(z => z.Id == Dokument.Id).FirstOrDefault();
+                    var ZK = Sfera.PodajObiektTypu<IZamowieniaOdKlientow>().Dane.Wszystkie(z => z.Id == dokument.Id).FirstOrDefault();
                     if (ZK != null)
                     {
                         // Only one branch runs per call: FS, PA and PAi create sale documents, WZ
@@ -194,15 +194,15 @@ namespace NexoHelperClass.Core
             {
                 // Same general lookup as in the customer-order method. A missing id ends with -1
                 // and no error text.
-                var Dokument = Sfera.PodajObiektTypu<IDokumenty>().Dane.Wszystkie().ToList().Where(x => x.Id == id_dokumentu).FirstOrDefault();
-                if (Dokument != null)
+                var dokument = Sfera.PodajObiektTypu<IDokumenty>().Dane.Wszystkie().ToList().Where(x => x.Id == id_dokumentu).FirstOrDefault();
+                if (dokument != null)
                 {
                     // Null when the document is not a supplier order, which skips every branch.
-                    var ZD = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie(z => z.Id == Dokument.Id).FirstOrDefault();
+                    var ZD = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie(z => z.Id == dokument.Id).FirstOrDefault();
                     // Runs the same query as the line above but keeps the whole result list. The
                     // FZ and RR branches pass this list, not ZD.Pozycje, as the first fill
                     // argument.
-                    var ListaPozycjiDokumentu_ZD = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie(z => z.Id == Dokument.Id).ToList();
+                    var listaZD = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie(z => z.Id == dokument.Id).ToList();
                     if (ZD != null)
                     {
                         // Each supported value is checked in turn, and only the first match runs.
@@ -212,7 +212,7 @@ namespace NexoHelperClass.Core
                             {
                                 // Purchase invoices use the purchase grouping type
                                 // ParametryGrupowaniaDZ with BezKonsolidacji.
-                                fv.WypelnijNaPodstawieZD(ListaPozycjiDokumentu_ZD, ZD, ParametryGrupowaniaDZ.BezKonsolidacji);
+                                fv.WypelnijNaPodstawieZD(listaZD, ZD, ParametryGrupowaniaDZ.BezKonsolidacji);
                                 if (!fv.Zapisz())
                                 {
                                     fv.WypiszBledy();
@@ -230,7 +230,7 @@ namespace NexoHelperClass.Core
                             // UtworzFaktureZakupuRR.
                             using (IDokumentZakupu fv = Sfera.PodajObiektTypu<IDokumentyZakupu>().UtworzFaktureZakupuRR())
                             {
-                                fv.WypelnijNaPodstawieZD(ListaPozycjiDokumentu_ZD, ZD, ParametryGrupowaniaDZ.BezKonsolidacji);
+                                fv.WypelnijNaPodstawieZD(listaZD, ZD, ParametryGrupowaniaDZ.BezKonsolidacji);
                                 if (!fv.Zapisz())
                                 {
                                     fv.WypiszBledy();

@@ -29,7 +29,7 @@ namespace NexoHelperClass.Core
         {
             // Stays false unless a Zapisz call returns true; every other path, the catch included,
             // returns this starting value.
-            bool x_return = false;
+            bool wynik = false;
 
             try
             {
@@ -54,26 +54,26 @@ namespace NexoHelperClass.Core
                             // Znajdz opens the stored record as an editable business object; the
                             // using block disposes it on every path, whether after a failed save,
                             // a successful one or an exception.
-                            using (var dokument_rezerwacji = Sfera.PodajObiektTypu<IWydaniaZewnetrzne>().Znajdz(dok_Poz))
+                            using (var dokument = Sfera.PodajObiektTypu<IWydaniaZewnetrzne>().Znajdz(dok_Poz))
                             {
                                 // The position is looked up again in the editable object's own
                                 // data, so the split runs on the instance that Zapisz will store.
-                                var pozycja = dokument_rezerwacji.Dane.Pozycje.ToList().Where(x => x.Id == id_pozycji).FirstOrDefault();
+                                var pozycja = dokument.Dane.Pozycje.ToList().Where(x => x.Id == id_pozycji).FirstOrDefault();
 
                                 // The status is set before the split so that the one save below
                                 // stores both changes.
                                 if (zmien_status)
                                 {
-                                    var dom = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
+                                    var statusyDokumentow = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
 
-                                    dokument_rezerwacji.Dane.StatusDokumentu = dom.Rozchod_WydanyTowar;
+                                    dokument.Dane.StatusDokumentu = statusyDokumentow.Rozchod_WydanyTowar;
                                 }
 
                                 // The as cast gives null when the split object is not
                                 // IRozbiciePozycjiRozchodowe; the next line then throws and the
                                 // catch returns false.
-                                var poz_rozbicia = (dokument_rezerwacji.RozpocznijRozbicie(pozycja) as IRozbiciePozycjiRozchodowe);
-                                var lista_poz = poz_rozbicia.Pozycje.ToList();
+                                var rozbiciePozycji = (dokument.RozpocznijRozbicie(pozycja) as IRozbiciePozycjiRozchodowe);
+                                var lista_poz = rozbiciePozycji.Pozycje.ToList();
 
                                 // This first pass zeroes every split line, so only lines named in
                                 // kodyDostawy end up with a quantity.
@@ -82,7 +82,7 @@ namespace NexoHelperClass.Core
                                     // A fresh list is built on each pass and indexed by i, which
                                     // relies on Pozycje keeping the same order and count while
                                     // quantities change.
-                                    poz_rozbicia.Pozycje.ToList()[i].Ilosc = 0;
+                                    rozbiciePozycji.Pozycje.ToList()[i].Ilosc = 0;
                                 }
 
                                 // Each code sets its matching split line to exactly 1. For
@@ -92,33 +92,33 @@ namespace NexoHelperClass.Core
                                 // assignment throws, and false is returned without saving.
                                 for (int i = 0; i < kodyDostawy.Count; i++)
                                 {
-                                    poz_rozbicia.Pozycje.Where(p => (p.KodDostawy == kodyDostawy[i])).FirstOrDefault().Ilosc = 1;
+                                    rozbiciePozycji.Pozycje.Where(p => (p.KodDostawy == kodyDostawy[i])).FirstOrDefault().Ilosc = 1;
                                 }
 
                                 // Closing the split applies the new quantities to the document,
                                 // and it must happen before recalculation so that the totals
                                 // reflect them.
-                                poz_rozbicia.ZakonczRozbicie();
+                                rozbiciePozycji.ZakonczRozbicie();
 
                                 // Recalculation runs only when the object reports it is needed,
                                 // and always before saving.
-                                if (dokument_rezerwacji.WymagaPrzeliczenia)
+                                if (dokument.WymagaPrzeliczenia)
                                 {
-                                    dokument_rezerwacji.Przelicz();
+                                    dokument.Przelicz();
                                 }
 
                                 // Only the Zapisz result decides the outcome: on failure
                                 // WypiszBledy is called and false is kept, and on success true is
                                 // set.
-                                if (!dokument_rezerwacji.Zapisz())
+                                if (!dokument.Zapisz())
                                 {
-                                    dokument_rezerwacji.WypiszBledy();
+                                    dokument.WypiszBledy();
 
                                     var blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
-                                    x_return = true;
+                                    wynik = true;
                                 }
                             }
                         }
@@ -135,34 +135,34 @@ namespace NexoHelperClass.Core
 
                         if (lista_pozycji != null && lista_pozycji.Count > 0)
                         {
-                            using (var dokument_rezerwacji = Sfera.PodajObiektTypu<IPrzyjeciaZewnetrzne>().Znajdz(dok_Poz))
+                            using (var dokument = Sfera.PodajObiektTypu<IPrzyjeciaZewnetrzne>().Znajdz(dok_Poz))
                             {
-                                var pozycja = dokument_rezerwacji.Dane.Pozycje.ToList().Where(x => x.Id == id_pozycji).FirstOrDefault();
+                                var pozycja = dokument.Dane.Pozycje.ToList().Where(x => x.Id == id_pozycji).FirstOrDefault();
 
                                 if (zmien_status)
                                 {
-                                    var dom = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
+                                    var statusyDokumentow = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
 
                                     // Incoming documents take the Przychod_PrzyjetyTowar status
                                     // from the default status set.
-                                    dokument_rezerwacji.Dane.StatusDokumentu = dom.Przychod_PrzyjetyTowar;
+                                    dokument.Dane.StatusDokumentu = statusyDokumentow.Przychod_PrzyjetyTowar;
                                 }
 
                                 // A direct cast is used here, so a split object of another type
                                 // throws InvalidCastException, which the catch turns into false.
-                                var poz_rozbicia = (IRozbiciePozycjiPrzyjeciowe)dokument_rezerwacji.RozpocznijRozbicie(pozycja);
+                                var rozbiciePozycji = (IRozbiciePozycjiPrzyjeciowe)dokument.RozpocznijRozbicie(pozycja);
                                 // First throws when the split has no lines; the line it returns is
                                 // removed next, so lines for kodyDostawy are added after it.
-                                var pozycja_rozb = poz_rozbicia.Pozycje.First();
+                                var pozycja_rozb = rozbiciePozycji.Pozycje.First();
 
-                                poz_rozbicia.UsunPozycje(pozycja_rozb);
+                                rozbiciePozycji.UsunPozycje(pozycja_rozb);
 
                                 // DodajPozycje creates a split line for each delivery code in list
                                 // order, and Add2 attaches that line to Pozycje, which then gets
                                 // quantity 1; an empty code list adds no lines.
                                 for (int i = 0; i < kodyDostawy.Count; i++)
                                 {
-                                    poz_rozbicia.Pozycje.Add2(pozycja_rozb = poz_rozbicia.DodajPozycje(kodyDostawy[i]));
+                                    rozbiciePozycji.Pozycje.Add2(pozycja_rozb = rozbiciePozycji.DodajPozycje(kodyDostawy[i]));
 
                                     pozycja_rozb.Ilosc = 1;
 
@@ -171,24 +171,24 @@ namespace NexoHelperClass.Core
 
                                 // The split is closed only after all code lines are added, so
                                 // recalculation and saving see the full set.
-                                poz_rozbicia.ZakonczRozbicie();
+                                rozbiciePozycji.ZakonczRozbicie();
 
-                                if (dokument_rezerwacji.WymagaPrzeliczenia)
+                                if (dokument.WymagaPrzeliczenia)
                                 {
-                                    dokument_rezerwacji.Przelicz();
+                                    dokument.Przelicz();
                                 }
 
                                 // As in the branch above, the return value follows Zapisz alone,
                                 // and WypiszBledy is called when saving fails.
-                                if (!dokument_rezerwacji.Zapisz())
+                                if (!dokument.Zapisz())
                                 {
-                                    dokument_rezerwacji.WypiszBledy();
+                                    dokument.WypiszBledy();
 
                                     var blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
-                                    x_return = true;
+                                    wynik = true;
                                 }
                             }
                         }
@@ -205,54 +205,54 @@ namespace NexoHelperClass.Core
 
                         if (lista_pozycji != null && lista_pozycji.Count > 0)
                         {
-                            using (var dokument_rezerwacji = Sfera.PodajObiektTypu<IDokumentySprzedazy>().Znajdz(dok_Poz))
+                            using (var dokument = Sfera.PodajObiektTypu<IDokumentySprzedazy>().Znajdz(dok_Poz))
                             {
-                                var pozycja = dokument_rezerwacji.Dane.Pozycje.ToList().Where(x => x.Id == id_pozycji).FirstOrDefault();
+                                var pozycja = dokument.Dane.Pozycje.ToList().Where(x => x.Id == id_pozycji).FirstOrDefault();
 
                                 if (zmien_status)
                                 {
-                                    var dom = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
+                                    var statusyDokumentow = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
 
                                     // Sales documents take Sprzedaz_WydanoWykonano from the
                                     // default status set.
-                                    dokument_rezerwacji.Dane.StatusDokumentu = dom.Sprzedaz_WydanoWykonano;
+                                    dokument.Dane.StatusDokumentu = statusyDokumentow.Sprzedaz_WydanoWykonano;
                                 }
 
                                 // As with the as cast above, a split object of another type gives
                                 // null and the next line ends the call with false.
-                                var poz_rozbicia = (dokument_rezerwacji.RozpocznijRozbicie(pozycja) as IRozbiciePozycjiRozchodowe);
-                                var lista_poz = poz_rozbicia.Pozycje.ToList();
+                                var rozbiciePozycji = (dokument.RozpocznijRozbicie(pozycja) as IRozbiciePozycjiRozchodowe);
+                                var lista_poz = rozbiciePozycji.Pozycje.ToList();
 
                                 for (int i = 0; i < lista_poz.Count; i++)
                                 {
-                                    poz_rozbicia.Pozycje.ToList()[i].Ilosc = 0;
+                                    rozbiciePozycji.Pozycje.ToList()[i].Ilosc = 0;
                                 }
 
                                 for (int i = 0; i < kodyDostawy.Count; i++)
                                 {
                                     // A code not present among the split lines throws here, so the
                                     // document is not saved and the method returns false.
-                                    poz_rozbicia.Pozycje.Where(p => (p.KodDostawy == kodyDostawy[i])).FirstOrDefault().Ilosc = 1;
+                                    rozbiciePozycji.Pozycje.Where(p => (p.KodDostawy == kodyDostawy[i])).FirstOrDefault().Ilosc = 1;
                                 }
 
-                                poz_rozbicia.ZakonczRozbicie();
+                                rozbiciePozycji.ZakonczRozbicie();
 
-                                if (dokument_rezerwacji.WymagaPrzeliczenia)
+                                if (dokument.WymagaPrzeliczenia)
                                 {
-                                    dokument_rezerwacji.Przelicz();
+                                    dokument.Przelicz();
                                 }
 
                                 // Saving happens only after the split is closed and, when needed,
                                 // the document is recalculated.
-                                if (!dokument_rezerwacji.Zapisz())
+                                if (!dokument.Zapisz())
                                 {
-                                    dokument_rezerwacji.WypiszBledy();
+                                    dokument.WypiszBledy();
 
                                     var blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
-                                    x_return = true;
+                                    wynik = true;
                                 }
                             }
                         }
@@ -269,52 +269,52 @@ namespace NexoHelperClass.Core
 
                         if (lista_pozycji != null && lista_pozycji.Count > 0)
                         {
-                            using (var dokument_rezerwacji = Sfera.PodajObiektTypu<IDokumentyZakupu>().Znajdz(dok_Poz))
+                            using (var dokument = Sfera.PodajObiektTypu<IDokumentyZakupu>().Znajdz(dok_Poz))
                             {
-                                var pozycja = dokument_rezerwacji.Dane.Pozycje.ToList().Where(x => x.Id == id_pozycji).FirstOrDefault();
+                                var pozycja = dokument.Dane.Pozycje.ToList().Where(x => x.Id == id_pozycji).FirstOrDefault();
 
                                 if (zmien_status)
                                 {
-                                    var dom = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
+                                    var statusyDokumentow = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
 
-                                    dokument_rezerwacji.Dane.StatusDokumentu = dom.Zakup_PrzyjetoOdebrano;
+                                    dokument.Dane.StatusDokumentu = statusyDokumentow.Zakup_PrzyjetoOdebrano;
                                 }
 
                                 // The direct cast throws for any other split type, and the catch
                                 // then returns false.
-                                var poz_rozbicia = (IRozbiciePozycjiPrzyjeciowe)dokument_rezerwacji.RozpocznijRozbicie(pozycja);
-                                var pozycja_rozb = poz_rozbicia.Pozycje.First();
+                                var rozbiciePozycji = (IRozbiciePozycjiPrzyjeciowe)dokument.RozpocznijRozbicie(pozycja);
+                                var pozycja_rozb = rozbiciePozycji.Pozycje.First();
 
-                                poz_rozbicia.UsunPozycje(pozycja_rozb);
+                                rozbiciePozycji.UsunPozycje(pozycja_rozb);
 
                                 for (int i = 0; i < kodyDostawy.Count; i++)
                                 {
                                     // Each code in kodyDostawy, taken in order, yields one new
                                     // split line.
-                                    poz_rozbicia.Pozycje.Add2(pozycja_rozb = poz_rozbicia.DodajPozycje(kodyDostawy[i]));
+                                    rozbiciePozycji.Pozycje.Add2(pozycja_rozb = rozbiciePozycji.DodajPozycje(kodyDostawy[i]));
 
                                     pozycja_rozb.Ilosc = 1;
 
                                     pozycja_rozb.SpecyfikacjaZrodlowa.Ilosc = 1;
                                 }
 
-                                poz_rozbicia.ZakonczRozbicie();
+                                rozbiciePozycji.ZakonczRozbicie();
 
-                                if (dokument_rezerwacji.WymagaPrzeliczenia)
+                                if (dokument.WymagaPrzeliczenia)
                                 {
-                                    dokument_rezerwacji.Przelicz();
+                                    dokument.Przelicz();
                                 }
 
                                 // The result follows Zapisz, as in the other branches.
-                                if (!dokument_rezerwacji.Zapisz())
+                                if (!dokument.Zapisz())
                                 {
-                                    dokument_rezerwacji.WypiszBledy();
+                                    dokument.WypiszBledy();
 
                                     var blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
-                                    x_return = true;
+                                    wynik = true;
                                 }
                             }
                         }
@@ -331,51 +331,51 @@ namespace NexoHelperClass.Core
 
                         if (lista_pozycji != null && lista_pozycji.Count > 0)
                         {
-                            using (var dokument_rezerwacji = Sfera.PodajObiektTypu<IZamowieniaOdKlientow>().Znajdz(dok_Poz))
+                            using (var dokument = Sfera.PodajObiektTypu<IZamowieniaOdKlientow>().Znajdz(dok_Poz))
                             {
-                                var pozycja = dokument_rezerwacji.Dane.Pozycje.ToList().Where(x => x.Id == id_pozycji).FirstOrDefault();
+                                var pozycja = dokument.Dane.Pozycje.ToList().Where(x => x.Id == id_pozycji).FirstOrDefault();
 
                                 if (zmien_status)
                                 {
-                                    var dom = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
+                                    var statusyDokumentow = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
 
-                                    dokument_rezerwacji.Dane.StatusDokumentu = dom.Rozchod_RezerwowaneDostawy;
+                                    dokument.Dane.StatusDokumentu = statusyDokumentow.Rozchod_RezerwowaneDostawy;
                                 }
 
                                 // A direct cast is used, so any other split type throws and ends
                                 // the call with false.
-                                var poz_rozbicia = (IRozbiciePozycjiRozchodowe)dokument_rezerwacji.RozpocznijRozbicie(pozycja);
+                                var rozbiciePozycji = (IRozbiciePozycjiRozchodowe)dokument.RozpocznijRozbicie(pozycja);
 
                                 // As in the WZ branch, every split line is zeroed and each code
                                 // sets its line to 1; a code with no line throws and gives false.
-                                foreach (var poz in poz_rozbicia.Pozycje)
+                                foreach (var poz in rozbiciePozycji.Pozycje)
                                 {
                                     poz.Ilosc = 0;
                                 }
 
                                 for (int i = 0; i < kodyDostawy.Count; i++)
                                 {
-                                    poz_rozbicia.Pozycje.Where(p => (p.KodDostawy == kodyDostawy[i])).FirstOrDefault().Ilosc = 1;
+                                    rozbiciePozycji.Pozycje.Where(p => (p.KodDostawy == kodyDostawy[i])).FirstOrDefault().Ilosc = 1;
                                 }
 
                                 // Closing the split, recalculating when needed and saving follow
                                 // the same order as in the other branches.
-                                poz_rozbicia.ZakonczRozbicie();
+                                rozbiciePozycji.ZakonczRozbicie();
 
-                                if (dokument_rezerwacji.WymagaPrzeliczenia)
+                                if (dokument.WymagaPrzeliczenia)
                                 {
-                                    dokument_rezerwacji.Przelicz();
+                                    dokument.Przelicz();
                                 }
 
-                                if (!dokument_rezerwacji.Zapisz())
+                                if (!dokument.Zapisz())
                                 {
-                                    dokument_rezerwacji.WypiszBledy();
+                                    dokument.WypiszBledy();
 
                                     var blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
-                                    x_return = true;
+                                    wynik = true;
                                 }
                             }
                         }
@@ -392,51 +392,51 @@ namespace NexoHelperClass.Core
 
                         if (lista_pozycji != null && lista_pozycji.Count > 0)
                         {
-                            using (var dokument_rezerwacji = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Znajdz(dok_Poz))
+                            using (var dokument = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Znajdz(dok_Poz))
                             {
-                                var pozycja = dokument_rezerwacji.Dane.Pozycje.ToList().Where(x => x.Id == id_pozycji).FirstOrDefault();
+                                var pozycja = dokument.Dane.Pozycje.ToList().Where(x => x.Id == id_pozycji).FirstOrDefault();
 
                                 if (zmien_status)
                                 {
-                                    var dom = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
+                                    var statusyDokumentow = Sfera.PodajObiektTypu<IStatusyDokumentow>().DaneDomyslne;
 
-                                    dokument_rezerwacji.Dane.StatusDokumentu = dom.Przychod_PrzyjetyTowar;
+                                    dokument.Dane.StatusDokumentu = statusyDokumentow.Przychod_PrzyjetyTowar;
                                 }
 
                                 // The direct cast and the First call below both throw on an
                                 // unexpected split, and false is then returned.
-                                var poz_rozbicia = (IRozbiciePozycjiPrzyjeciowe)dokument_rezerwacji.RozpocznijRozbicie(pozycja);
-                                var pozycja_rozb = poz_rozbicia.Pozycje.First();
+                                var rozbiciePozycji = (IRozbiciePozycjiPrzyjeciowe)dokument.RozpocznijRozbicie(pozycja);
+                                var pozycja_rozb = rozbiciePozycji.Pozycje.First();
 
-                                poz_rozbicia.UsunPozycje(pozycja_rozb);
+                                rozbiciePozycji.UsunPozycje(pozycja_rozb);
 
                                 for (int i = 0; i < kodyDostawy.Count; i++)
                                 {
-                                    poz_rozbicia.Pozycje.Add2(pozycja_rozb = poz_rozbicia.DodajPozycje(kodyDostawy[i]));
+                                    rozbiciePozycji.Pozycje.Add2(pozycja_rozb = rozbiciePozycji.DodajPozycje(kodyDostawy[i]));
 
                                     pozycja_rozb.Ilosc = 1;
 
                                     pozycja_rozb.SpecyfikacjaZrodlowa.Ilosc = 1;
                                 }
 
-                                poz_rozbicia.ZakonczRozbicie();
+                                rozbiciePozycji.ZakonczRozbicie();
 
-                                if (dokument_rezerwacji.WymagaPrzeliczenia)
+                                if (dokument.WymagaPrzeliczenia)
                                 {
-                                    dokument_rezerwacji.Przelicz();
+                                    dokument.Przelicz();
                                 }
 
                                 // The result follows Zapisz alone, and WypiszBledy is called when
                                 // saving fails.
-                                if (!dokument_rezerwacji.Zapisz())
+                                if (!dokument.Zapisz())
                                 {
-                                    dokument_rezerwacji.WypiszBledy();
+                                    dokument.WypiszBledy();
 
                                     var blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
-                                    x_return = true;
+                                    wynik = true;
                                 }
                             }
                         }
@@ -451,7 +451,7 @@ namespace NexoHelperClass.Core
 
             // This line is reached after every branch and after the catch; the value is true only
             // when a Zapisz call returned true.
-            return x_return;
+            return wynik;
         }
         #endregion
     }

@@ -136,13 +136,12 @@ namespace NexoHelperClass.Core
         /// <returns>Zwraca bool czy operatorowi udało się zalogować.</returns>
         public static bool ZalogujOperatoraSfery(string sLogin, string sLoginPassword)
         {
-            // This local flag hides the static bZalogowano property. It records only whether the
-            // handle should be disposed if an exception is caught.
-            bool bZalogowano;
+            // Records only whether the handle should be disposed if an exception is caught.
+            bool zwolnijUchwyt;
 
             if (Sfera != null)
             {
-                bZalogowano = true;
+                zwolnijUchwyt = true;
                 try
                 {
                     // A false result from ZalogujOperatora sets the flag to false before throwing.
@@ -150,19 +149,18 @@ namespace NexoHelperClass.Core
                     // retry without starting again.
                     if (!Sfera.ZalogujOperatora(sLogin, sLoginPassword))
                     {
-                        bZalogowano = false;
+                        zwolnijUchwyt = false;
                         throw new Exception("Nieprawidłowe hasło użytkownika.");
                     }
                     // Runs only after a successful login. If it throws, the flag is still true, so
                     // the handle is disposed and cleared.
                     PrzygotujPoUruchomieniu();
-                    // Sets the static property, not the local variable of the same name.
-                    NexoHelperClass.bZalogowano = true;
+                    bZalogowano = true;
                     return true;
                 }
                 catch (Exception exc)
                 {
-                    if (bZalogowano)
+                    if (zwolnijUchwyt)
                     {
                         Sfera.Dispose();
                         Sfera = null;

@@ -43,47 +43,47 @@ namespace NexoHelperClass.Core {
             {
                 // Znajdz opens the business object wrapping this entity, and changes made through
                 // its Dane are what Zapisz persists.
-                var polaWlasneTw = asortymenty.Znajdz(towar);
+                var asortyment = asortymenty.Znajdz(towar);
                 switch (numerPW)
                 {
                     case 1:
-                        polaWlasneTw.Dane.PolaWlasne.PoleWlasne1 = wartosc;
+                        asortyment.Dane.PolaWlasne.PoleWlasne1 = wartosc;
                         break;
                     case 2:
-                        polaWlasneTw.Dane.PolaWlasne.PoleWlasne2 = wartosc;
+                        asortyment.Dane.PolaWlasne.PoleWlasne2 = wartosc;
                         break;
                     case 3:
-                        polaWlasneTw.Dane.PolaWlasne.PoleWlasne3 = wartosc;
+                        asortyment.Dane.PolaWlasne.PoleWlasne3 = wartosc;
                         break;
                     case 4:
-                        polaWlasneTw.Dane.PolaWlasne.PoleWlasne4 = wartosc;
+                        asortyment.Dane.PolaWlasne.PoleWlasne4 = wartosc;
                         break;
                     case 5:
-                        polaWlasneTw.Dane.PolaWlasne.PoleWlasne5 = wartosc;
+                        asortyment.Dane.PolaWlasne.PoleWlasne5 = wartosc;
                         break;
                     case 6:
-                        polaWlasneTw.Dane.PolaWlasne.PoleWlasne6 = wartosc;
+                        asortyment.Dane.PolaWlasne.PoleWlasne6 = wartosc;
                         break;
                     case 7:
-                        polaWlasneTw.Dane.PolaWlasne.PoleWlasne7 = wartosc;
+                        asortyment.Dane.PolaWlasne.PoleWlasne7 = wartosc;
                         break;
                     case 8:
-                        polaWlasneTw.Dane.PolaWlasne.PoleWlasne8 = wartosc;
+                        asortyment.Dane.PolaWlasne.PoleWlasne8 = wartosc;
                         break;
                 }
                 // On a failed save the error text is gathered before the object is disposed,
                 // because WypiszBledy works on the still-open object.
-                if (!polaWlasneTw.Zapisz())
+                if (!asortyment.Zapisz())
                 {
-                    polaWlasneTw.WypiszBledy();
+                    asortyment.WypiszBledy();
                     // Errors accumulate in a shared static string across calls, one block per
                     // failed save separated by a newline, so callers read and reset it themselves.
                     errory_DodawaniaProduktow = errory_DodawaniaProduktow + Rozszerzenia.getBledy() + "\n";
-                    polaWlasneTw.Dispose();
+                    asortyment.Dispose();
                     return -1;
                 }
                 // The business object is disposed on both the success and the failure path.
-                polaWlasneTw.Dispose();
+                asortyment.Dispose();
                 return numerPW;
             }
         }
@@ -95,7 +95,7 @@ namespace NexoHelperClass.Core {
         /// </summary>
         public static List<subCecha> Towary_PobierzNazwyCech()
         {
-            List<subCecha> listaGrup = new List<subCecha>();
+            List<subCecha> listaCech = new List<subCecha>();
             // Unlike the custom-field and price methods, this one checks for a running Sfera and
             // throws instead of failing on a null reference.
             if (Sfera != null)
@@ -103,9 +103,9 @@ namespace NexoHelperClass.Core {
                 var cechy = Sfera.PodajObiektTypu<InsERT.Moria.Asortymenty.ICechyAsortymentu>().Dane.Wszystkie();
                 foreach (var item in cechy)
                 {
-                    listaGrup.Add(new subCecha(item.Id, item.Nazwa));
+                    listaCech.Add(new subCecha(item.Id, item.Nazwa));
                 }
-                return listaGrup;
+                return listaCech;
             }
             else
             {
@@ -229,8 +229,8 @@ namespace NexoHelperClass.Core {
         /// Lists only price lists flagged as Bazowy, each as its Id and Tytul.
         /// </summary>
         public static List<subNexoPoziomCenowy> Towary_PobierzNazwyCen() {
-            var listaCenWini = Sfera.PodajObiektTypu<InsERT.Moria.CennikiICeny.ICenniki>().Dane;
-            var lista = listaCenWini.Wszystkie()
+            var cenniki = Sfera.PodajObiektTypu<InsERT.Moria.CennikiICeny.ICenniki>().Dane;
+            var lista = cenniki.Wszystkie()
                 .Where(c => c.Bazowy == true)
                 .Select(c => new subNexoPoziomCenowy() { ID= c.Id, Nazwa= c.Tytul })
                 .ToList();

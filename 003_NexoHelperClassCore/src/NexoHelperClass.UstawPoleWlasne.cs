@@ -45,7 +45,7 @@ namespace NexoHelperClass.Core
                     Dokument dok = Sfera.PodajObiektTypu<IDokumenty>().Dane.Wszystkie().ToList().Where(x => x.Id == id_dokumentu).FirstOrDefault();
                     if (dok != null)
                     {
-                        IZaawansowanePolaWlasne aso = Sfera.PodajObiektTypu<IZaawansowanePolaWlasne>();
+                        IZaawansowanePolaWlasne polaWlasne = Sfera.PodajObiektTypu<IZaawansowanePolaWlasne>();
                         // The id is not checked against the kind: each branch searches only its
                         // own typed set for dok.Id.
                         if (typDokumentu == TypDokumentuNexo.DokumentDS)
@@ -54,13 +54,13 @@ namespace NexoHelperClass.Core
                             // Support is asked first, and PosiadaZaawansowanePolaWlasne is
                             // consulted only when the type supports advanced fields; both must be
                             // true before the document is opened.
-                            bool isObs = aso.ObslugujeZaawansowanePolaWlasne(typeof(DokumentDS));
-                            bool ismia = false;
-                            if (isObs)
+                            bool obsluguje = polaWlasne.ObslugujeZaawansowanePolaWlasne(typeof(DokumentDS));
+                            bool posiada = false;
+                            if (obsluguje)
                             {
-                                ismia = aso.PosiadaZaawansowanePolaWlasne(typeof(DokumentDS));
+                                posiada = polaWlasne.PosiadaZaawansowanePolaWlasne(typeof(DokumentDS));
                             }
-                            if (isObs && ismia)
+                            if (obsluguje && posiada)
                             {
                                 // Znajdz opens the document as an editable business object. The
                                 // using block disposes it whether or not saving happens, so values
@@ -71,17 +71,17 @@ namespace NexoHelperClass.Core
                                     // The accessor is bound to dokSpr.Dane, the data of this
                                     // opened object, so the values it sets are the ones Zapisz
                                     // writes.
-                                    IPolaWlasneAdv2Accessor asoPW2Accessor = AccessorPolWlasnychDokumentDS(dokSpr.Dane, out errorMessage);
-                                    IZaawansowanePoleWlasne sprawdz;
+                                    IPolaWlasneAdv2Accessor accessorPW = AccessorPolWlasnychDokumentDS(dokSpr.Dane, out errorMessage);
+                                    IZaawansowanePoleWlasne definicjaPola;
                                     // The field definition is looked up by name for the entity
                                     // type; an unknown name skips both setting and saving, leaving
                                     // false.
-                                    if (aso.SprobujPobracZaawansowanePoleWlasne<DokumentDS>(nazwa_pw, out sprawdz))
+                                    if (polaWlasne.SprobujPobracZaawansowanePoleWlasne<DokumentDS>(nazwa_pw, out definicjaPola))
                                     {
                                         // Zapisz is called only when the helper reports that the
                                         // value was set, so a failed conversion leaves the
                                         // document unsaved and the result false.
-                                        if (UstawZaawansowanePoleWlasne(nazwa_pw, wartosc, sprawdz, asoPW2Accessor))
+                                        if (UstawZaawansowanePoleWlasne(nazwa_pw, wartosc, definicjaPola, accessorPW))
                                             zrobione = dokSpr.Zapisz();
                                     }
                                 }
@@ -92,22 +92,22 @@ namespace NexoHelperClass.Core
                         {
                             // Same steps as the sales branch, for DokumentWZ through
                             // IWydaniaZewnetrzne and AccessorPolWlasnychDokumentWZ.
-                            DokumentWZ wezDokSpr = Sfera.PodajObiektTypu<IWydaniaZewnetrzne>().Dane.Wszystkie().Where(x => x.Id == dok.Id).FirstOrDefault();
-                            bool isObs = aso.ObslugujeZaawansowanePolaWlasne(typeof(DokumentWZ));
-                            bool ismia = false;
-                            if (isObs)
+                            DokumentWZ wezDokWz = Sfera.PodajObiektTypu<IWydaniaZewnetrzne>().Dane.Wszystkie().Where(x => x.Id == dok.Id).FirstOrDefault();
+                            bool obsluguje = polaWlasne.ObslugujeZaawansowanePolaWlasne(typeof(DokumentWZ));
+                            bool posiada = false;
+                            if (obsluguje)
                             {
-                                ismia = aso.PosiadaZaawansowanePolaWlasne(typeof(DokumentWZ));
+                                posiada = polaWlasne.PosiadaZaawansowanePolaWlasne(typeof(DokumentWZ));
                             }
-                            if (isObs && ismia)
+                            if (obsluguje && posiada)
                             {
-                                using (IWydanieZewnetrzne dokWz = Sfera.PodajObiektTypu<IWydaniaZewnetrzne>().Znajdz(wezDokSpr))
+                                using (IWydanieZewnetrzne dokWz = Sfera.PodajObiektTypu<IWydaniaZewnetrzne>().Znajdz(wezDokWz))
                                 {
-                                    IPolaWlasneAdv2Accessor asoPW2Accessor = AccessorPolWlasnychDokumentWZ(dokWz.Dane, out errorMessage);
-                                    IZaawansowanePoleWlasne sprawdz;
-                                    if (aso.SprobujPobracZaawansowanePoleWlasne<DokumentWZ>(nazwa_pw, out sprawdz))
+                                    IPolaWlasneAdv2Accessor accessorPW = AccessorPolWlasnychDokumentWZ(dokWz.Dane, out errorMessage);
+                                    IZaawansowanePoleWlasne definicjaPola;
+                                    if (polaWlasne.SprobujPobracZaawansowanePoleWlasne<DokumentWZ>(nazwa_pw, out definicjaPola))
                                     {
-                                        if (UstawZaawansowanePoleWlasne(nazwa_pw, wartosc, sprawdz, asoPW2Accessor))
+                                        if (UstawZaawansowanePoleWlasne(nazwa_pw, wartosc, definicjaPola, accessorPW))
                                             zrobione = dokWz.Zapisz();
                                     }
                                 }
@@ -117,22 +117,22 @@ namespace NexoHelperClass.Core
                         {
                             // Same steps for DokumentPZ through IPrzyjeciaZewnetrzne and
                             // AccessorPolWlasnychDokumentPZ.
-                            DokumentPZ wezDokSpr = Sfera.PodajObiektTypu<IPrzyjeciaZewnetrzne>().Dane.Wszystkie().Where(x => x.Id == dok.Id).FirstOrDefault();
-                            bool isObs = aso.ObslugujeZaawansowanePolaWlasne(typeof(DokumentPZ));
-                            bool ismia = false;
-                            if (isObs)
+                            DokumentPZ wezDokPz = Sfera.PodajObiektTypu<IPrzyjeciaZewnetrzne>().Dane.Wszystkie().Where(x => x.Id == dok.Id).FirstOrDefault();
+                            bool obsluguje = polaWlasne.ObslugujeZaawansowanePolaWlasne(typeof(DokumentPZ));
+                            bool posiada = false;
+                            if (obsluguje)
                             {
-                                ismia = aso.PosiadaZaawansowanePolaWlasne(typeof(DokumentPZ));
+                                posiada = polaWlasne.PosiadaZaawansowanePolaWlasne(typeof(DokumentPZ));
                             }
-                            if (isObs && ismia)
+                            if (obsluguje && posiada)
                             {
-                                using (IPrzyjecieZewnetrzne dokPz = Sfera.PodajObiektTypu<IPrzyjeciaZewnetrzne>().Znajdz(wezDokSpr))
+                                using (IPrzyjecieZewnetrzne dokPz = Sfera.PodajObiektTypu<IPrzyjeciaZewnetrzne>().Znajdz(wezDokPz))
                                 {
-                                    IPolaWlasneAdv2Accessor asoPW2Accessor = AccessorPolWlasnychDokumentPZ(dokPz.Dane, out errorMessage);
-                                    IZaawansowanePoleWlasne sprawdz;
-                                    if (aso.SprobujPobracZaawansowanePoleWlasne<DokumentPZ>(nazwa_pw, out sprawdz))
+                                    IPolaWlasneAdv2Accessor accessorPW = AccessorPolWlasnychDokumentPZ(dokPz.Dane, out errorMessage);
+                                    IZaawansowanePoleWlasne definicjaPola;
+                                    if (polaWlasne.SprobujPobracZaawansowanePoleWlasne<DokumentPZ>(nazwa_pw, out definicjaPola))
                                     {
-                                        if (UstawZaawansowanePoleWlasne(nazwa_pw, wartosc, sprawdz, asoPW2Accessor))
+                                        if (UstawZaawansowanePoleWlasne(nazwa_pw, wartosc, definicjaPola, accessorPW))
                                             zrobione = dokPz.Zapisz();
                                     }
                                 }
@@ -142,22 +142,22 @@ namespace NexoHelperClass.Core
                         {
                             // Same steps for DokumentDZ through IDokumentyZakupu and
                             // AccessorPolWlasnychDokumentDZ.
-                            DokumentDZ wezDokSpr = Sfera.PodajObiektTypu<IDokumentyZakupu>().Dane.Wszystkie().Where(x => x.Id == dok.Id).FirstOrDefault();
-                            bool isObs = aso.ObslugujeZaawansowanePolaWlasne(typeof(DokumentDZ));
-                            bool ismia = false;
-                            if (isObs)
+                            DokumentDZ wezDokDz = Sfera.PodajObiektTypu<IDokumentyZakupu>().Dane.Wszystkie().Where(x => x.Id == dok.Id).FirstOrDefault();
+                            bool obsluguje = polaWlasne.ObslugujeZaawansowanePolaWlasne(typeof(DokumentDZ));
+                            bool posiada = false;
+                            if (obsluguje)
                             {
-                                ismia = aso.PosiadaZaawansowanePolaWlasne(typeof(DokumentDZ));
+                                posiada = polaWlasne.PosiadaZaawansowanePolaWlasne(typeof(DokumentDZ));
                             }
-                            if (isObs && ismia)
+                            if (obsluguje && posiada)
                             {
-                                using (IDokumentZakupu dokDz = Sfera.PodajObiektTypu<IDokumentyZakupu>().Znajdz(wezDokSpr))
+                                using (IDokumentZakupu dokDz = Sfera.PodajObiektTypu<IDokumentyZakupu>().Znajdz(wezDokDz))
                                 {
-                                    IPolaWlasneAdv2Accessor asoPW2Accessor = AccessorPolWlasnychDokumentDZ(dokDz.Dane, out errorMessage);
-                                    IZaawansowanePoleWlasne sprawdz;
-                                    if (aso.SprobujPobracZaawansowanePoleWlasne<DokumentDZ>(nazwa_pw, out sprawdz))
+                                    IPolaWlasneAdv2Accessor accessorPW = AccessorPolWlasnychDokumentDZ(dokDz.Dane, out errorMessage);
+                                    IZaawansowanePoleWlasne definicjaPola;
+                                    if (polaWlasne.SprobujPobracZaawansowanePoleWlasne<DokumentDZ>(nazwa_pw, out definicjaPola))
                                     {
-                                        if (UstawZaawansowanePoleWlasne(nazwa_pw, wartosc, sprawdz, asoPW2Accessor))
+                                        if (UstawZaawansowanePoleWlasne(nazwa_pw, wartosc, definicjaPola, accessorPW))
                                             zrobione = dokDz.Zapisz();
                                     }
                                 }
@@ -168,22 +168,22 @@ namespace NexoHelperClass.Core
                         {
                             // Same steps for DokumentZK through IZamowieniaOdKlientow and
                             // AccessorPolWlasnychDokumentZK.
-                            DokumentZK wezDokSpr = Sfera.PodajObiektTypu<IZamowieniaOdKlientow>().Dane.Wszystkie().Where(x => x.Id == dok.Id).FirstOrDefault();
-                            bool isObs = aso.ObslugujeZaawansowanePolaWlasne(typeof(DokumentZK));
-                            bool ismia = false;
-                            if (isObs)
+                            DokumentZK wezDokZk = Sfera.PodajObiektTypu<IZamowieniaOdKlientow>().Dane.Wszystkie().Where(x => x.Id == dok.Id).FirstOrDefault();
+                            bool obsluguje = polaWlasne.ObslugujeZaawansowanePolaWlasne(typeof(DokumentZK));
+                            bool posiada = false;
+                            if (obsluguje)
                             {
-                                ismia = aso.PosiadaZaawansowanePolaWlasne(typeof(DokumentZK));
+                                posiada = polaWlasne.PosiadaZaawansowanePolaWlasne(typeof(DokumentZK));
                             }
-                            if (isObs && ismia)
+                            if (obsluguje && posiada)
                             {
-                                using (IZamowienieOdKlienta dokZk = Sfera.PodajObiektTypu<IZamowieniaOdKlientow>().Znajdz(wezDokSpr))
+                                using (IZamowienieOdKlienta dokZk = Sfera.PodajObiektTypu<IZamowieniaOdKlientow>().Znajdz(wezDokZk))
                                 {
-                                    IPolaWlasneAdv2Accessor asoPW2Accessor = AccessorPolWlasnychDokumentZK(dokZk.Dane, out errorMessage);
-                                    IZaawansowanePoleWlasne sprawdz;
-                                    if (aso.SprobujPobracZaawansowanePoleWlasne<DokumentZK>(nazwa_pw, out sprawdz))
+                                    IPolaWlasneAdv2Accessor accessorPW = AccessorPolWlasnychDokumentZK(dokZk.Dane, out errorMessage);
+                                    IZaawansowanePoleWlasne definicjaPola;
+                                    if (polaWlasne.SprobujPobracZaawansowanePoleWlasne<DokumentZK>(nazwa_pw, out definicjaPola))
                                     {
-                                        if (UstawZaawansowanePoleWlasne(nazwa_pw, wartosc, sprawdz, asoPW2Accessor))
+                                        if (UstawZaawansowanePoleWlasne(nazwa_pw, wartosc, definicjaPola, accessorPW))
                                             zrobione = dokZk.Zapisz();
                                     }
                                 }
@@ -194,22 +194,22 @@ namespace NexoHelperClass.Core
                         {
                             // Same steps for DokumentZD through IZamowieniaDoDostawcow and
                             // AccessorPolWlasnychDokumentZD.
-                            DokumentZD wezDokSpr = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie().Where(x => x.Id == dok.Id).FirstOrDefault();
-                            bool isObs = aso.ObslugujeZaawansowanePolaWlasne(typeof(DokumentZD));
-                            bool ismia = false;
-                            if (isObs)
+                            DokumentZD wezDokZd = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie().Where(x => x.Id == dok.Id).FirstOrDefault();
+                            bool obsluguje = polaWlasne.ObslugujeZaawansowanePolaWlasne(typeof(DokumentZD));
+                            bool posiada = false;
+                            if (obsluguje)
                             {
-                                ismia = aso.PosiadaZaawansowanePolaWlasne(typeof(DokumentZD));
+                                posiada = polaWlasne.PosiadaZaawansowanePolaWlasne(typeof(DokumentZD));
                             }
-                            if (isObs && ismia)
+                            if (obsluguje && posiada)
                             {
-                                using (IZamowienieDoDostawcy dokZd = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Znajdz(wezDokSpr))
+                                using (IZamowienieDoDostawcy dokZd = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Znajdz(wezDokZd))
                                 {
-                                    IPolaWlasneAdv2Accessor asoPW2Accessor = AccessorPolWlasnychDokumentZD(dokZd.Dane, out errorMessage);
-                                    IZaawansowanePoleWlasne sprawdz;
-                                    if (aso.SprobujPobracZaawansowanePoleWlasne<DokumentZD>(nazwa_pw, out sprawdz))
+                                    IPolaWlasneAdv2Accessor accessorPW = AccessorPolWlasnychDokumentZD(dokZd.Dane, out errorMessage);
+                                    IZaawansowanePoleWlasne definicjaPola;
+                                    if (polaWlasne.SprobujPobracZaawansowanePoleWlasne<DokumentZD>(nazwa_pw, out definicjaPola))
                                     {
-                                        if (UstawZaawansowanePoleWlasne(nazwa_pw, wartosc, sprawdz, asoPW2Accessor))
+                                        if (UstawZaawansowanePoleWlasne(nazwa_pw, wartosc, definicjaPola, accessorPW))
                                             zrobione = dokZd.Zapisz();
                                     }
                                 }
@@ -233,7 +233,7 @@ namespace NexoHelperClass.Core
         /// as soon as an entry is compared, and the surrounding catch turns that into a failed
         /// attempt.
         /// </summary>
-        private static bool UstawZaawansowanePoleWlasne(string nazwa_pw, string wartosc, IZaawansowanePoleWlasne sprawdz, IPolaWlasneAdv2Accessor asoPW2Accessor)
+        private static bool UstawZaawansowanePoleWlasne(string nazwa_pw, string wartosc, IZaawansowanePoleWlasne definicjaPola, IPolaWlasneAdv2Accessor accessorPW)
         {
             bool zrobione = false;
             try
@@ -242,15 +242,15 @@ namespace NexoHelperClass.Core
                 // order: warehouses, then currencies, then bank accounts. Each runs inside its own
                 // try, and a later one runs only while zrobione is still false, that is, only when
                 // an earlier lookup or setter threw.
-                if (sprawdz.JestReferencjaDoSlownika && sprawdz.RodzajSlownika == RodzajSlownikowegoZrodlaDanych.Magazyny) //magazyny
+                if (definicjaPola.JestReferencjaDoSlownika && definicjaPola.RodzajSlownika == RodzajSlownikowegoZrodlaDanych.Magazyny) //magazyny
                 {
                     try
                     {
                         // An entry matches when its Nazwa or Symbol equals wartosc ignoring case,
                         // so "mag1" matches Symbol "MAG1". With no match, First throws, so
                         // nothing is set and the next dictionary is tried.
-                        int aa = asoPW2Accessor.PobierzWartosciTypuSlownikSystemowyMagazynow(nazwa_pw).ToList().Where(x => x.Nazwa.ToLower() == wartosc.ToLower() || x.Symbol.ToLower() == wartosc.ToLower()).Select(x => x.Id).First();
-                        asoPW2Accessor.UstawWartoscTypuSlownikSystemowyMagazynow(nazwa_pw, aa);
+                        int idMagazynu = accessorPW.PobierzWartosciTypuSlownikSystemowyMagazynow(nazwa_pw).ToList().Where(x => x.Nazwa.ToLower() == wartosc.ToLower() || x.Symbol.ToLower() == wartosc.ToLower()).Select(x => x.Id).First();
+                        accessorPW.UstawWartoscTypuSlownikSystemowyMagazynow(nazwa_pw, idMagazynu);
                         zrobione = true;
                     }
                     catch { }
@@ -260,8 +260,8 @@ namespace NexoHelperClass.Core
                         {
                             // Currency entries are keyed by Guid and matched by Symbol or Nazwa,
                             // ignoring case.
-                            Guid waluta = asoPW2Accessor.PobierzWartosciTypuSlownikSystemowyWalut(nazwa_pw).ToList().Where(x => x.Symbol.ToLower() == wartosc.ToLower() || x.Nazwa.ToLower() == wartosc.ToLower()).Select(x => x.Id).First();
-                            asoPW2Accessor.UstawWartoscTypuSlownikSystemowyWalut(nazwa_pw, waluta);
+                            Guid waluta = accessorPW.PobierzWartosciTypuSlownikSystemowyWalut(nazwa_pw).ToList().Where(x => x.Symbol.ToLower() == wartosc.ToLower() || x.Nazwa.ToLower() == wartosc.ToLower()).Select(x => x.Id).First();
+                            accessorPW.UstawWartoscTypuSlownikSystemowyWalut(nazwa_pw, waluta);
                             zrobione = true;
                         }
                     }
@@ -274,28 +274,28 @@ namespace NexoHelperClass.Core
                     {
                         if (zrobione == false)
                         {
-                            int rachunek = asoPW2Accessor.PobierzWartosciTypuSlownikSystemowyRachunkowBankowych(nazwa_pw).ToList().Where(x => x.Opis.ToLower() == wartosc.ToLower() || x.Nazwa.ToLower() == wartosc.ToLower()).Select(x => x.Id).First();
-                            asoPW2Accessor.UstawWartoscTypuSlownikSystemowyRachunkowBankowych(nazwa_pw, rachunek);
+                            int rachunek = accessorPW.PobierzWartosciTypuSlownikSystemowyRachunkowBankowych(nazwa_pw).ToList().Where(x => x.Opis.ToLower() == wartosc.ToLower() || x.Nazwa.ToLower() == wartosc.ToLower()).Select(x => x.Id).First();
+                            accessorPW.UstawWartoscTypuSlownikSystemowyRachunkowBankowych(nazwa_pw, rachunek);
                             zrobione = true;
                         }
                     }
                     catch { }
                 }
 
-                else if (sprawdz.JestReferencjaDoSlownika && sprawdz.RodzajSlownika == RodzajSlownikowegoZrodlaDanych.SlownikWlasny)
+                else if (definicjaPola.JestReferencjaDoSlownika && definicjaPola.RodzajSlownika == RodzajSlownikowegoZrodlaDanych.SlownikWlasny)
                 {
                     try
                     {
                         // For the field's own dictionary, the entry whose Wartosc equals wartosc,
                         // ignoring case, supplies its integer Klucz; with none, First throws.
-                        int intW = asoPW2Accessor.PobierzWartosciTypuSlownikWlasny(nazwa_pw, true).ToList().Where(x => x.Wartosc.ToLower() == wartosc.ToLower()).Select(x => x.Klucz).First();
-                        asoPW2Accessor.UstawWartoscTypuSlownikWlasny(nazwa_pw, intW);
+                        int klucz = accessorPW.PobierzWartosciTypuSlownikWlasny(nazwa_pw, true).ToList().Where(x => x.Wartosc.ToLower() == wartosc.ToLower()).Select(x => x.Klucz).First();
+                        accessorPW.UstawWartoscTypuSlownikWlasny(nazwa_pw, klucz);
                         zrobione = true;
                     }
                     catch { }
                 }
 
-                else if (sprawdz.JestReferencjaDoSlownika && sprawdz.RodzajSlownika == RodzajSlownikowegoZrodlaDanych.SlownikZSql)
+                else if (definicjaPola.JestReferencjaDoSlownika && definicjaPola.RodzajSlownika == RodzajSlownikowegoZrodlaDanych.SlownikZSql)
                 {
                     try
                     {
@@ -303,8 +303,8 @@ namespace NexoHelperClass.Core
                         // form below runs only when this attempt threw.
                         if (zrobione == false)
                         {
-                            Guid sqlGuid = asoPW2Accessor.PobierzWartosciTypuSlownikWlasnySqlByGuid(nazwa_pw, true).ToList().Where(x => x.Wartosc.ToLower() == wartosc.ToLower()).Select(x => x.Klucz).First();
-                            asoPW2Accessor.UstawWartoscTypuSlownikWlasnySqlByGuid(nazwa_pw, sqlGuid);
+                            Guid sqlGuid = accessorPW.PobierzWartosciTypuSlownikWlasnySqlByGuid(nazwa_pw, true).ToList().Where(x => x.Wartosc.ToLower() == wartosc.ToLower()).Select(x => x.Klucz).First();
+                            accessorPW.UstawWartoscTypuSlownikWlasnySqlByGuid(nazwa_pw, sqlGuid);
                             zrobione = true;
                         }
                     }
@@ -313,47 +313,47 @@ namespace NexoHelperClass.Core
                     {
                         if (zrobione == false)
                         {
-                            int sqlInt = asoPW2Accessor.PobierzWartosciTypuSlownikWlasnySqlByInt(nazwa_pw, true).ToList().Where(x => x.Wartosc.ToLower() == wartosc.ToLower()).Select(x => x.Klucz).First();
-                            asoPW2Accessor.UstawWartoscTypuSlownikWlasnySqlByInt(nazwa_pw, sqlInt);
+                            int sqlInt = accessorPW.PobierzWartosciTypuSlownikWlasnySqlByInt(nazwa_pw, true).ToList().Where(x => x.Wartosc.ToLower() == wartosc.ToLower()).Select(x => x.Klucz).First();
+                            accessorPW.UstawWartoscTypuSlownikWlasnySqlByInt(nazwa_pw, sqlInt);
                             zrobione = true;
                         }
                     }
                     catch { }
                 }
-                else if(sprawdz.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Napis || sprawdz.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Notatka || sprawdz.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Hiperlacze)
+                else if(definicjaPola.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Napis || definicjaPola.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Notatka || definicjaPola.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Hiperlacze)
                 {
                     // Text, note and hyperlink fields take wartosc unchanged, with no conversion.
-                    asoPW2Accessor.UstawWartoscTypuTekst(nazwa_pw, wartosc);
+                    accessorPW.UstawWartoscTypuTekst(nazwa_pw, wartosc);
                     zrobione = true;
                 }
-                else if (sprawdz.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Liczba)
+                else if (definicjaPola.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Liczba)
                 {
                     // Every dot becomes a comma before Convert.ToDecimal, which parses with the
                     // Polish culture, whose decimal separator is the comma, whatever the thread's
                     // culture. For example, "12.5" becomes "12,5", which reads as 12.5. A value
                     // that cannot be parsed throws, and the outer catch returns false.
-                    asoPW2Accessor.UstawWartoscTypuLiczbaRzeczywista(nazwa_pw, Convert.ToDecimal(wartosc.Replace(".", ","), new System.Globalization.CultureInfo("pl-PL")));
+                    accessorPW.UstawWartoscTypuLiczbaRzeczywista(nazwa_pw, Convert.ToDecimal(wartosc.Replace(".", ","), new System.Globalization.CultureInfo("pl-PL")));
                     zrobione = true;
                 }
-                else if (sprawdz.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.LiczbaCalkowita)
+                else if (definicjaPola.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.LiczbaCalkowita)
                 {
                     // Convert.ToInt32 accepts only whole-number text, so "3.0" throws and false is
                     // returned; a null string converts to 0.
-                    asoPW2Accessor.UstawWartoscTypuLiczbaCalkowita(nazwa_pw, Convert.ToInt32(wartosc));
+                    accessorPW.UstawWartoscTypuLiczbaCalkowita(nazwa_pw, Convert.ToInt32(wartosc));
                     zrobione = true;
                 }
-                else if (sprawdz.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Data)
+                else if (definicjaPola.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Data)
                 {
                     // Convert.ToDateTime parses with the current culture, so the accepted date
                     // formats follow that culture; a null string gives DateTime.MinValue.
-                    asoPW2Accessor.UstawWartoscTypuData(nazwa_pw, Convert.ToDateTime(wartosc));
+                    accessorPW.UstawWartoscTypuData(nazwa_pw, Convert.ToDateTime(wartosc));
                     zrobione = true;
                 }
-                else if (sprawdz.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Logiczny)
+                else if (definicjaPola.Typ == TypSkalarnyZaawansowanegoPolaWlasnego.Logiczny)
                 {
                     // Yes/no fields receive the bool that ZamienStringNaBool produces from
                     // wartosc.
-                    asoPW2Accessor.UstawWartoscTypuLogicznego(nazwa_pw, ZamienStringNaBool(wartosc));
+                    accessorPW.UstawWartoscTypuLogicznego(nazwa_pw, ZamienStringNaBool(wartosc));
                     zrobione = true;
                 }
             }
