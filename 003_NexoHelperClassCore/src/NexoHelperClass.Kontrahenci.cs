@@ -588,11 +588,11 @@ namespace NexoHelperClass.Core
                         {
                             // The value is always stored as a string object, whatever type the
                             // field has.
-                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPoleNazwa, (object)sPoleWartosc);
+                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPoleNazwa, sPoleWartosc);
                         }
 
                         //zwracamy bool na podstawie wyniku zapisu
-                        bWynik = ((IObiektBiznesowy)dokument).Zapisz();
+                        bWynik = dokument.Zapisz();
                     }
                 }
             }
@@ -631,11 +631,11 @@ namespace NexoHelperClass.Core
                         {
                             // Writes the value as a string object into the document's
                             // custom-field entity.
-                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPoleNazwa, (object)sPoleWartosc);
+                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPoleNazwa, sPoleWartosc);
                         }
 
                         //zwracamy bool na podstawie wyniku zapisu
-                        bWynik = ((IObiektBiznesowy)dokument).Zapisz();
+                        bWynik = dokument.Zapisz();
                     }
                 }
             }

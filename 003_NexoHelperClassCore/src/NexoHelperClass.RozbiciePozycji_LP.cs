@@ -82,8 +82,7 @@ namespace NexoHelperClass.Core
 									dokument.Dane.StatusDokumentu = statusyDokumentow.Rozchod_WydanyTowar;
 								}
 
-								IDokumentZRozbiciem dokumentZRozbiciem = (IDokumentZRozbiciem)dokument;
-								var rozbiciePozycji = dokumentZRozbiciem.RozpocznijRozbicie(pozycja) as IRozbiciePozycjiRozchodowe;
+								var rozbiciePozycji = dokument.RozpocznijRozbicie(pozycja) as IRozbiciePozycjiRozchodowe;
 								var pozycjeRozbic = rozbiciePozycji.Pozycje.ToList();
 
 								// Zeroes every offered row first so that only the listed codes
@@ -155,7 +154,7 @@ namespace NexoHelperClass.Core
 								}
 
 								IRozbiciePozycjiPrzyjeciowe rozbiciePozycji =
-									(IRozbiciePozycjiPrzyjeciowe)((IDokumentZRozbiciem)dokument).RozpocznijRozbicie(pozycja);
+									(IRozbiciePozycjiPrzyjeciowe)dokument.RozpocznijRozbicie(pozycja);
 								// First() throws when the split has no rows, which leads to false;
 								// the initial row is removed with UsunPozycje before any new rows
 								// are added.
@@ -212,7 +211,7 @@ namespace NexoHelperClass.Core
 								}
 
 								IRozbiciePozycjiPrzyjeciowe rozbiciePozycji =
-									(IRozbiciePozycjiPrzyjeciowe)((IDokumentZRozbiciem)dokument).RozpocznijRozbicie(pozycja);
+									(IRozbiciePozycjiPrzyjeciowe)dokument.RozpocznijRozbicie(pozycja);
 								IPozycjaRozbiciaPrzyjeciowa pozycjaRozbicia = rozbiciePozycji.Pozycje.First();
 								rozbiciePozycji.UsunPozycje(pozycjaRozbicia);
 
@@ -262,8 +261,7 @@ namespace NexoHelperClass.Core
 									dokument.Dane.StatusDokumentu = statusyDokumentow.Sprzedaz_WydanoWykonano;
 								}
 
-								IDokumentZRozbiciem dokumentZRozbiciem = (IDokumentZRozbiciem)dokument;
-								var rozbiciePozycji = dokumentZRozbiciem.RozpocznijRozbicie(pozycja) as IRozbiciePozycjiRozchodowe;
+								var rozbiciePozycji = dokument.RozpocznijRozbicie(pozycja) as IRozbiciePozycjiRozchodowe;
 								var pozycjeRozbic = rozbiciePozycji.Pozycje.ToList();
 
 								for (int a = 0; a < pozycjeRozbic.Count; a++)
@@ -322,7 +320,7 @@ namespace NexoHelperClass.Core
 								}
 
 								IRozbiciePozycjiPrzyjeciowe rozbiciePozycji =
-									(IRozbiciePozycjiPrzyjeciowe)((IDokumentZRozbiciem)dokument).RozpocznijRozbicie(pozycja);
+									(IRozbiciePozycjiPrzyjeciowe)dokument.RozpocznijRozbicie(pozycja);
 								IPozycjaRozbiciaPrzyjeciowa pozycjaRozbicia = rozbiciePozycji.Pozycje.First();
 								rozbiciePozycji.UsunPozycje(pozycjaRozbicia);
 
@@ -373,7 +371,7 @@ namespace NexoHelperClass.Core
 								}
 
 								IRozbiciePozycjiRozchodowe rozbiciePozycji =
-									(IRozbiciePozycjiRozchodowe)((IDokumentZRozbiciem)dokument).RozpocznijRozbicie(pozycja);
+									(IRozbiciePozycjiRozchodowe)dokument.RozpocznijRozbicie(pozycja);
 								// As in the WZ branch, every row is zeroed and each code sets its
 								// row to 1; a code with no row throws and gives false.
 								foreach (IPozycjaRozbiciaRozchodowa pozycjaRozbicia in rozbiciePozycji.Pozycje)
@@ -427,7 +425,7 @@ namespace NexoHelperClass.Core
 								}
 
 								IRozbiciePozycjiPrzyjeciowe rozbiciePozycji =
-									(IRozbiciePozycjiPrzyjeciowe)((IDokumentZRozbiciem)dokument).RozpocznijRozbicie(pozycja);
+									(IRozbiciePozycjiPrzyjeciowe)dokument.RozpocznijRozbicie(pozycja);
 								IPozycjaRozbiciaPrzyjeciowa pozycjaRozbicia = rozbiciePozycji.Pozycje.First();
 								rozbiciePozycji.UsunPozycje(pozycjaRozbicia);
 
