@@ -567,8 +567,6 @@ namespace NexoHelperClass.Core
         /// <returns>Wynik zapisu dokumentu</returns>
         public static bool Dokument_UstawPW(Uchwyt sfera, int id_dok, string sTyp, string sPW, string sPoleWartosc, bool bCicho = true)
         {
-            // The field name is used as given, as the reading methods use it.
-            string sPoleNazwa = sPW;
             // Stays false unless the save below runs and reports success.
             bool bWynik = false;
 
@@ -588,7 +586,7 @@ namespace NexoHelperClass.Core
                         {
                             // The value is always stored as a string object, whatever type the
                             // field has.
-                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPoleNazwa, sPoleWartosc);
+                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPW, sPoleWartosc);
                         }
 
                         //zwracamy bool na podstawie wyniku zapisu
@@ -614,7 +612,6 @@ namespace NexoHelperClass.Core
         /// </summary>
         public static bool Dokument_UstawPW(int id_dok, string sTyp, string sPW, string sPoleWartosc, bool bCicho = true)
         {
-            string sPoleNazwa = sPW;
             bool bWynik = false;
 
             try
@@ -631,7 +628,7 @@ namespace NexoHelperClass.Core
                         {
                             // Writes the value as a string object into the document's
                             // custom-field entity.
-                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPoleNazwa, sPoleWartosc);
+                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPW, sPoleWartosc);
                         }
 
                         //zwracamy bool na podstawie wyniku zapisu

@@ -40,7 +40,6 @@ namespace NexoHelperClass.Core
                     // Reads every IWydaniaZewnetrzne record into a list and picks the one whose Id
                     // matches; FirstOrDefault gives null when none does.
                     var dok_Poz = Sfera.PodajObiektTypu<IWydaniaZewnetrzne>().Dane.Wszystkie().ToList().Where(x => x.Id == id_dokumentu).FirstOrDefault();
-                    var pozycja_wzorcowa = dok_Poz.Pozycje.Where(x => x.Id == id_pozycji).FirstOrDefault();
 
                     // With no matching document nothing is changed and false is returned.
                     if (dok_Poz != null)
@@ -113,8 +112,6 @@ namespace NexoHelperClass.Core
                                 if (!dokument.Zapisz())
                                 {
                                     dokument.WypiszBledy();
-
-                                    var blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
@@ -127,7 +124,6 @@ namespace NexoHelperClass.Core
                 else if (typDokumentu == TypDokumentuNexo.DokumentPZ)
                 {
                     var dok_Poz = Sfera.PodajObiektTypu<IPrzyjeciaZewnetrzne>().Dane.Wszystkie().ToList().Where(x => x.Id == id_dokumentu).FirstOrDefault();
-                    var pozycja_wzorcowa = dok_Poz.Pozycje.Where(x => x.Id == id_pozycji).FirstOrDefault();
 
                     if (dok_Poz != null)
                     {
@@ -183,8 +179,6 @@ namespace NexoHelperClass.Core
                                 if (!dokument.Zapisz())
                                 {
                                     dokument.WypiszBledy();
-
-                                    var blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
@@ -197,7 +191,6 @@ namespace NexoHelperClass.Core
                 else if (typDokumentu == TypDokumentuNexo.DokumentDS)
                 {
                     var dok_Poz = Sfera.PodajObiektTypu<IDokumentySprzedazy>().Dane.Wszystkie().ToList().Where(x => x.Id == id_dokumentu).FirstOrDefault();
-                    var pozycja_wzorcowa = dok_Poz.Pozycje.Where(x => x.Id == id_pozycji).FirstOrDefault();
 
                     if (dok_Poz != null)
                     {
@@ -247,8 +240,6 @@ namespace NexoHelperClass.Core
                                 if (!dokument.Zapisz())
                                 {
                                     dokument.WypiszBledy();
-
-                                    var blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
@@ -261,7 +252,6 @@ namespace NexoHelperClass.Core
                 else if (typDokumentu == TypDokumentuNexo.DokumentDZ)
                 {
                     var dok_Poz = Sfera.PodajObiektTypu<IDokumentyZakupu>().Dane.Wszystkie().ToList().Where(x => x.Id == id_dokumentu).FirstOrDefault();
-                    var pozycja_wzorcowa = dok_Poz.Pozycje.Where(x => x.Id == id_pozycji).FirstOrDefault();
 
                     if (dok_Poz != null)
                     {
@@ -309,8 +299,6 @@ namespace NexoHelperClass.Core
                                 if (!dokument.Zapisz())
                                 {
                                     dokument.WypiszBledy();
-
-                                    var blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
@@ -323,7 +311,6 @@ namespace NexoHelperClass.Core
                 else if (typDokumentu == TypDokumentuNexo.DokumentZK)
                 {
                     var dok_Poz = Sfera.PodajObiektTypu<IZamowieniaOdKlientow>().Dane.Wszystkie().ToList().Where(x => x.Id == id_dokumentu).FirstOrDefault();
-                    var pozycja_wzorcowa = dok_Poz.Pozycje.Where(x => x.Id == id_pozycji).FirstOrDefault();
 
                     if (dok_Poz != null)
                     {
@@ -370,8 +357,6 @@ namespace NexoHelperClass.Core
                                 if (!dokument.Zapisz())
                                 {
                                     dokument.WypiszBledy();
-
-                                    var blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
@@ -384,7 +369,6 @@ namespace NexoHelperClass.Core
                 else if (typDokumentu == TypDokumentuNexo.DokumentZD)
                 {
                     var dok_Poz = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie().ToList().Where(x => x.Id == id_dokumentu).FirstOrDefault();
-                    var pozycja_wzorcowa = dok_Poz.Pozycje.Where(x => x.Id == id_pozycji).FirstOrDefault();
 
                     if (dok_Poz != null)
                     {
@@ -431,8 +415,6 @@ namespace NexoHelperClass.Core
                                 if (!dokument.Zapisz())
                                 {
                                     dokument.WypiszBledy();
-
-                                    var blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {

@@ -55,9 +55,6 @@ namespace NexoHelperClass.Core
 					DokumentWZ dok = Sfera.PodajObiektTypu<IWydaniaZewnetrzne>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
 
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
-
-
 					// When no document has this Id, the branch is skipped and wynik stays false.
 					if (dok != null)
 					{
@@ -119,7 +116,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
@@ -132,8 +128,6 @@ namespace NexoHelperClass.Core
 					// built from the delivery codes via DodajPozycje.
 					DokumentPZ dok = Sfera.PodajObiektTypu<IPrzyjeciaZewnetrzne>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
-
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
 
 					if (dok != null)
 					{
@@ -179,7 +173,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
@@ -191,8 +184,6 @@ namespace NexoHelperClass.Core
 					// Follows the same receipt-side steps and status as the PZ branch.
 					DokumentPW dok = Sfera.PodajObiektTypu<IPrzychodyWewnetrzne>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
-
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
 
 					if (dok != null)
 					{
@@ -229,7 +220,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
@@ -242,8 +232,6 @@ namespace NexoHelperClass.Core
 					// Sprzedaz_WydanoWykonano.
 					DokumentDS dok = Sfera.PodajObiektTypu<IDokumentySprzedazy>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
-
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
 
 					if (dok != null)
 					{
@@ -288,7 +276,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
@@ -300,8 +287,6 @@ namespace NexoHelperClass.Core
 					// Follows the PZ receipt-side steps with the purchase status.
 					DokumentDZ dok = Sfera.PodajObiektTypu<IDokumentyZakupu>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
-
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
 
 					if (dok != null)
 					{
@@ -338,7 +323,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
@@ -351,8 +335,6 @@ namespace NexoHelperClass.Core
 					// non-matching split throws InvalidCastException and ends with false.
 					DokumentZK dok = Sfera.PodajObiektTypu<IZamowieniaOdKlientow>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
-
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
 
 					if (dok != null)
 					{
@@ -393,7 +375,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
@@ -405,8 +386,6 @@ namespace NexoHelperClass.Core
 					// Follows the PZ receipt-side steps with the received-goods status.
 					DokumentZD dok = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
-
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
 
 					if (dok != null)
 					{
@@ -443,7 +422,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}

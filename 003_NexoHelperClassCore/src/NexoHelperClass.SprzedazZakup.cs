@@ -126,8 +126,8 @@ namespace NexoHelperClass.Core
                             zapis = zmien.Zapisz();
 
                             // When the save fails, WypiszBledy gathers the errors from the edited
-                            // object, and getBledy returns them as text for the message.
-                            if (!zapis) { Rozszerzenia.WypiszBledy(zmien); var bledy = $"Błąd zapisu ststusu:\n\n{Rozszerzenia.getBledy()}"; }
+                            // object into Rozszerzenia.bledy.
+                            if (!zapis) { Rozszerzenia.WypiszBledy(zmien); }
                             return zapis;
                         }
                     }
@@ -144,7 +144,7 @@ namespace NexoHelperClass.Core
                             zmien.Dane.StatusDokumentu = def.Przychod_PrzyjetyTowar;
                             zapis = zmien.Zapisz();
 
-                            if (!zapis) { Rozszerzenia.WypiszBledy(zmien); var bledy = $"Błąd zapisu ststusu:\n\n{Rozszerzenia.getBledy()}"; }
+                            if (!zapis) { Rozszerzenia.WypiszBledy(zmien); }
                             return zapis;
                         }
                     }
@@ -159,7 +159,7 @@ namespace NexoHelperClass.Core
                             zmien.Dane.StatusDokumentu = def.Sprzedaz_WydanoWykonano;
                             zapis = zmien.Zapisz();
 
-                            if (!zapis) { Rozszerzenia.WypiszBledy(zmien); var bledy = $"Błąd zapisu ststusu:\n\n{Rozszerzenia.getBledy()}"; }
+                            if (!zapis) { Rozszerzenia.WypiszBledy(zmien); }
                             return zapis;
                         }
                     }
@@ -175,7 +175,7 @@ namespace NexoHelperClass.Core
                             zmien.Dane.StatusDokumentu = def.Zakup_PrzyjetoOdebrano;
                             zapis = zmien.Zapisz();
 
-                            if (!zapis) { Rozszerzenia.WypiszBledy(zmien); var bledy = $"Błąd zapisu ststusu:\n\n{Rozszerzenia.getBledy()}"; }
+                            if (!zapis) { Rozszerzenia.WypiszBledy(zmien); }
                         }
                     }
                 }
