@@ -81,34 +81,34 @@ namespace NexoHelperClass.Core
                         {
                             // Same fill-and-save sequence as the FS branch; only the creation call
                             // differs, UtworzParagon.
-                            using (IDokumentSprzedazy fv = Sfera.PodajObiektTypu<IDokumentySprzedazy>().UtworzParagon())
+                            using (IDokumentSprzedazy pa = Sfera.PodajObiektTypu<IDokumentySprzedazy>().UtworzParagon())
                             {
-                                fv.WypelnijNaPodstawieZK(ZK.Pozycje, ZK, ParametryGrupowaniaDS.BezKonsolidacji);
-                                if (!fv.Zapisz())
+                                pa.WypelnijNaPodstawieZK(ZK.Pozycje, ZK, ParametryGrupowaniaDS.BezKonsolidacji);
+                                if (!pa.Zapisz())
                                 {
-                                    fv.WypiszBledy();
+                                    pa.WypiszBledy();
                                     error = "Błąd zapisu :\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
-                                    ret = fv.Dane.Id;
+                                    ret = pa.Dane.Id;
                                 }
                             }
                         }
                         else if (zrealizuj == ZrealizujJako.PAi)
                         {
                             // Same sequence again, with the document from UtworzParagonImienny.
-                            using (IDokumentSprzedazy fv = Sfera.PodajObiektTypu<IDokumentySprzedazy>().UtworzParagonImienny())
+                            using (IDokumentSprzedazy pai = Sfera.PodajObiektTypu<IDokumentySprzedazy>().UtworzParagonImienny())
                             {
-                                fv.WypelnijNaPodstawieZK(ZK.Pozycje, ZK, ParametryGrupowaniaDS.BezKonsolidacji);
-                                if (!fv.Zapisz())
+                                pai.WypelnijNaPodstawieZK(ZK.Pozycje, ZK, ParametryGrupowaniaDS.BezKonsolidacji);
+                                if (!pai.Zapisz())
                                 {
-                                    fv.WypiszBledy();
+                                    pai.WypiszBledy();
                                     error = "Błąd zapisu :\n\n" + Rozszerzenia.getBledy();
                                 }
                                 else
                                 {
-                                    ret = fv.Dane.Id;
+                                    ret = pai.Dane.Id;
                                 }
                             }
                         }

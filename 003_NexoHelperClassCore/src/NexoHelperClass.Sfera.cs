@@ -310,9 +310,9 @@ namespace NexoHelperClass.Core
                         // throws.
                         if (towar.StanyMagazynowe.Count > 0)
                         {
-                            var magazyn = towar.StanyMagazynowe.Where(s => s.Magazyn.Symbol == symbolMagazynu).FirstOrDefault();
-                            if (magazyn == null) throw ExBrakMagazynu;
-                            else return magazyn.IloscDostepna;
+                            var stan = towar.StanyMagazynowe.Where(s => s.Magazyn.Symbol == symbolMagazynu).FirstOrDefault();
+                            if (stan == null) throw ExBrakMagazynu;
+                            else return stan.IloscDostepna;
                         }
                         else return 0;
                     }
