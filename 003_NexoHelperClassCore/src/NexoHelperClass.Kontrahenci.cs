@@ -586,11 +586,11 @@ namespace NexoHelperClass.Core
                         {
                             // The value is always stored as a string object, whatever type the
                             // field has.
-                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPW, sPoleWartosc);
+                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPW, (object)sPoleWartosc);
                         }
 
                         //zwracamy bool na podstawie wyniku zapisu
-                        bWynik = dokument.Zapisz();
+                        bWynik = ((IObiektBiznesowy)dokument).Zapisz();
                     }
                 }
             }
@@ -628,11 +628,11 @@ namespace NexoHelperClass.Core
                         {
                             // Writes the value as a string object into the document's
                             // custom-field entity.
-                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPW, sPoleWartosc);
+                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPW, (object)sPoleWartosc);
                         }
 
                         //zwracamy bool na podstawie wyniku zapisu
-                        bWynik = dokument.Zapisz();
+                        bWynik = ((IObiektBiznesowy)dokument).Zapisz();
                     }
                 }
             }

@@ -79,7 +79,8 @@ namespace NexoHelperClass.Core
 									dokument.Dane.StatusDokumentu = statusyDokumentow.Rozchod_WydanyTowar;
 								}
 
-								var rozbiciePozycji = dokument.RozpocznijRozbicie(pozycja) as IRozbiciePozycjiRozchodowe;
+								IDokumentZRozbiciem dokumentZRozbiciem = (IDokumentZRozbiciem)dokument;
+								var rozbiciePozycji = dokumentZRozbiciem.RozpocznijRozbicie(pozycja) as IRozbiciePozycjiRozchodowe;
 								var pozycjeRozbic = rozbiciePozycji.Pozycje.ToList();
 
 								// Zeroes every offered row first so that only the listed codes
@@ -148,7 +149,7 @@ namespace NexoHelperClass.Core
 								}
 
 								IRozbiciePozycjiPrzyjeciowe rozbiciePozycji =
-									(IRozbiciePozycjiPrzyjeciowe)dokument.RozpocznijRozbicie(pozycja);
+									(IRozbiciePozycjiPrzyjeciowe)((IDokumentZRozbiciem)dokument).RozpocznijRozbicie(pozycja);
 								// First() throws when the split has no rows, which leads to false;
 								// the initial row is removed with UsunPozycje before any new rows
 								// are added.
@@ -202,7 +203,7 @@ namespace NexoHelperClass.Core
 								}
 
 								IRozbiciePozycjiPrzyjeciowe rozbiciePozycji =
-									(IRozbiciePozycjiPrzyjeciowe)dokument.RozpocznijRozbicie(pozycja);
+									(IRozbiciePozycjiPrzyjeciowe)((IDokumentZRozbiciem)dokument).RozpocznijRozbicie(pozycja);
 								IPozycjaRozbiciaPrzyjeciowa pozycjaRozbicia = rozbiciePozycji.Pozycje.First();
 								rozbiciePozycji.UsunPozycje(pozycjaRozbicia);
 
@@ -249,7 +250,8 @@ namespace NexoHelperClass.Core
 									dokument.Dane.StatusDokumentu = statusyDokumentow.Sprzedaz_WydanoWykonano;
 								}
 
-								var rozbiciePozycji = dokument.RozpocznijRozbicie(pozycja) as IRozbiciePozycjiRozchodowe;
+								IDokumentZRozbiciem dokumentZRozbiciem = (IDokumentZRozbiciem)dokument;
+								var rozbiciePozycji = dokumentZRozbiciem.RozpocznijRozbicie(pozycja) as IRozbiciePozycjiRozchodowe;
 								var pozycjeRozbic = rozbiciePozycji.Pozycje.ToList();
 
 								for (int a = 0; a < pozycjeRozbic.Count; a++)
@@ -305,7 +307,7 @@ namespace NexoHelperClass.Core
 								}
 
 								IRozbiciePozycjiPrzyjeciowe rozbiciePozycji =
-									(IRozbiciePozycjiPrzyjeciowe)dokument.RozpocznijRozbicie(pozycja);
+									(IRozbiciePozycjiPrzyjeciowe)((IDokumentZRozbiciem)dokument).RozpocznijRozbicie(pozycja);
 								IPozycjaRozbiciaPrzyjeciowa pozycjaRozbicia = rozbiciePozycji.Pozycje.First();
 								rozbiciePozycji.UsunPozycje(pozycjaRozbicia);
 
@@ -353,7 +355,7 @@ namespace NexoHelperClass.Core
 								}
 
 								IRozbiciePozycjiRozchodowe rozbiciePozycji =
-									(IRozbiciePozycjiRozchodowe)dokument.RozpocznijRozbicie(pozycja);
+									(IRozbiciePozycjiRozchodowe)((IDokumentZRozbiciem)dokument).RozpocznijRozbicie(pozycja);
 								// As in the WZ branch, every row is zeroed and each code sets its
 								// row to 1; a code with no row throws and gives false.
 								foreach (IPozycjaRozbiciaRozchodowa pozycjaRozbicia in rozbiciePozycji.Pozycje)
@@ -404,7 +406,7 @@ namespace NexoHelperClass.Core
 								}
 
 								IRozbiciePozycjiPrzyjeciowe rozbiciePozycji =
-									(IRozbiciePozycjiPrzyjeciowe)dokument.RozpocznijRozbicie(pozycja);
+									(IRozbiciePozycjiPrzyjeciowe)((IDokumentZRozbiciem)dokument).RozpocznijRozbicie(pozycja);
 								IPozycjaRozbiciaPrzyjeciowa pozycjaRozbicia = rozbiciePozycji.Pozycje.First();
 								rozbiciePozycji.UsunPozycje(pozycjaRozbicia);
 
