@@ -219,8 +219,8 @@ namespace NexoHelperClass.Core
                     int id = 0;
                     // The whole subject table is loaded into memory, because each value is read
                     // through a per-entity accessor and cannot be filtered by a query.
-                    List<Podmiot> l = Sfera.PodajObiektTypu<IPodmioty>().Dane.Wszystkie().ToList();
-                    for (int i = 0; i < l.Count; i++)
+                    List<Podmiot> lista = Sfera.PodajObiektTypu<IPodmioty>().Dane.Wszystkie().ToList();
+                    for (int i = 0; i < lista.Count; i++)
                     {
                         // A subject whose field cannot be read is skipped, so one bad record does
                         // not stop the scan.
@@ -228,9 +228,9 @@ namespace NexoHelperClass.Core
                         {
                             // The comparison is exact and case-sensitive, and the loop stops at
                             // the first subject whose text value equals fraza.
-                            if (l[i].UtworzPolaWlasneAdv2Accessor(Sfera, true).PobierzWartoscTypuTekst(nazwaPolaWlasnego) == fraza)
+                            if (lista[i].UtworzPolaWlasneAdv2Accessor(Sfera, true).PobierzWartoscTypuTekst(nazwaPolaWlasnego) == fraza)
                             {
-                                id = l[i].Id;
+                                id = lista[i].Id;
                                 break;
                             }
                         }
@@ -239,7 +239,7 @@ namespace NexoHelperClass.Core
 
                     // Looks up the subject by the stored id; when nothing matched, this searches
                     // for Id 0.
-                    return l.Where(x => x.Id == id).FirstOrDefault();
+                    return lista.Where(x => x.Id == id).FirstOrDefault();
                 }
             }
             catch
@@ -567,8 +567,6 @@ namespace NexoHelperClass.Core
         /// <returns>Wynik zapisu dokumentu</returns>
         public static bool Dokument_UstawPW(Uchwyt sfera, int id_dok, string sTyp, string sPW, string sPoleWartosc, bool bCicho = true)
         {
-            // The field name is used as given, as the reading methods use it.
-            string sPoleNazwa = sPW;
             // Stays false unless the save below runs and reports success.
             bool bWynik = false;
 
@@ -588,7 +586,7 @@ namespace NexoHelperClass.Core
                         {
                             // The value is always stored as a string object, whatever type the
                             // field has.
-                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPoleNazwa, (object)sPoleWartosc);
+                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPW, (object)sPoleWartosc);
                         }
 
                         //zwracamy bool na podstawie wyniku zapisu
@@ -614,7 +612,6 @@ namespace NexoHelperClass.Core
         /// </summary>
         public static bool Dokument_UstawPW(int id_dok, string sTyp, string sPW, string sPoleWartosc, bool bCicho = true)
         {
-            string sPoleNazwa = sPW;
             bool bWynik = false;
 
             try
@@ -631,7 +628,7 @@ namespace NexoHelperClass.Core
                         {
                             // Writes the value as a string object into the document's
                             // custom-field entity.
-                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPoleNazwa, (object)sPoleWartosc);
+                            dokument.Dane.PobierzEncjeZaawansowanychPolWlasnych().UstawWartoscPola(sPW, (object)sPoleWartosc);
                         }
 
                         //zwracamy bool na podstawie wyniku zapisu

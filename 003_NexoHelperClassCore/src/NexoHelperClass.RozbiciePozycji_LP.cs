@@ -55,9 +55,6 @@ namespace NexoHelperClass.Core
 					DokumentWZ dok = Sfera.PodajObiektTypu<IWydaniaZewnetrzne>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
 
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
-
-
 					// When no document has this Id, the branch is skipped and wynik stays false.
 					if (dok != null)
 					{
@@ -120,7 +117,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
@@ -133,8 +129,6 @@ namespace NexoHelperClass.Core
 					// built from the delivery codes via DodajPozycje.
 					DokumentPZ dok = Sfera.PodajObiektTypu<IPrzyjeciaZewnetrzne>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
-
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
 
 					if (dok != null)
 					{
@@ -180,7 +174,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
@@ -192,8 +185,6 @@ namespace NexoHelperClass.Core
 					// Follows the same receipt-side steps and status as the PZ branch.
 					DokumentPW dok = Sfera.PodajObiektTypu<IPrzychodyWewnetrzne>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
-
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
 
 					if (dok != null)
 					{
@@ -230,7 +221,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
@@ -243,8 +233,6 @@ namespace NexoHelperClass.Core
 					// Sprzedaz_WydanoWykonano.
 					DokumentDS dok = Sfera.PodajObiektTypu<IDokumentySprzedazy>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
-
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
 
 					if (dok != null)
 					{
@@ -290,7 +278,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
@@ -302,8 +289,6 @@ namespace NexoHelperClass.Core
 					// Follows the PZ receipt-side steps with the purchase status.
 					DokumentDZ dok = Sfera.PodajObiektTypu<IDokumentyZakupu>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
-
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
 
 					if (dok != null)
 					{
@@ -340,7 +325,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
@@ -353,8 +337,6 @@ namespace NexoHelperClass.Core
 					// non-matching split throws InvalidCastException and ends with false.
 					DokumentZK dok = Sfera.PodajObiektTypu<IZamowieniaOdKlientow>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
-
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
 
 					if (dok != null)
 					{
@@ -395,7 +377,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
@@ -407,8 +388,6 @@ namespace NexoHelperClass.Core
 					// Follows the PZ receipt-side steps with the received-goods status.
 					DokumentZD dok = Sfera.PodajObiektTypu<IZamowieniaDoDostawcow>().Dane.Wszystkie().ToList()
 						.Where(x => x.Id == id_dokumentu).FirstOrDefault();
-
-					PozycjaDokumentu PozDok = dok.Pozycje.Where(x => x.LP == iLP).FirstOrDefault();
 
 					if (dok != null)
 					{
@@ -445,7 +424,6 @@ namespace NexoHelperClass.Core
 								if (!dokument.Zapisz())
 								{
 									dokument.WypiszBledy();
-									String blad = "Błąd zapisu pz:\n\n" + Rozszerzenia.getBledy();
 								}
 								else { wynik = true; }
 							}
